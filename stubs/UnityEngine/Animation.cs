@@ -1,0 +1,147 @@
+// Stand-in for Unity's legacy Animation and AnimationState (UnityEngine): named states that play for their clip's length.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class AnimationState
+    {
+        internal AnimationState(string name, AnimationClip clip)
+        {
+            this.name = name;
+            this.clip = clip;
+        }
+
+        public string name { get; }
+        public AnimationClip clip { get; }
+        public bool enabled { get; set; }
+        public float speed { get; set; } = 1f;
+        public float time { get; set; }
+        public float length => clip != null ? clip.length : 1f;
+
+        public float normalizedTime
+        {
+            get => length > 0f ? time / length : 0f;
+            set => time = value * length;
+        }
+    }
+
+    public class Animation : Behaviour, IEnumerable
+    {
+        // Per-component state list; a memberwise copy of the component makes its own on first use.
+        private sealed class States
+        {
+            internal Animation owner;
+            internal List<AnimationState> list = new List<AnimationState>();
+        }
+
+        private States states;
+
+        public Animation() { states = new States { owner = this }; }
+
+        public AnimationClip clip { get; set; }
+
+        private List<AnimationState> List
+        {
+            get
+            {
+                if (states.owner != this)
+                {
+                    var fresh = new States { owner = this };
+                    foreach (var s in states.list)
+                        fresh.list.Add(new AnimationState(s.name, s.clip) { speed = s.speed });
+                    states = fresh;
+                }
+                if (clip != null && Find(states.list, clip.name) == null)
+                    states.list.Add(new AnimationState(clip.name, clip));
+                return states.list;
+            }
+        }
+
+        private static AnimationState Find(List<AnimationState> list, string name)
+        {
+            foreach (var s in list) if (s.name == name) return s;
+            return null;
+        }
+
+        // Unknown names get a state with a blank clip, as art assets are absent here.
+        public AnimationState this[string name]
+        {
+            get
+            {
+                var list = List;
+                var s = Find(list, name);
+                if (s == null)
+                {
+                    var blank = new AnimationClip();
+                    blank.name = name;
+                    s = new AnimationState(name, blank);
+                    list.Add(s);
+                }
+                return s;
+            }
+        }
+
+        public bool isPlaying
+        {
+            get
+            {
+                foreach (var s in List) if (s.enabled) return true;
+                return false;
+            }
+        }
+
+        public bool IsPlaying(string name)
+        {
+            var s = Find(List, name);
+            return s != null && s.enabled;
+        }
+
+        public bool Play()
+        {
+            if (clip == null) return false;
+            return Play(clip.name);
+        }
+
+        public bool Play(string animation)
+        {
+            var list = List;
+            var target = Find(list, animation);
+            if (target == null) return false;
+            foreach (var s in list)
+            {
+                if (s == target) continue;
+                s.enabled = false;
+                s.time = 0f;
+            }
+            target.enabled = true;
+            target.time = 0f;
+            return true;
+        }
+
+        public void Stop()
+        {
+            foreach (var s in List)
+            {
+                s.enabled = false;
+                s.time = 0f;
+            }
+        }
+
+        public IEnumerator GetEnumerator() => new List<AnimationState>(List).GetEnumerator();
+
+        internal override void EngineUpdate()
+        {
+            foreach (var s in List)
+            {
+                if (!s.enabled) continue;
+                s.time += Time.deltaTime * s.speed;
+                if (s.time >= s.length || s.time < 0f)
+                {
+                    s.enabled = false;
+                    s.time = 0f;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for Unity's AnimatorStateInfo (UnityEngine): the state an Animator was last asked to play on a layer.
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+        private int fullPath;
+        private int shortName;
+        private float normalized;
+        private float stateLength;
+
+        internal AnimatorStateInfo(int fullPathHash, int shortNameHash, float normalizedTime, float length)
+        {
+            fullPath = fullPathHash;
+            shortName = shortNameHash;
+            normalized = normalizedTime;
+            stateLength = length;
+        }
+
+        public int fullPathHash => fullPath;
+        public int shortNameHash => shortName;
+        public int nameHash => fullPath;
+        // No controller assets exist here, so a state's tag is taken to be its own name.
+        public int tagHash => shortName;
+        public float normalizedTime => normalized;
+        public float length => stateLength;
+
+        public bool IsName(string name)
+        {
+            int h = Animator.StringToHash(name);
+            return h == fullPath || h == shortName;
+        }
+
+        public bool IsTag(string tag) => Animator.StringToHash(tag) == tagHash;
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Unity's SendMessageOptions, HideFlags and SystemLanguage enums (UnityEngine).
+using System;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
+    [Flags]
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+
+    public enum SystemLanguage { English = 10, Italian = 21, Unknown = 42 }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from an empty engine with its own save folder.
+public abstract class EngineTest
+{
+	protected EngineTest()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(data);
+		Environment.SetEnvironmentVariable("GAME_DATA", data);
+		PlayerLoop.Reset();
+	}
+
+	protected static GameObject Make(string name, string tag = null)
+	{
+		GameObject go = new GameObject(name);
+		if (tag != null)
+			go.tag = tag;
+		return go;
+	}
+
+	protected static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+	}
+
+	protected static T Get<T>(object target, string field)
+	{
+		return (T)target.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+	}
+
+	protected static void NoExceptions()
+	{
+		Assert.Empty(PlayerLoop.Log.Where(l => l.StartsWith("Exception")));
+	}
+}
