@@ -38,6 +38,6 @@ public abstract class EngineTest
 
 	protected static void NoExceptions()
 	{
-		Assert.Empty(PlayerLoop.Log.Where(l => l.StartsWith("Exception")));
+		Assert.DoesNotContain(PlayerLoop.Log, l => l.StartsWith("Exception"));
 	}
 }
