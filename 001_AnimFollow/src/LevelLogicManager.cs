@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using KGFUtils;
 
 public class LevelLogicManager : MonoBehaviour
 {
@@ -649,7 +648,7 @@ public class LevelLogicManager : MonoBehaviour
 			actualMissionObjective.SetActive(true);
 			
 			// Hack zones need touch input switched on separately once activated.
-			if(actualMissionObjective.name.Contains("Hack_zone", true))
+			if(actualMissionObjective.name.IndexOf("Hack_zone", System.StringComparison.OrdinalIgnoreCase) >= 0)
 			{
 				actualMissionObjective.SendMessage("ActivateTouchControl");
 			}
@@ -864,7 +863,7 @@ public class LevelLogicManager : MonoBehaviour
 			
 			actualMissionObjective.SetActive(true);
 						
-			if(actualMissionObjective.name.Contains("Hack_zone", true))
+			if(actualMissionObjective.name.IndexOf("Hack_zone", System.StringComparison.OrdinalIgnoreCase) >= 0)
 			{
 				actualMissionObjective.SendMessage("ActivateTouchControl");
 			}
