@@ -47,7 +47,7 @@ public class CloudSavedGamesManager : MonoBehaviour {
 
 	public bool isGooglePlayServicesUserAuthenticated;
 
-	CloudServicesStartFromSplashScreen cloudServicesStartFromSplashScreen;
+	CloudServicesLogInFromMainScreen cloudServicesStartFromSplashScreen;
 
 	int usedTimeSinceStartup;
 	int timeToAddAtPlayTime;
@@ -123,7 +123,7 @@ public class CloudSavedGamesManager : MonoBehaviour {
 		playerInformation = playerinformationGO.GetComponent<PlayerInformation>();
 		// GameObject.Find returns null when no object has this name, and GetComponent then throws.
 		// The splash object must survive into this scene.
-		cloudServicesStartFromSplashScreen = GameObject.Find("SplashScreenRetrievedInformation").GetComponent<CloudServicesStartFromSplashScreen>();
+		cloudServicesStartFromSplashScreen = GameObject.Find("SplashScreenRetrievedInformation").GetComponent<CloudServicesLogInFromMainScreen>();
 
 		CheckForSplashScreenInformation();
 	}

@@ -66,7 +66,8 @@ public class FightSceneMainController : MonoBehaviour {
 	
 	public enum FightKind {
 		Frontal,
-		Stealth
+		Stealth,
+		Cleaninig
 	}
 
 	public GameObject unifiedFightScene;

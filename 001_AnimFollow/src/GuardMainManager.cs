@@ -96,7 +96,7 @@ public class GuardMainManager : MonoBehaviour
 			// Each guard is counted as alerted only once, and only when he is acting and neither
 			// distracted nor suspicious.
 			if(_enemyAI.addedToAllerted == false 
-			   && _enemyAI.actualEnemyAction != DoneEnemyAI.EnemyActions.idle 
+			   && _enemyAI.actualEnemyAction != DoneEnemyAI.EnemyActions.idleStand 
 			   && !_enemyAI.enemySight.enemyDistracted
 			   && !_enemyAI.enemySight.isSuspecting)
 			{

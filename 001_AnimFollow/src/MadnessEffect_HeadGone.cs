@@ -108,7 +108,7 @@ public class MadnessEffect_HeadGone : MonoBehaviour {
 	
 	void EnableBlood()
 	{
-		GameObject _bloodSplashGO = Instantiate(bloodParticle, player.position + (Vector3.up * particleSpawnHeight), Quaternion.FromToRotation(Vector3.up, player.forward)) as GameObject;
+		GameObject _bloodSplashGO = Instantiate(bloodParticle.gameObject, player.position + (Vector3.up * particleSpawnHeight), Quaternion.FromToRotation(Vector3.up, player.forward)) as GameObject;
 		bloodParticle.transform.position = player.position + (Vector3.up * particleSpawnHeight);
 		bloodParticle.transform.rotation = Quaternion.FromToRotation(Vector3.up, player.forward);
 		bloodParticle.emit = true;

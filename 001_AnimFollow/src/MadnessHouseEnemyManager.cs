@@ -14,14 +14,14 @@ public class MadnessHouseEnemyManager : MonoBehaviour
     private AudioSource audioSource;
 
     MadnessHouseTripController madnessHouseTripController;
-    MadnessRoomManager madnessRoomManager;
+    MadnessEffectManager madnessRoomManager;
 
     void Start () 
     {
         _transform = transform;
         // Both managers must sit on one object named "MadnessEffectManager", found once at start.
         madnessHouseTripController = GameObject.Find ("MadnessEffectManager").GetComponent<MadnessHouseTripController> ();
-        madnessRoomManager = GameObject.Find ("MadnessEffectManager").GetComponent<MadnessRoomManager> ();
+        madnessRoomManager = GameObject.Find ("MadnessEffectManager").GetComponent<MadnessEffectManager> ();
         playerTransform = GameObject.FindGameObjectWithTag ("Player").transform;
 
         audioSource = GetComponent<AudioSource> ();

@@ -52,4 +52,21 @@ public class PlaceObjectiveTouchControl : MonoBehaviour {
 		}
 		Destroy(gameObject);
 	}
+
+	/// <summary>
+	/// Open-world objective touched from near enough: it is picked and counts as reached.
+	/// </summary>
+	public void OW_PickObjective()
+	{
+		levelLogicManager.OpenWorldObjectPicked();
+		InteractButtonPressed();
+	}
+
+	/// <summary>
+	/// Touched from too far: the marker turns red.
+	/// </summary>
+	public void OW_PickObjective_TooFar()
+	{
+		_meshRenderer.material.color = redColor;
+	}
 }

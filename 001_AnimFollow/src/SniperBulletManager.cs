@@ -71,6 +71,45 @@ public class SniperBulletManager : MonoBehaviour
 
 
 	/// <summary>
+	/// Replies to _sender with RemainingSniperBullets and the current counts.
+	/// </summary>
+	void GetRemainingBullets(GameObject _sender)
+	{
+		_sender.SendMessage("RemainingSniperBullets", bulletsCounterList);
+	}
+
+	/// <summary>
+	/// Sent when a horde starts: the counts are read again for the new horde.
+	/// </summary>
+	void RequestRemainingBullets()
+	{
+		SetBulletsCount();
+	}
+
+	// The diamonds are already paid by TouchLogic; one bullet is added per purchase.
+	void AddPerforantBullets(GameObject _sender)
+	{
+		AddBullets(1, _sender);
+	}
+
+	void AddExplosiveBullets(GameObject _sender)
+	{
+		AddBullets(2, _sender);
+	}
+
+	void AddPoisonedBullets(GameObject _sender)
+	{
+		AddBullets(3, _sender);
+	}
+
+	void AddBullets(int _bulletKind, GameObject _sender)
+	{
+		bulletsCounterList[_bulletKind] += 1;
+		SaveBulletsCount(bulletsCounterList);
+		GetRemainingBullets(_sender);
+	}
+
+	/// <summary>
 	/// Returns the internal array, so a caller that changes it changes the stored counts.
 	/// </summary>
 	public int[] GetBulletCountForStartScreen()

@@ -143,7 +143,7 @@ public class ThrowEquippedWeaponManager : MonoBehaviour
 		else if(_equippedObjectID == pipeID)//Pipe
 		{
 			GameObject objectToThrow = (GameObject)Instantiate(teddyBearObject, throwPoint.position, Quaternion.identity); 
-			objectToThrow.GetComponent<TeddyBearInstantiator>().SetThrowedWeaponParameters(true, meleeWeaponResistanceSave.meleeWeaponStunTimeFloat[pipeID], pipeRanges[createItemManager.weaponLevels[pipeID]], _point);
+			objectToThrow.GetComponent<ThrowedTeddyBearManager>().SetThrowedWeaponParameters(true, meleeWeaponResistanceSave.meleeWeaponStunTimeFloat[pipeID], pipeRanges[createItemManager.weaponLevels[pipeID]], _point);
 
 			objectToThrow.GetComponent<Rigidbody>().velocity = BallisticVel(_point, swipeRotation.cameraAngle);
 			objectToThrow.GetComponent<Rigidbody>().AddTorque(10,0,0,ForceMode.Impulse);

@@ -260,7 +260,7 @@ public class TitleScreen : MonoBehaviour
 		loadingCubeRendender.enabled = true;
 		
 		// MUOVI LA CAMERA VERSO IL LOADING CUBE E DISTRUGGI LO SPEAKER
-		mainCamera.SendMessage("DestroyCameraCoverPlane");
+		mainCamera.SendMessage("DestroyBlackPlane");
 		mainCamera.transform.position = cameraPositionLoading.transform.position;
 		mainCamera.transform.rotation = cameraPositionLoading.transform.rotation;
 		// ASPETTA 0.5 SECONDI

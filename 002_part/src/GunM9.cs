@@ -86,7 +86,7 @@ public class GunM9 : MonoBehaviour
 
 
 
-		public SwipeRotationForJavascript swipeRotationForJavascript;
+		public SwipeRotation swipeRotationForJavascript;
 
 		public GameObject swipeRotation;
 

@@ -397,4 +397,17 @@ public class ShootModeButton : MonoBehaviour
 		aimModeEnabled						= false;
 		
 	}
+	
+	// Sent by FightWeaponController when the equipped melee weapon has one use left.
+	public void MeleeResistanceIsFinishing()
+	{
+		meleeResistanceIsOne				= true;
+	}
+	
+	// Sent by FightWeaponController when the equipped melee weapon breaks.
+	public void MeleeWeaponBroken()
+	{
+		meleeResistanceIsOne				= false;
+		resetMeleeResistance				= true;
+	}
 }

@@ -587,8 +587,8 @@ public class UO_InventoryDisplay : MonoBehaviour {
 							UO_Inventory.UO_items[i].isSelected = true;
 							UO_Inventory.UO_items[i].isCreable = false;
 						}
-						// Only items below level S can be upgraded further.
-						if(UO_Inventory.UO_items[i].level<UO_ItemLevel.S)
+						// Only items below the top level (Level_6) can be upgraded further.
+						if(UO_Inventory.UO_items[i].level<UO_Level.Level_6)
 							UO_Inventory.UO_items[i].isPotentiable = true;
 						else
 							UO_Inventory.UO_items[i].isPotentiable = false;

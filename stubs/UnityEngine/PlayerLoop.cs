@@ -87,7 +87,7 @@ namespace UnityEngine
             Resources.ResetState();
             Input.ResetState(); GUI.ResetState(); Screen.ResetState(); Physics.ResetState(); Social.ResetState();
             Time.ResetState(); Application.ResetState(); Random.ResetState();
-            RenderSettings.ResetState(); QualitySettings.ResetState(); LightmapSettings.ResetState();
+            RenderSettings.ResetState(); QualitySettings.ResetState(); LightmapSettings.ResetState(); AudioListener.volume = 1f;
             Log.Clear();
         }
 

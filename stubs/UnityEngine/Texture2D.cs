@@ -36,6 +36,22 @@ namespace UnityEngine
             }
         }
 
+        // Nothing is rendered here, so the screen reads back as opaque black.
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++)
+                {
+                    int px = destX + x, py = destY + y;
+                    if (px < 0 || py < 0 || px >= w || py >= h) continue;
+                    int i = (py * w + px) * 4;
+                    pixels[i] = pixels[i + 1] = pixels[i + 2] = 0;
+                    pixels[i + 3] = 255;
+                }
+        }
+
+        public void Apply() { }
+
         public byte[] EncodeToPNG()
         {
             MemoryStream raw = new MemoryStream();

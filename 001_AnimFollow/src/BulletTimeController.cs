@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Slow motion on the GameController. A stun animation asks for it through StunCameraController:
+/// after the animation's delay the stun clip plays and time slows for bulletTimeDuration real
+/// seconds. Guards do not start shooting while it is on.
+/// </summary>
+public class BulletTimeController : MonoBehaviour
+{
+	public float bulletTimeScale = 0.2f;
+	// Real seconds the slow motion lasts
+	public float bulletTimeDuration = 1.0f;
+
+	private bool bulletTimeActive;
+	// Slow motion on the next discovery of the player is allowed again once no guard is alerted
+	private bool bulletTimeForDiscoveryEnabled = true;
+
+	public void ActivateBulletTime_StunMode(float _bulletTimeRetard, AudioClip _clip)
+	{
+		StartCoroutine(StunBulletTime(_bulletTimeRetard, _clip));
+	}
+
+	IEnumerator StunBulletTime(float _bulletTimeRetard, AudioClip _clip)
+	{
+		yield return new WaitForSeconds(_bulletTimeRetard);
+
+		if (_clip)
+			AudioSource.PlayClipAtPoint(_clip, transform.position);
+
+		bulletTimeActive = true;
+		Time.timeScale = bulletTimeScale;
+		// Scaled time runs slower, so the wait is scaled to last bulletTimeDuration real seconds
+		yield return new WaitForSeconds(bulletTimeDuration * bulletTimeScale);
+		Time.timeScale = 1;
+		bulletTimeActive = false;
+	}
+
+	public bool GetBulletTimeState()
+	{
+		return bulletTimeActive;
+	}
+
+	public void ReenableBulletTimeForNextDiscovery()
+	{
+		bulletTimeForDiscoveryEnabled = true;
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Timer of one tool upgrade in CreateItemManager (upgradeItemToolsProperty[],
+/// upgradeWeaponToolsProperty[], one per tool level): started at StartTime, done at FinishTime
+/// (internet time) or when offlineTimer passes RemainingTime without a connection.
+/// </summary>
+[Serializable]
+public class UpgradeToolsPropertyClass
+{
+	public float upgradeWaitTimeSeconds;
+	public bool isInternetTime;
+	public bool boughtWithDiamond;
+	public DateTime StartTime;
+	public DateTime FinishTime;
+	public TimeSpan RemainingTime;
+	public float offlineTimer;
+}
