@@ -34,10 +34,13 @@ public class ApplicationStateManager : MonoBehaviour
 		playerInformation = GameObject.FindGameObjectWithTag("PlayerInformation").GetComponent<PlayerInformation>();
 		
 		// In gameplay scenes the player's touch logic reaches the end-of-level buttons through this
-		// reference.
+		// reference, and the persistent player's health gets this level's GameController (its
+		// revive screen).
 		if (Application.loadedLevelName != "TitleScreen" && Application.loadedLevelName != "MainScreen")
 		{
-			GameObject.FindGameObjectWithTag("Player").GetComponent<TouchLogic>().applicationStateManager_ABS = this;
+			GameObject player = GameObject.FindGameObjectWithTag("Player");
+			player.GetComponent<TouchLogic>().applicationStateManager_ABS = this;
+			player.GetComponent<DonePlayerHealth>().SetStartingPlayerVariables(gameObject);
 		}
 	}
 	

@@ -7,9 +7,11 @@ using UnityEngine;
 /// </summary>
 public class CharacterEquipmentCheck : MonoBehaviour
 {
-	public int fireWeaponIDWeaponEquipped;
-	public int meleeIDWeaponEquipped;
-	public int distractionIDWeaponEquipped;
+	// Not save data: the save keeps the equipped ids in EquipmentInventoryContentSaveState, whose
+	// load re-equips the weapons (and Item.PickUpItem refuses a weapon whose id is listed here).
+	[System.NonSerialized] public int fireWeaponIDWeaponEquipped;
+	[System.NonSerialized] public int meleeIDWeaponEquipped;
+	[System.NonSerialized] public int distractionIDWeaponEquipped;
 	public int knivesNumberInInventory;
 	public int distraction7NumberInInventory;
 	// Uses left of each melee weapon, indexed by weapon id (MeleeWeaponResistanceSave)

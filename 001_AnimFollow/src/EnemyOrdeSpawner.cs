@@ -76,7 +76,13 @@ public class EnemyOrdeSpawner : MonoBehaviour {
 				orde.targetCount += 1;
 			}
 
-			levelLogicManager.UpdateTotalNumberOfEnemiesForSniperLevel(enemiesInThisOrde[i]);
+			// The end-level deactivation list takes guards only (it initialises their DoneEnemyAI);
+			// a plain sniper enemy is only counted.
+			if(enemiesInThisOrde[i].GetComponent<DoneEnemyAI>()){
+				levelLogicManager.UpdateTotalNumberOfEnemiesForSniperLevel(enemiesInThisOrde[i]);
+			}else{
+				levelLogicManager.UpdateTotalNumberOfEnemiesInLevel();
+			}
 		}
 
 		ordeTimer = 0f;

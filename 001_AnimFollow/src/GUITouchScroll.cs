@@ -210,6 +210,8 @@ public class GUITouchScroll : MonoBehaviour
 		slot.FinishTime = slot.StartTime.AddSeconds(slot.BuildWaitingTime);
 		slot.RemainingTime = slot.FinishTime - slot.StartTime;
 		slot.offlineTimer = 0;
+		if (_withDiamonds)
+			FinishNow(slot);
 		slot.ItemID = selectedItem;
 		slot.ItemIcon = item.icon;
 		
@@ -288,7 +290,16 @@ public class GUITouchScroll : MonoBehaviour
 		}
 		playerInformation.totalDiamonds -= price;
 		_slot.boughtWithDiamonds = true;
+		FinishNow(_slot);
 		saveGameController.DeleteOldAndSaveGameNow();
+	}
+	
+	// CreateItemManager stops counting a slot bought with diamonds, so it is left due at once (as
+	// EquipmentManager does for the player upgrade).
+	private void FinishNow (CreateSlotClass _slot)
+	{
+		_slot.RemainingTime = TimeSpan.Zero;
+		_slot.offlineTimer = float.PositiveInfinity;
 	}
 	
 	// Raises the tools of this bar to the next level, which opens more build slots.

@@ -29,6 +29,7 @@ public class GetWWWTimeCS : MonoBehaviour
 
 	private List<GameObject> registeredObjects = new List<GameObject>();
 	private DateTime lastDeviceTime = DateTime.MinValue;
+	private bool checkDone;
 
 	void Awake()
 	{
@@ -58,6 +59,16 @@ public class GetWWWTimeCS : MonoBehaviour
 	public void GetInternetTimeForMobile(GameObject _requester)
 	{
 		internetTimeRequested = true;
+		// Once a check has found no connection, the requester is answered at once (its device-clock
+		// branch), so its timers never count against a reply still on its way; a new check runs
+		// for the others.
+		if (checkDone && !lastRetrievedAcces)
+		{
+			internetTimeRetrieved = false;
+			_requester.SendMessage("SetActualInternetTime", new DateTime());
+			CheckInternetTimeNow();
+			return;
+		}
 		StartCoroutine(RetrieveInternetTime(_requester));
 	}
 
@@ -107,6 +118,7 @@ public class GetWWWTimeCS : MonoBehaviour
 		{
 			lastDeviceTime = deviceTime;
 		}
+		checkDone = true;
 
 		// The others go first: the requester clears internetTimeRetrieved when it answers.
 		for (int i = 0; i < registeredObjects.Count; i++)

@@ -76,7 +76,9 @@ namespace UnityEngine
             float step = Math.Min(speed * Time.deltaTime, dist);
             if (step <= 0f) return;
             Vector3 dir = to / dist;
-            transform.position += dir * step;
+            // The last step lands on the destination itself, so remainingDistance reads 0 on arrival.
+            if (step >= dist - 1e-4f) transform.position = new Vector3(m_Destination.x, transform.position.y, m_Destination.z);
+            else transform.position += dir * step;
             if (updateRotation) transform.rotation = Quaternion.LookRotation(dir);
         }
 

@@ -18,10 +18,11 @@ namespace UnityEngine
         public string text => string.Empty;
         public byte[] bytes => new byte[0];
 
-        // A coroutine yielding on it resumes straight away: the request is already over.
+        // The request is already over; as in Unity, a coroutine yielding on it resumes on the next frame.
+        bool waited;
         object IEnumerator.Current => null;
-        bool IEnumerator.MoveNext() => false;
-        void IEnumerator.Reset() { }
+        bool IEnumerator.MoveNext() { if (waited) return false; waited = true; return true; }
+        void IEnumerator.Reset() { waited = false; }
 
         public void Dispose() { }
     }

@@ -1,0 +1,270 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class MadnessOpenWorldTests : EngineTest
+{
+	// The level objects the player, GameController and HUD scripts look up (names, tags, inspector fields).
+	sealed class Level
+	{
+		public GameObject player, gameController, endLevelPoint, objective;
+		public LevelLogicManager logic;
+		public DonePlayerHealth health;
+		public SwipeRotation swipe;
+		public Camera camera;
+	}
+
+	static Level BuildLevel(bool openWorld)
+	{
+		Level l = new Level();
+		GameObject info = Make("PlayerInformation", "PlayerInformation");
+		info.AddComponent<PlayerInformation>();
+		Make("UsefullScripts", "UsefullScripts").AddComponent<GlobalAspectRatioGuiManager_C>();
+		Make("LevelEndedScene").AddComponent<EndLevelScreenManager>().enabled = false;
+		Make("LevelEndedCamera").AddComponent<Camera>();
+		Make("CinematicCamera").AddComponent<Camera>();
+		Make("BackGround").AddComponent<MeshRenderer>();
+		Make("PlayerSphereCollider");
+		Make("LevelEndedButton").AddComponent<Animation>();
+		Make("ButtonLocomotionMode");
+		Make("CoverFinder", "HELPER_CoverFinder");
+		Make("Player_Controller");
+		l.camera = Make("PlayerCamera", "MainCamera").AddComponent<Camera>();
+		Make("PlayerCameraOffset").AddComponent<HealthBloodOnSceen>();
+		foreach (string bar in new[] { "BarEnergy", "BarMentalHealth", "BarStrength" })
+			Make(bar).AddComponent<EnergyBar>();
+		Make("Cappello").AddComponent<MeshRenderer>();
+		SkinnedMeshRenderer mesh = Make("PlayerMesh", "PlayerMesh_Hidden").AddComponent<SkinnedMeshRenderer>();
+		Material[] slots = new Material[12];
+		for (int i = 0; i < slots.Length; i++)
+			slots[i] = new Material(Shader.Find("Mobile/Diffuse"));
+		mesh.sharedMaterials = slots;
+		Make("GO_Weapons").AddComponent<WeaponGameObjectReference>();
+		Make("MenuEquipmentPage", "MenuEquipmentPage").AddComponent<CharacterEquipmentCheck>();
+		GameObject buttons = Make("SelectWeaponButtonManager");
+		buttons.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		ButtonSelectionManager selection = buttons.AddComponent<ButtonSelectionManager>();
+		selection.textureList = new Texture2D[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+		selection.textCounter = Make("AmmoCounter").AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		selection.buttonWeaponShoot = Make("ButtonShoot");
+		selection.buttonWeaponReload = Make("ButtonReload");
+		selection.buttonWeaponCrossHair = Make("CrossHair");
+		Set(selection, "storedFireWeaponId", 1); // the pistol, as the level start equips it
+		Make("Radar").AddComponent<dfRadarMain>();
+		l.endLevelPoint = Make("EndLevelPoint");
+
+		l.player = Make("Player", "Player");
+		l.player.AddComponent<CapsuleCollider>().center = new Vector3(0, 1, 0);
+		l.player.AddComponent<Rigidbody>().isKinematic = true;
+		l.player.AddComponent<Animator>();
+		// What the main screen left in the mission data for the open-world reward roll.
+		ActualMissionData mission = l.player.AddComponent<ActualMissionData>();
+		mission.openWorldPossibleItemsList = new List<int> { 3 };
+		mission.openWorldPossibleItemsTextureList = new List<Texture> { new Texture2D(1, 1) };
+		mission.openWorldPossibleItemsNameList = new List<string> { "Medkit" };
+		l.player.AddComponent<TakeControlOfGuardManager>();
+		l.player.AddComponent<PlayerDressChangementManager>();
+		GameObject cameraOffset = Make("CameraOffset");
+		cameraOffset.transform.parent = l.player.transform;
+		l.swipe = l.player.AddComponent<SwipeRotation>();
+		l.swipe.cameraOffsetTransform = cameraOffset.transform;
+		// Movement and the HUD-driven animation controller are other jobs: present, not running.
+		l.swipe.enabled = false;
+		l.player.AddComponent<AnimationControllerAndSync>().enabled = false;
+		TouchLogic touch = l.player.AddComponent<TouchLogic>();
+		touch.playerCamera = l.camera;
+		touch.TouchControlLayerMask = -1;
+		touch.TouchActionLayerMask = -1;
+		l.swipe.touchLogic = touch;
+		l.health = l.player.AddComponent<DonePlayerHealth>();
+		l.health.strengthController = l.player.AddComponent<StrengthController>();
+		l.health.boosterSaveState = info.AddComponent<BoosterSaveState>();
+
+		l.gameController = Make("GameController", "GameController");
+		l.gameController.AddComponent<ClimaticManager>();
+		l.gameController.AddComponent<PlayerVisibilityManager>();
+		l.gameController.AddComponent<DialogueSystem>();
+		l.gameController.AddComponent<SpokenAudioController>().spokeAudioSource = Make("SpokenAudio").AddComponent<AudioSource>();
+		l.gameController.AddComponent<ActiveEnemyManager>();
+		l.gameController.AddComponent<GuardMainManager>();
+		// The end-level and revive screens are other jobs: present for the calls they receive.
+		l.gameController.AddComponent<EndLevelController>().enabled = false;
+		l.gameController.AddComponent<BackToLifeScreenManager>().enabled = false;
+		l.logic = l.gameController.AddComponent<LevelLogicManager>();
+		l.logic.openWorldLevel = openWorld;
+		l.objective = Make("Objective_1");
+		l.logic.levelObjectiveList = new LevelObjective[] {
+			new LevelObjective { levelObjective = l.objective, ENG_levelObjectiveText = "Find the case" },
+			new LevelObjective { levelObjective = Make("Objective_Exit"), ENG_levelObjectiveText = "Reach the exit" } };
+		return l;
+	}
+
+	// A room as its prefab is made: root, floor, connection point(s) "GeneratorCube" and "SpawnPoints".
+	static GameObject Room(string path, params Vector3[] connections)
+	{
+		GameObject room = Resources.Load(path) as GameObject;
+		GameObject floor = new GameObject("Floor");
+		floor.transform.parent = room.transform;
+		floor.AddComponent<BoxCollider>().size = new Vector3(10, 0.2f, 10);
+		foreach (Vector3 at in connections)
+		{
+			GameObject point = new GameObject("GeneratorCube");
+			point.transform.parent = room.transform;
+			point.transform.localPosition = at;
+			point.AddComponent<MadnessGeneratorProperty>();
+		}
+		GameObject spawns = new GameObject("SpawnPoints");
+		spawns.transform.parent = room.transform;
+		new GameObject("MadnessEnemySpawnPoint").transform.parent = spawns.transform;
+		return room;
+	}
+
+	[Fact]
+	public void MadnessHouseChainsRoomsOnTheirConnectionPointsAndShowsOnlyThePlayersNeighbours()
+	{
+		BuildLevel(false);
+		const string rooms = "MadnessHouseResources/MadnessRooms/";
+		Room(rooms + "MadnessStartingPoint", new Vector3(0, 0, 10));
+		Room(rooms + "MiddleRoom_0", new Vector3(0, 0, 10));
+		Room(rooms + "MiddleRoom_1", new Vector3(0, 0, 10));
+		Room(rooms + "MiddleRoom_2", new Vector3(0, 0, 10));
+		Room(rooms + "EndingRoom_0", new Vector3(0, 0, 10));
+		GameObject manager = Make("MadnessEffectManager");
+		GenerateMadnessHouse house = manager.AddComponent<GenerateMadnessHouse>();
+		house.generateMadnessHouse = true;
+		house.spaceStartingPoint = new Vector3(100, 0, 0);
+		house.minRoomCount = 5;
+		house.maxRoomCount = 6;
+		house.middleRoomsNumber = 3;
+		house.endingRoomsNumber = 1;
+		house.hidePlaceNumber = 1;
+		PlayerLoop.RunFrame();
+
+		Assert.Equal(5, house.generatedRoomList.Count);
+		for (int i = 0; i < 5; i++)
+		{
+			Assert.Equal(i.ToString(), house.generatedRoomList[i].thisRoomFather.name);
+			Assert.Equal(new Vector3(100, 0, 10 * i), house.generatedRoomList[i].thisRoomFather.transform.position);
+		}
+		Assert.Equal(3, house.middleRoomIdList.Count);
+		for (int i = 1; i < 3; i++)
+			Assert.NotEqual(house.middleRoomIdList[i - 1], house.middleRoomIdList[i]);
+		for (int i = 0; i < 4; i++)
+			Assert.True(house.generatedRoomList[i].thisRoomGenerators[0].GetComponent<MadnessGeneratorProperty>().hasGeneratedRoom);
+		Assert.False(house.generatedRoomList[4].thisRoomGenerators[0].GetComponent<MadnessGeneratorProperty>().hasGeneratedRoom);
+		Assert.Equal(new[] { true, true, false, false, false }, Active(house));
+		Assert.Equal(2, house.enemySpawnPointList.Count);
+
+		// The player's room tracker (on the player) follows him from room to room.
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		CheckRoomsCollision tracker = player.AddComponent<CheckRoomsCollision>();
+		player.transform.position = new Vector3(100, 0, 10);
+		PlayerLoop.RunFrame();
+		tracker.EnableCheckOfRooms();
+		PlayerLoop.RunSeconds(0.3f);
+		Assert.Equal(new[] { true, true, true, false, false }, Active(house));
+		player.transform.position = new Vector3(100, 0, 20);
+		PlayerLoop.RunSeconds(0.3f);
+		Assert.Equal(2, tracker.actualRoom);
+		Assert.Equal(new[] { false, true, true, true, false }, Active(house));
+		Assert.Equal(3, house.enemySpawnPointList.Count);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void MadnessPatientScaresThePlayerLowersMentalHealthAndTheEffectEndsBackInReality()
+	{
+		Level level = BuildLevel(false);
+		Make("CameBackToRealityPlane").AddComponent<MeshRenderer>();
+		GameObject manager = Make("MadnessEffectManager");
+		manager.AddComponent<PlayerVisibilityManager>();
+		BackToRealityEffect reality = manager.AddComponent<BackToRealityEffect>();
+		reality.durationWaitTime = 0.5f;
+		reality.lineThicknessReduction = 0.5f;
+		manager.AddComponent<MadnessEffect_HeadGone>();
+		manager.AddComponent<FogController>();
+		HandsFromGroundEffect hands = manager.AddComponent<HandsFromGroundEffect>();
+		hands.handsFromGroundEffect = Resources.Load("MadnessHouseResources/HandsFromGround") as GameObject;
+		hands.effectDuration = 1f;
+		manager.AddComponent<BloodRainEffect>();
+		manager.AddComponent<DistortedImageEffectManager>();
+		MadnessEffectManager effects = manager.AddComponent<MadnessEffectManager>();
+		manager.AddComponent<MadnessHouseTripController>();
+		GameObject patient = Make("MadnessPatient");
+		patient.transform.position = new Vector3(10, 0, 0);
+		patient.AddComponent<BoxCollider>().isTrigger = true;
+		patient.AddComponent<AudioSource>();
+		patient.AddComponent<MadnessHouseEnemyManager>().audioClip = new AudioClip();
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(100f, level.health.mentalHealth);
+
+		Random.InitState(SeedForHands);
+		level.player.transform.position = new Vector3(10, 0, 0);
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(95f, level.health.mentalHealth);
+		Assert.False(patient);
+		PlayerVisibilityManager visibility = manager.GetComponent<PlayerVisibilityManager>();
+		Assert.True(hands.enableEffect);
+		Assert.False(visibility.playerIsVisible);
+		Assert.True(effects.danielRagdoll);
+		Assert.True(level.swipe.disableJoystickMovement);
+
+		PlayerLoop.RunSeconds(6);
+		Assert.False(hands.enableEffect);
+		Assert.True(visibility.playerIsVisible);
+		Assert.False(effects.danielRagdoll);
+		Assert.False(level.swipe.disableJoystickMovement);
+		Assert.Equal(95f, level.health.mentalHealth);
+		NoExceptions();
+	}
+
+	// ShowScaryFace draws its effect with Random.Range(0, 5); this seed draws 1, the hands from the ground.
+	const int SeedForHands = 2;
+
+	[Fact]
+	public void OpenWorldObjectiveIsPickedWhenTouchedNearAndTurnsRedWhenTooFar()
+	{
+		Level level = BuildLevel(true);
+		// The touch player prefab: its camera and the touch-controlled body with the open-world inventory.
+		GameObject touchPlayer = Resources.Load("OW_TouchLevel/OW_TouchPlayer") as GameObject;
+		GameObject body = new GameObject("Daniel_Rigged_TouchControlled");
+		body.transform.parent = touchPlayer.transform;
+		body.AddComponent<OW_InventorySystem>();
+		GameObject eye = new GameObject("TouchCamera");
+		eye.transform.parent = touchPlayer.transform;
+		eye.transform.localPosition = new Vector3(0, 1, 0);
+		eye.AddComponent<Camera>();
+		GameObject marker = Make("OpenWolrdObjectToPick_TouchControl");
+		marker.transform.parent = level.objective.transform;
+		marker.transform.position = new Vector3(0, 1, 8);
+		marker.AddComponent<MeshRenderer>();
+		marker.AddComponent<BoxCollider>();
+		marker.AddComponent<PlaceObjectiveTouchControl>();
+		PlayerLoop.RunSeconds(0.5f);
+		Camera touchCamera = GameObject.Find("TouchCamera").GetComponent<Camera>();
+		Vector3 onScreen = touchCamera.WorldToScreenPoint(marker.transform.position);
+
+		HostInput.Tap(onScreen.x, Screen.height - onScreen.y);
+		PlayerLoop.RunFrames(3);
+		Assert.Equal(new Color(0.57f, 0f, 0f, 1f), marker.GetComponent<MeshRenderer>().material.color);
+		Assert.False(level.logic.openWorldObjectIsPicked);
+
+		GameObject.Find("Daniel_Rigged_TouchControlled").transform.position = new Vector3(0, 0, 4);
+		PlayerLoop.RunFrames(2);
+		onScreen = touchCamera.WorldToScreenPoint(marker.transform.position);
+		HostInput.Tap(onScreen.x, Screen.height - onScreen.y);
+		PlayerLoop.RunFrames(3);
+		Assert.True(level.logic.openWorldObjectIsPicked);
+		Assert.False(marker);
+		Assert.True(level.endLevelPoint.activeSelf);
+		NoExceptions();
+	}
+
+	static bool[] Active(GenerateMadnessHouse house)
+	{
+		List<bool> active = new List<bool>();
+		foreach (GeneratedRoomClass room in house.generatedRoomList)
+			active.Add(room.thisRoomFather.activeSelf);
+		return active.ToArray();
+	}
+}

@@ -1,0 +1,166 @@
+using System;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
+using Reign;
+using UnityEngine;
+using Xunit;
+
+// The start (issue 4): the title scene as the Host builds it, its start button, the local save and the cloud sign-in.
+public class StartTests : EngineTest
+{
+	public StartTests()
+	{
+		MessageBoxManager.Reset();
+		PlayGamesPlatform.Reset();
+	}
+
+	// A program start: a fresh engine (the save folder stays) that loads the title scene.
+	static void StartProgram(Action before = null)
+	{
+		PlayerLoop.Reset();
+		if (before != null)
+			before();
+		Application.RegisterScene("TitleScreen", TitleScene.Build);
+		Application.LoadLevel("TitleScreen");
+		PlayerLoop.RunFrame();
+	}
+
+	static void PressStart()
+	{
+		HostInput.Tap(480, 500);
+		PlayerLoop.RunSeconds(1);
+	}
+
+	static GameObject InfoObject { get { return GameObject.FindGameObjectWithTag("PlayerInformation"); } }
+	static PlayerInformation Info { get { return InfoObject.GetComponent<PlayerInformation>(); } }
+	static TitleScreen Title { get { return GameObject.Find("StartButton").GetComponent<TitleScreen>(); } }
+
+	// Plays from the title screen into the main screen, where the game is saved.
+	static void SaveInMainScreen(int skulls, Action change = null)
+	{
+		StartProgram();
+		Info.totalSkulls = skulls;
+		if (change != null)
+			change();
+		PressStart();
+		Assert.Equal("MainScreen", Application.loadedLevelName);
+		Assert.Single(LevelSerializer.SavedGames[LevelSerializer.PlayerName]);
+	}
+
+	[Theory]
+	[InlineData(0, "FirstLevel_Tutorial_Final")]
+	[InlineData(1, "MainScreen")]
+	public void TheStartButtonOpensTheTutorialOnTheFirstGameElseTheMainScreen(int skulls, string scene)
+	{
+		StartProgram();
+		Info.totalSkulls = skulls;
+		Info.optionSwipeSensibility = 2.5f;
+		PressStart();
+
+		Assert.Equal(scene, Application.loadedLevelName);
+		Assert.Equal(2.5f, GameObject.FindGameObjectWithTag("Player").GetComponent<SwipeRotation>().rotateSpeed);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ASaveWrittenInTheMainScreenIsReadBackAtTheNextStart()
+	{
+		SaveInMainScreen(2, () =>
+		{
+			Info.totalMoney = 150;
+			InfoObject.GetComponent<ItemInventoryContentSaveState>().ItemNumbers[4] = 3;
+			EquipmentInventoryContentSaveState weapons = GameObject.FindGameObjectWithTag("EquipInventoryContentForSave").GetComponent<EquipmentInventoryContentSaveState>();
+			weapons.InventoryContentID = new[] { 3, 2 };
+			weapons.equippedFireWeaponID = 2;
+		});
+
+		StartProgram();
+		Assert.Equal(2, Info.totalSkulls);
+		Assert.Equal(150, Info.totalMoney);
+		PressStart();
+
+		Assert.Equal("MainScreen", Application.loadedLevelName);
+		GameObject page = GameObject.FindGameObjectWithTag("MenuEquipmentPage");
+		Assert.Equal(new[] { "PFB_Weapon_Brick" }, Array.ConvertAll(page.GetComponent<Inventory>().Contents, t => t.name));
+		Assert.Equal("PFB_Weapon_ShotGun", page.GetComponent<Character>().ArmorSlot[0].name);
+		Assert.Equal(3, GameObject.FindGameObjectWithTag("MenuInventory").GetComponent<UO_Inventory>().UO_items[4].numberOfItem);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ANewReleaseStampsAnOldSaveOnce()
+	{
+		SaveInMainScreen(1);
+		Assert.Equal(0, Info.gameReleaseVersion);
+
+		// The main screen of the new release holds the updater
+		Action updater = () => Application.RegisterScene("MainScreen", () => new GameObject("ReleaseUpdater").AddComponent<ReleaseUpdaterController>());
+		StartProgram(updater);
+		PressStart();
+		Assert.Equal(105.0401F * 10000, Info.gameReleaseVersion);
+		Assert.Equal(3, Info.showAdDuringLoadingLimit);
+
+		Info.showAdDuringLoadingLimit = 1;
+		GameObject.Find("Save Game Manager").GetComponent<SaveLoadManager>().noSaveGame = true;
+		PlayerLoop.RunFrame();
+		StartProgram(updater);
+		PressStart();
+		Assert.Equal(1, Info.showAdDuringLoadingLimit);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void NotSignedInTheTitleLoadsTheLocalSaveAndCompletesTheLoginCycle()
+	{
+		SaveInMainScreen(1, () => Info.totalTimePlayed = TimeSpan.FromMinutes(90));
+		StartProgram();
+
+		Assert.Equal(TimeSpan.FromMinutes(90), Info.totalTimePlayed);
+		Assert.Equal(TimeSpan.FromMinutes(90), GameObject.FindGameObjectWithTag("UsefullScripts").GetComponent<CloudSavedGamesManager>().GetStoredLocalTotalPlayTime());
+		Assert.True(Title.logInCycleCompelted);
+		Assert.False(Title.googlePlayServicesWaitScreen.activeSelf);
+		Assert.Empty(MessageBoxManager.Pending);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void SignedInTheSplashPicksTheLongestCloudSaveAndTheTitleLoadsIt()
+	{
+		// Cloud slots written on other devices: the saved profile tree with the play time
+		StartProgram();
+		byte[][] data = new byte[3][];
+		for (int i = 0; i < 3; i++)
+		{
+			Info.totalSkulls = i + 1;
+			data[i] = LevelSerializer.SaveObjectTree(InfoObject);
+		}
+		((StandInLocalUser)Social.localUser).authenticated = true;
+		ISavedGameClient cloud = PlayGamesPlatform.Instance.SavedGame;
+		int[] hours = { 1, 3, 2 };
+		for (int i = 0; i < 3; i++)
+			cloud.OpenWithAutomaticConflictResolution("Slot" + i, DataSource.ReadNetworkOnly, ConflictResolutionStrategy.UseLongestPlaytime, (status, slot) =>
+				cloud.CommitUpdate(slot, new SavedGameMetadataUpdate.Builder().WithUpdatedPlayedTime(TimeSpan.FromHours(hours[i])).WithUpdatedDescription("Saved").Build(), data[i], (s, m) => { }));
+
+		// The splash scene signs in (the test's own sign-in), then opens the title screen
+		PlayerLoop.Reset();
+		((StandInLocalUser)Social.localUser).authenticated = true;
+		GameObject splash = new GameObject("SplashScreenRetrievedInformation");
+		CloudServicesLogInFromMainScreen login = splash.AddComponent<CloudServicesLogInFromMainScreen>();
+		login.splashScreenLoading = splash.AddComponent<SplashScreenLoading>();
+		login.splashScreenLoading.cloudServicesLogIn = login;
+		Application.RegisterScene("TitleScreen", TitleScene.Build);
+		PlayerLoop.RunFrames(3);
+		Assert.Equal("TitleScreen", Application.loadedLevelName);
+		Assert.Equal("Slot1", GameObject.Find("SplashScreenRetrievedInformation").GetComponent<CloudServicesLogInFromMainScreen>().splashScreen_saveBundleMetadata.Filename);
+		Assert.False(Title.logInCycleCompelted);
+
+		Assert.True(MessageBoxManager.Answer(MessageBoxResult.Yes));
+		PlayerLoop.RunFrame();
+		Assert.Equal(2, Info.totalSkulls);
+		Assert.Equal(TimeSpan.FromHours(3), Info.totalTimePlayed);
+		Assert.True(Title.logInCycleCompelted);
+		Assert.Single(LevelSerializer.SavedGames[LevelSerializer.PlayerName]);
+		NoExceptions();
+	}
+}
