@@ -393,6 +393,14 @@ public class CloudSavedGamesManager : MonoBehaviour {
 
 	public void DeserializeGameObjectTreeFromByteArray(TimeSpan _cloudTotalTimePlayed)
 	{
+		if(saveGameSerializedByteArray.Length > 0)
+		{
+			LevelSerializer.LoadObjectTree(saveGameSerializedByteArray,null);
+
+			MessageBoxManager.Show(cloudMessage_CloudLoadCompleted_Title, cloudMessage_CloudLoadCompleted_Body);
+
+			SyncLocalSaveAndTimeGameToCLoud(_cloudTotalTimePlayed);
+		}
 	}
 
 	public void AutomaticLoadFromSplash_DeserializeGameObjectTreeFromByteArray(TimeSpan _cloudTotalTimePlayed)

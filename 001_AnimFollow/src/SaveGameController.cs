@@ -32,20 +32,24 @@ public class SaveGameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Saves locally, then to the cloud slot when the player is signed in. The cloud manager
-	/// calls SetSavingActionWorking(false) when its commit is done.
+	/// Saves locally, then to the cloud slot when the player is signed in. The cloud commit adds
+	/// the time played since the last save to the slot's total and saves locally again, so the
+	/// local save before it must not take that time. The cloud manager calls
+	/// SetSavingActionWorking(false) when its commit is done.
 	/// </summary>
 	public void SaveGameNowLocalAndCloud()
 	{
 		if (savingActionWorking)
 			return;
 
-		DeleteOldAndSaveGameNow();
 		if (cloudSavedGamesManager.isGooglePlayServicesUserAuthenticated)
 		{
+			LOCAL_SaveGameFromCloud();
 			SetSavingActionWorking(true);
 			cloudSavedGamesManager.SaveActualGameToCloud();
 		}
+		else
+			DeleteOldAndSaveGameNow();
 	}
 
 	/// <summary>

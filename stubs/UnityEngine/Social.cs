@@ -20,7 +20,25 @@ namespace UnityEngine
         public string userName { get; set; } = string.Empty;
         public string id { get; set; } = string.Empty;
 
-        // No sign-in service exists: the callback gets the current state straight away.
-        public void Authenticate(Action<bool> callback) => callback?.Invoke(authenticated);
+        // When set, a sign-in waits (as the account chooser does) until the test calls CompleteSignIn.
+        public bool signInWaits { get; set; }
+
+        Action<bool> waitingSignIn;
+
+        // No sign-in service exists: the callback gets the current state straight away, unless signInWaits.
+        public void Authenticate(Action<bool> callback)
+        {
+            if (signInWaits) { waitingSignIn = callback; return; }
+            callback?.Invoke(authenticated);
+        }
+
+        // Ends the waiting sign-in with the test's answer.
+        public void CompleteSignIn(bool success)
+        {
+            authenticated = success;
+            Action<bool> callback = waitingSignIn;
+            waitingSignIn = null;
+            callback?.Invoke(success);
+        }
     }
 }
