@@ -73,12 +73,27 @@ namespace UnityEngine
                 foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
                     if (need != null && GetComponent(need) == null) AddComponent(need);
             Component c = (Component)Activator.CreateInstance(componentType, true);
+            if (c is MonoBehaviour) FillSerializedCollections(c);
             c.gameObject = this;
             components.Add(c);
             PlayerLoop.RegisterComponent(c);
             c.OnEngineAwake();
             if (activeInHierarchy) PlayerLoop.ActivateComponent(c);
             return c;
+        }
+
+        // The serializer never leaves a script's serialized arrays and lists null.
+        static void FillSerializedCollections(Component c)
+        {
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsNotSerialized || f.IsInitOnly || f.GetValue(c) != null) continue;
+                    if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+                    Type ft = f.FieldType;
+                    if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                }
         }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }

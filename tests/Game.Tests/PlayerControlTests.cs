@@ -1,0 +1,255 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The tutorial level's player, its camera, touch buttons, weapons and equipment page, and the GameController.
+public class PlayerControlTests : EngineTest
+{
+	GameObject player, playerInfo, cam, equipment, gameController, weaponButtons;
+	SwipeRotation swipe;
+	Rigidbody body;
+	Animator anim;
+	LocomotionModeButton locomotion;
+	GunM9 gun;
+	Item gunItem, ammo;
+
+	static GameObject Add(string name, string tag = null, GameObject parent = null)
+	{
+		GameObject go = Make(name, tag);
+		if (parent != null)
+			go.transform.parent = parent.transform;
+		return go;
+	}
+
+	static T Button<T>(string name, Rect inset) where T : Component
+	{
+		GameObject go = Add(name);
+		go.transform.localScale = Vector3.zero;
+		go.AddComponent<GUITexture>().pixelInset = inset;
+		return go.AddComponent<T>();
+	}
+
+	void BuildLevel()
+	{
+		Application.RegisterScene("FirstLevel_Tutorial_Final", BuildScene);
+		Application.LoadLevel("FirstLevel_Tutorial_Final");
+		PlayerLoop.RunFrames(2);
+	}
+
+	void BuildScene()
+	{
+		playerInfo = Make("PlayerInformation", "PlayerInformation");
+		playerInfo.AddComponent<PlayerInformation>();
+		playerInfo.AddComponent<MeleeWeaponResistanceSave>();
+		playerInfo.AddComponent<ChipLevelSaveState>().chipInformation = new[] { new ChipInformation(), new ChipInformation(), new ChipInformation() };
+		Make("UsefullScripts", "UsefullScripts").AddComponent<GlobalAspectRatioGuiManager_C>();
+		equipment = Add("EquipmentPage", "MenuEquipmentPage");
+		equipment.AddComponent<Inventory>();
+		equipment.AddComponent<InventoryDisplay>();
+		equipment.AddComponent<Character>();
+		equipment.AddComponent<CharacterEquipmentCheck>();
+		Add("EquipInventory", "EquipInventoryContentForSave").AddComponent<EquipmentInventoryContentSaveState>().InventoryContentID = new int[0];
+		foreach (string prefab in new[] { "Knife", "Brick", "DonaldDistraction", "FireAxe", "Pipe", "Plank", "ShotGun", "ShotgunAmmo" })
+			Add("PFB_Weapon_" + prefab, null, equipment).AddComponent<Item>();
+		foreach (string bar in new[] { "BarEnergy", "BarMentalHealth", "BarStrength" })
+			Add(bar).AddComponent<EnergyBar>();
+		Add("PlayerCameraOffset").AddComponent<HealthBloodOnSceen>();
+
+		cam = Make("PlayerCamera", "MainCamera");
+		cam.AddComponent<Camera>();
+		ZoomCamera zoom = cam.AddComponent<ZoomCamera>();
+		CrosshairGUI crosshair = Add("Crosshair").AddComponent<CrosshairGUI>();
+
+		ShootModeButton shootMode = Button<ShootModeButton>("ButtonShootModeEnable", new Rect(100, 100, 64, 64));
+		shootMode.textureVector = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+		shootMode.crosshairGUI = crosshair;
+		shootMode.fireButton = Button<FireButton>("ButtonFire", new Rect(100, 180, 64, 64));
+		Button<ReloadButton>("ButtonReload", new Rect(200, 180, 64, 64)).fireButton = shootMode.fireButton;
+		locomotion = Button<LocomotionModeButton>("ButtonLocomotionMode", new Rect(100, 20, 64, 64));
+		locomotion.textureVector = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
+		locomotion.zoomCamera = zoom;
+		Button<ReleaseActionsManager>("ButtonReleaseAction", new Rect(200, 20, 64, 64));
+		Add("GO_Weapons").AddComponent<WeaponGameObjectReference>();
+		gun = Add("GO_GunM9").AddComponent<GunM9>();
+		gun.inventoryDisplay = equipment.GetComponent<InventoryDisplay>();
+		gun.crosshairGUI = crosshair;
+		Shotgun shotgun = Add("GO_Shotgun").AddComponent<Shotgun>();
+		shotgun.inventoryDisplay = gun.inventoryDisplay;
+		shotgun.crosshairGUI = crosshair;
+		weaponButtons = Add("SelectWeaponButtonManager");
+		weaponButtons.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		ButtonSelectionManager selection = weaponButtons.AddComponent<ButtonSelectionManager>();
+		selection.textureList = Enumerable.Range(0, 12).Select(i => new Texture2D(1, 1)).ToArray();
+		selection.textCounter = Add("WeaponCounter", null, weaponButtons).AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		selection.buttonWeaponShoot = shootMode.fireButton.gameObject;
+		selection.buttonWeaponReload = GameObject.Find("ButtonReload");
+		selection.buttonWeaponCrossHair = crosshair.gameObject;
+		selection.shootModeButton = shootMode.gameObject;
+		selection.buttonWeaponDistractionThrow = Add("ButtonThrow");
+		selection.buttonSelection = new[] { "WeaponSlot1", "WeaponSlot2" }.Select(n => Add(n, null, weaponButtons)).Select(go => { go.AddComponent<EnergyBarToolkit.EnergyBarRenderer>(); return go.AddComponent<ButtonSelection>(); }).ToArray();
+		selection.buttonSelectionEndPositions = new Vector2[2];
+		locomotion.weaponButtonManager = shootMode.weaponButtonManager = weaponButtons;
+		Add("Player_Controller");
+
+		player = Make("Player", "Player");
+		player.AddComponent<CapsuleCollider>();
+		body = player.AddComponent<Rigidbody>();
+		anim = player.AddComponent<Animator>();
+		anim.SetInteger("LocomotionModeSelector", 2);
+		player.AddComponent<ActualMissionData>();
+		player.AddComponent<TakeControlOfGuardManager>();
+		swipe = player.AddComponent<SwipeRotation>();
+		swipe.cameraOffsetTransform = Add("PlayerCameraPivot", null, player).transform;
+		swipe.cameraTransform = swipe.playerCamera = swipe.playerCameraCovered = cam.transform;
+		swipe.radarTargetTransform = Add("RadarTarget").transform;
+		swipe.weaponGameObjectReference = GameObject.Find("GO_Weapons").GetComponent<WeaponGameObjectReference>();
+		swipe.rotateSpeed = 1;
+		swipe.smoothing = swipe.defaultSmoothing = 1;
+		TouchLogic touch = player.AddComponent<TouchLogic>();
+		touch.playerCamera = cam.GetComponent<Camera>();
+		swipe.touchLogic = touch;
+		player.AddComponent<AnimationControllerAndSync>();
+		player.AddComponent<FreeMovementMotor>();
+		player.AddComponent<PlayerMoveController>();
+		locomotion.strengthController = player.AddComponent<StrengthController>();
+		gun.anim = anim;
+		gun.GO_Weapons = GameObject.Find("GO_Weapons");
+		gun.shootEffect_GO = Add("ShootEffect", null, gun.gameObject);
+		gun.layerMaskInspector = ~0;
+
+		gunItem = Add("PFB_Weapon_Gun9mm", null, equipment).AddComponent<Item>();
+		gunItem.ID_Weapon = 1;
+		equipment.GetComponent<Character>().ArmorSlot[0] = gunItem;
+		ammo = Add("PFB_Weapon_GunAmmo", null, equipment).AddComponent<Item>();
+		ammo.ID_Weapon = 8;
+		ammo.stackable = true;
+		ammo.stack = 2;
+		equipment.GetComponent<Inventory>().Contents = new[] { ammo.transform };
+		equipment.GetComponent<InventoryDisplay>().UpdatedList = new[] { ammo.transform };
+
+		gameController = Make("GameController", "GameController");
+		gameController.AddComponent<LevelLogicManager_JS>();
+		// The guards' shared sighting state; its alarm, music and sphere control (J29) are not run here.
+		gameController.AddComponent<DoneLastPlayerSighting>().enabled = false;
+		BloodManager blood = gameController.AddComponent<BloodManager>();
+		blood.bloodParticle = Add("BloodParticle");
+		blood.bloodParticle.AddComponent<ParticleEmitter>();
+		blood.bloodDrop_GO = Add("BloodDrop");
+		// Only its Awake (which hands itself to the player's scripts) is wanted here: its Start and
+		// Update run the level's objectives and end (J23), which these tests do not build.
+		gameController.AddComponent<LevelLogicManager>().enabled = false;
+		// ShaderManager.Start hands the player's sphere to the gun, which then loads its first clip.
+		gun.SetPlayerSphereCollider(Add("PlayerSphereCollider", null, player));
+	}
+
+	[Fact]
+	public void LeftThumbMovesThePlayerAndRightThumbTurnsHim()
+	{
+		(Resources.Load("LeftJoystick") as GameObject).AddComponent<Joystick>();
+		BuildLevel();
+
+		HostInput.Swipe(200, 400, 200, 300);
+		PlayerLoop.RunFrames(5);
+		Joystick stick = player.GetComponent<PlayerMoveController>().joystickLeft;
+		Assert.NotNull(stick);
+		Assert.True(stick.position.y > 0.5f, "stick " + stick.position);
+		Assert.True(body.velocity.z > 1f, "velocity " + body.velocity);
+		Assert.True(anim.GetFloat("Speed") > 0.5f);
+		PlayerLoop.RunFrames(6);
+		Assert.True(stick == null, "the stick outlives the touch");
+
+		float yaw = swipe.yaw;
+		HostInput.Swipe(700, 300, 800, 300);
+		PlayerLoop.RunFrames(8);
+		Assert.True(swipe.yaw > yaw + 5, "yaw " + swipe.yaw);
+		Assert.InRange(Mathf.DeltaAngle(player.transform.eulerAngles.y, swipe.yaw), -1f, 1f);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void LocomotionButtonSwitchesBetweenSneakAndWalk()
+	{
+		BuildLevel();
+		GUITexture button = locomotion.GetComponent<GUITexture>();
+		Assert.Equal(860f, button.pixelInset.x);
+
+		HostInput.Tap(890, 590);
+		PlayerLoop.RunFrames(3);
+		Assert.Equal(1, anim.GetInteger("LocomotionModeSelector"));
+		Assert.Same(locomotion.textureVector[0], button.texture);
+
+		HostInput.Tap(890, 590);
+		PlayerLoop.RunFrames(3);
+		Assert.Equal(2, anim.GetInteger("LocomotionModeSelector"));
+		Assert.Same(locomotion.textureVector[1], button.texture);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AimedGunSpendsABulletOnTheGuardItHitsAndReloadsFromTheAmmo()
+	{
+		BuildLevel();
+		GameObject guard = Make("Guard");
+		guard.AddComponent<Animator>();
+		// The guard's AI is only told that it was hit; its patrol (J29) is not run here.
+		guard.AddComponent<NavMeshAgent>();
+		guard.AddComponent<DoneEnemyAnimation>().enabled = false;
+		DoneEnemyAI ai = guard.AddComponent<DoneEnemyAI>();
+		ai.patrolWayPoints = new[] { Make("WayPoint").transform };
+		ai.enabled = false;
+		DoneEnemyHealth health = guard.AddComponent<DoneEnemyHealth>();
+		GameObject body = Add("Body", "Enemy_Gun_Collider", guard);
+		body.AddComponent<BoxCollider>().size = new Vector3(2, 4, 2);
+		guard.transform.position = cam.transform.position + cam.transform.forward * 10;
+		// The level's GUI hands the selector the equipped fire weapon (id 1) and no throwables.
+		weaponButtons.GetComponent<ButtonSelectionManager>().InitializeWeaponsSelectionButtons(new[] { 1, -1, -1 });
+		PlayerLoop.RunSeconds(3);
+		Assert.Equal(gun.bulletsPerClip, gun.bulletsLeft);
+		Assert.Equal(ammo.stack, gun.clips);
+		int total = gun.totalBullets;
+		float before = health.health;
+
+		HostInput.Tap(890, 510);
+		PlayerLoop.RunFrames(3);
+		Assert.True(Get<bool>(gun, "aimMode"));
+		HostInput.Tap(890, 430);
+		PlayerLoop.RunFrames(3);
+		Assert.Equal(gun.bulletsPerClip - 1, gun.bulletsLeft);
+		Assert.Equal(total - 1, gun.totalBullets);
+		Assert.Equal(before - gun.damage, health.health);
+
+		HostInput.Tap(790, 430);
+		PlayerLoop.RunSeconds(gun.reloadTime + 0.5f);
+		Assert.Equal(gun.bulletsPerClip, gun.bulletsLeft);
+		Assert.Equal(gun.bulletsPerClip, GameObject.Find("EquipInventory").GetComponent<EquipmentInventoryContentSaveState>().gunBulletsLeft);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void TouchedItemGoesIntoTheInventoryUntilItIsFull()
+	{
+		BuildLevel();
+		Inventory inventory = equipment.GetComponent<Inventory>();
+		inventory.MaxContent = 2;
+		Item pipe = Make("PFB_Weapon_Pipe").AddComponent<Item>();
+		pipe.ID_Weapon = 5;
+		Item plank = Make("PFB_Weapon_Plank").AddComponent<Item>();
+		plank.ID_Weapon = 6;
+		PlayerLoop.RunFrame();
+
+		pipe.SendMessage("OnTouchBegan3D");
+		PlayerLoop.RunFrame();
+		// (xunit compares Transforms as collections of children, so membership is checked by reference)
+		Assert.True(inventory.Contents.Contains(pipe.transform));
+		Assert.True(equipment.GetComponent<InventoryDisplay>().UpdatedList.Contains(pipe.transform));
+		Assert.Contains(5, GameObject.Find("EquipInventory").GetComponent<EquipmentInventoryContentSaveState>().InventoryContentID);
+		Assert.False(pipe.gameObject.activeSelf);
+
+		plank.SendMessage("OnTouchBegan3D");
+		PlayerLoop.RunFrame();
+		Assert.False(inventory.Contents.Contains(plank.transform));
+		Assert.True(plank.gameObject.activeSelf);
+		Assert.True(Get<bool>(plank, "drawInventoryFullWrites"));
+		NoExceptions();
+	}
+}
