@@ -251,6 +251,11 @@ public class FightSceneMainController : MonoBehaviour {
 
 	void FightInstantiationController(GameObject _actualEnemy, DoneEnemyHealth _actualDoneEnemyHealth, Vector3 _fightPosition, Quaternion _fightRotation) {
 
+		GameObject fightScene = UnifiedFightScenePool[fightSceneIndex];
+		fightSceneIndex = (fightSceneIndex + 1) % UnifiedFightScenePool.Count;
+		fightScene.transform.position = _fightPosition;
+		fightScene.transform.rotation = _fightRotation;
+		fightScene.SetActive(true);
 	}
 	
 	

@@ -1,0 +1,336 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// A stealth level as the fight and the in-level selectors find it: the persistent profile and
+// equipment objects, the player, the GameController, the two selector buttons and one guard
+// standing on its only waypoint at the origin, looking along +z.
+class InLevel
+{
+	public GameObject playerInfo, player, gameController, guard, weaponButtons, itemButtons;
+
+	static GameObject Add(string name, string tag = null, GameObject parent = null)
+	{
+		GameObject go = new GameObject(name);
+		if (tag != null)
+			go.tag = tag;
+		if (parent != null)
+			go.transform.parent = parent.transform;
+		return go;
+	}
+
+	public static InLevel Load(System.Action<InLevel> more = null)
+	{
+		InLevel level = new InLevel();
+		Application.RegisterScene("Level01", () => { level.Build(); more?.Invoke(level); });
+		Application.LoadLevel("Level01");
+		PlayerLoop.RunFrames(2);
+		return level;
+	}
+
+	void Build()
+	{
+		playerInfo = Add("PlayerInformation", "PlayerInformation");
+		playerInfo.AddComponent<PlayerInformation>();
+		playerInfo.AddComponent<PlayerLevelManager>();
+		playerInfo.AddComponent<MeleeWeaponResistanceSave>();
+		playerInfo.AddComponent<ChipLevelSaveState>().chipInformation = new[] { new ChipInformation(), new ChipInformation(), new ChipInformation() };
+		playerInfo.AddComponent<ItemInventoryContentSaveState>().ItemNumbers = new int[9];
+		BoosterSaveState boosters = playerInfo.AddComponent<BoosterSaveState>();
+		GameObject usefull = Add("UsefullScripts", "UsefullScripts");
+		usefull.AddComponent<SaveGameController>();
+		usefull.AddComponent<GlobalAspectRatioGuiManager_C>();
+		usefull.AddComponent<GetWWWTimeCS>();
+		GameObject equipment = Add("EquipmentPage", "MenuEquipmentPage");
+		equipment.AddComponent<CharacterEquipmentCheck>();
+		InventoryDisplay inventory = equipment.AddComponent<InventoryDisplay>();
+		GameObject items = Add("ItemInventory", "MenuInventory");
+		items.AddComponent<UO_Inventory>().UO_items = Enumerable.Range(0, 9).Select(i => new UO_ItemClass()).ToArray();
+		Add("EquipInventory", "EquipInventoryContentForSave").AddComponent<EquipmentInventoryContentSaveState>();
+		Add("CreateItemManager", "CreateItemManager").AddComponent<CreateItemManager>();
+		Add("GO_Weapons").AddComponent<WeaponGameObjectReference>();
+		Add("GO_GunM9").AddComponent<GunM9>().inventoryDisplay = inventory;
+		Add("GO_Shotgun").AddComponent<Shotgun>().inventoryDisplay = inventory;
+		foreach (string w in new[] { "Knife", "Brick", "DonaldDistraction", "FireAxe", "Gun9mm", "GunAmmo", "Pipe", "Plank", "ShotGun", "ShotgunAmmo" })
+			Add("PFB_Weapon_" + w);
+
+		GameObject cam = Add("PlayerCamera", "MainCamera");
+		Camera playerCam = cam.AddComponent<Camera>();
+		Add("CinematicCamera").AddComponent<Camera>();
+		Add("PlayerCameraOffset").AddComponent<HealthBloodOnSceen>();
+		foreach (string bar in new[] { "BarEnergy", "BarMentalHealth", "BarStrength" })
+			Add(bar).AddComponent<EnergyBar>();
+		foreach (string name in new[] { "Player_Controller", "ButtonLocomotionMode", "LevelEndedScene", "EndLevelPoint" })
+			Add(name);
+		Add("Cappello").AddComponent<MeshRenderer>();
+		Add("LevelEndedCamera").AddComponent<Camera>();
+		Add("BackGround").AddComponent<MeshRenderer>();
+		Add("LevelEndedButton").AddComponent<Animation>();
+		SkinnedMeshRenderer skin = Add("PlayerMesh", "PlayerMesh_Hidden").AddComponent<SkinnedMeshRenderer>();
+		skin.materials = Enumerable.Range(0, 10).Select(i => new Material(Shader.Find("Diffuse"))).ToArray();
+		Add("CoverFinder", "HELPER_CoverFinder").AddComponent<FindBestCoverAroundTarget>().guardDefendantDestinationPoint = Add("GuardDefendantDestination");
+
+		player = Add("Player", "Player");
+		player.AddComponent<CapsuleCollider>().center = Vector3.up;
+		player.AddComponent<Rigidbody>().isKinematic = true;
+		player.AddComponent<Animator>();
+		Add("PlayerHeadForEnemies", null, player).transform.localPosition = new Vector3(0, 1.7f, 0);
+		DonePlayerHealth health = player.AddComponent<DonePlayerHealth>();
+		health.strengthController = player.AddComponent<StrengthController>();
+		health.boosterSaveState = boosters;
+		health.deathClip = new AudioClip();
+		player.AddComponent<HideEscapeController>();
+		player.AddComponent<PlayerDressChangementManager>().normalDressTextureList = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
+		ActualMissionData mission = player.AddComponent<ActualMissionData>();
+		mission.openWorldPossibleItemsList.Add(0);
+		mission.openWorldPossibleItemsTextureList.Add(new Texture2D(1, 1));
+		mission.openWorldPossibleItemsNameList.Add("Item");
+		player.AddComponent<TakeControlOfGuardManager>();
+		player.AddComponent<FreeMovementMotor>();
+		SwipeRotation swipe = player.AddComponent<SwipeRotation>();
+		swipe.cameraOffsetTransform = Add("PlayerCameraPivot", null, player).transform;
+		swipe.cameraTransform = swipe.playerCamera = swipe.playerCameraCovered = cam.transform;
+		swipe.radarTargetTransform = Add("RadarTarget").transform;
+		swipe.touchLogic = player.AddComponent<TouchLogic>();
+		swipe.touchLogic.playerCamera = playerCam;
+		player.AddComponent<AnimationControllerAndSync>();
+		player.AddComponent<ActionTimerManager>();
+		GameObject sphere = Add("PlayerSphereCollider", null, player);
+		SphereCollider sphereCollider = sphere.AddComponent<SphereCollider>();
+		sphereCollider.radius = 15;
+		sphereCollider.isTrigger = true;
+		sphere.AddComponent<Rigidbody>().isKinematic = true;
+		sphere.AddComponent<ShaderManager>();
+		sphere.AddComponent<PlayerEnemySight_Optim>();
+		Add("Radar").AddComponent<dfRadarMain>();
+		GameObject release = Add("ButtonReleaseAction");
+		release.AddComponent<GUITexture>().enabled = false;
+		release.AddComponent<ReleaseActionsManager>().enabled = false;
+
+		// The two selectors: weapons (9 mm gun equipped) and items, each the other's partner.
+		weaponButtons = Add("SelectWeaponButtonManager");
+		itemButtons = Add("SelectItemButtonManager");
+		ButtonSelectionManager weapons = Selector(weaponButtons, ButtonSelectionManager.SelectionButtonKind.Weapon);
+		ButtonSelectionManager itemSelector = Selector(itemButtons, ButtonSelectionManager.SelectionButtonKind.Item);
+		weapons.otherManager = itemSelector;
+		itemSelector.otherManager = weapons;
+		weapons.buttonWeaponShoot = Add("ButtonFire");
+		weapons.buttonWeaponReload = Add("ButtonReload");
+		weapons.buttonWeaponCrossHair = Add("CrossHair");
+		weapons.buttonWeaponDistractionThrow = Add("ButtonThrow");
+		typeof(ButtonSelectionManager).GetField("storedFireWeaponId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(weapons, 0);
+
+		gameController = Add("GameController", "GameController");
+		gameController.AddComponent<AudioSource>();
+		DoneLastPlayerSighting sighting = gameController.AddComponent<DoneLastPlayerSighting>();
+		sighting.waitTimeForResetGlobalPosition = 5;
+		sighting.panicAudio = gameController.AddComponent<AudioSource>();
+		sighting.shootingModeAudio = gameController.AddComponent<AudioSource>();
+		gameController.AddComponent<LevelLogicManager>().tutorialLevel = true;
+		gameController.AddComponent<GuardMainManager>();
+		gameController.AddComponent<EndLevelController>();
+		ActiveEnemyManager culling = gameController.AddComponent<ActiveEnemyManager>();
+		culling.playerFieldOfViewAngle = 120;
+		culling.frontVisibleDistance = 60;
+		culling.backVisibleDistance = 30;
+		SpokenAudioController spoken = gameController.AddComponent<SpokenAudioController>();
+		spoken.spokeAudioSource = Add("SpokenAudio").AddComponent<AudioSource>();
+		spoken.enemyHit = new AudioClip[] { new AudioClip() };
+		gameController.AddComponent<BulletTimeController>();
+		gameController.AddComponent<ApplicationStateManager>();
+		gameController.AddComponent<OnScreenArrowPositionHelper>();
+		BloodManager blood = gameController.AddComponent<BloodManager>();
+		blood.bloodParticle = Add("BloodParticle");
+		blood.bloodDrop_GO = Add("BloodDrop");
+		gameController.AddComponent<SfxManager>();
+		gameController.AddComponent<DoneHashIDs>();
+		gameController.AddComponent<LevelLogicManager_JS>();
+		gameController.AddComponent<InGameTutorialManager>();
+		gameController.AddComponent<InGameUpperBarManager>();
+		gameController.AddComponent<ClimaticManager>();
+		gameController.AddComponent<CinematicCameraManager>();
+		gameController.AddComponent<PlayerVisibilityManager>();
+
+		guard = Add("Enemy_Guard", "Enemy");
+		guard.AddComponent<CapsuleCollider>().center = Vector3.up;
+		guard.AddComponent<Animator>();
+		guard.AddComponent<NavMeshAgent>();
+		guard.AddComponent<DoneEnemySight>();
+		guard.AddComponent<DoneEnemyHealth>();
+		guard.AddComponent<DoneEnemyAnimation>();
+		DoneEnemyShooting shooting = guard.AddComponent<DoneEnemyShooting>();
+		shooting.effectManager = guard.AddComponent<GTA_WeaponManager>();
+		shooting.effectManager.trailStart = Add("TrailStart", null, guard).transform;
+		shooting.effectManager.trailStart.localPosition = new Vector3(0, 1.5f, 0.3f);
+		shooting.effectManager.shootClip = new AudioClip();
+		shooting.shootingLayerMask = -1;
+		shooting.fireSparks = Add("FireSparks");
+		GameObject body = Add("Spine", "Enemy_Gun_Collider", guard);
+		body.transform.localPosition = new Vector3(0, 1.2f, 0);
+		body.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.6f, 0.3f);
+		body.AddComponent<Rigidbody>();
+		guard.AddComponent<FallController>().bodyTransform = body.transform;
+		guard.GetComponent<DoneEnemyHealth>().ragdollBody = body.transform;
+		DoneEnemyAI ai = guard.AddComponent<DoneEnemyAI>();
+		ai.patrolWayPoints = new[] { Add("Waypoint_01").transform };
+		ai.patrolWaitTimeRanges = new Vector2(1, 1);
+	}
+
+	ButtonSelectionManager Selector(GameObject go, ButtonSelectionManager.SelectionButtonKind kind)
+	{
+		go.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		ButtonSelectionManager manager = go.AddComponent<ButtonSelectionManager>();
+		manager.buttonManagerKind = kind;
+		manager.textCounter = Add(go.name + "Counter", null, go).AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		manager.textureList = Enumerable.Range(0, 9).Select(i => new Texture2D(1, 1) { name = kind + "Icon" + i }).ToArray();
+		manager.buttonSelectionEndPositions = new[] { new Vector2(0.1f, 0.6f), new Vector2(0.1f, 0.45f), new Vector2(0.1f, 0.3f) };
+		manager.buttonSelection = Enumerable.Range(0, 3).Select(i =>
+		{
+			GameObject slot = Add(go.name + "Slot" + i, null, go);
+			slot.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+			return slot.AddComponent<ButtonSelection>();
+		}).ToArray();
+		return manager;
+	}
+}
+
+public class FightTests : EngineTest
+{
+	// The fight scene prefab as FightSceneMainController pools it: the fight enemy at the root
+	// (its ragdoll body a child), the fight camera following it and the two energy bars.
+	static GameObject FightScenePrefab()
+	{
+		GameObject enemy = Make("UnifiedFightScene");
+		enemy.AddComponent<Animator>();
+		enemy.AddComponent<Rigidbody>();
+		enemy.AddComponent<CapsuleCollider>().center = Vector3.up;
+		enemy.AddComponent<RagdollHelper>();
+		enemy.AddComponent<LineRenderer>();
+		GameObject spine = Make("FightEnemySpine");
+		spine.transform.parent = enemy.transform;
+		spine.transform.localPosition = new Vector3(0, 1.2f, 0);
+		spine.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.7f, 0.4f);
+		spine.AddComponent<Rigidbody>();
+		GameObject cameraObject = Make("FightCamera");
+		cameraObject.transform.parent = enemy.transform;
+		Camera camera = cameraObject.AddComponent<Camera>();
+		cameraObject.AddComponent<SmoothFightCamera>().target = enemy.transform;
+		cameraObject.AddComponent<HealthBloodOnSceen>().bloodTexture = new Texture2D(1, 1) { name = "FightBlood" };
+		StairDismount fight = enemy.AddComponent<StairDismount>();
+		fight.workAlone = false;
+		fight.fightCamera = camera;
+		fight.attackAnimCount = new[] { 1, 1 };
+		fight.bloodHitParticles = Resources.Load("FightSystem/BloodHit") as GameObject;
+		fight.bloodFountainParticles = Resources.Load("FightSystem/BloodFountain") as GameObject;
+		foreach (string bar in new[] { "PlayerFightEnergy", "EnemyFightEnergy" })
+		{
+			GameObject barObject = Make(bar);
+			barObject.transform.parent = enemy.transform;
+			barObject.AddComponent<EnergyBar>();
+		}
+		fight.playerEnergyBar = enemy.transform.Find("PlayerFightEnergy").GetComponent<EnergyBar>();
+		fight.enemyEnergyBar = enemy.transform.Find("EnemyFightEnergy").GetComponent<EnergyBar>();
+		enemy.AddComponent<SwipeScript>().lineRendererFadeSpeed = 2;
+		enemy.SetActive(false);
+		return enemy;
+	}
+
+	InLevel level;
+	FightSceneMainController fights;
+
+	// A level whose GameController runs the fights; the player stands 1.5 m in front of the guard.
+	void LoadLevel()
+	{
+		level = InLevel.Load(l =>
+		{
+			fights = l.gameController.AddComponent<FightSceneMainController>();
+			fights.unifiedFightScene = FightScenePrefab();
+			fights.unifiedFattyFightScene = FightScenePrefab();
+			fights.minWaitTimeForAttackAfterDefende = fights.maxWaitTimeForAttackAfterDefende = 3;
+			FightWeaponController weapons = l.gameController.AddComponent<FightWeaponController>();
+			weapons.fistDamage = new[] { 200, 240, 280, 320 };
+			foreach (string texture in new[] { "UP", "DOWN", "LEFT", "RIGHT", "UR", "UL", "DR", "DL" })
+				Set(weapons, "swipeTexture" + texture, new Texture2D(1, 1) { name = "Swipe" + texture });
+			weapons.finishHimTexture = new Texture2D(1, 1) { name = "FinishHim" };
+			l.player.transform.position = new Vector3(0, 0, 1.5f);
+		});
+	}
+
+	// The pooled fight scene that the fight brought in.
+	StairDismount BroughtInFightScene()
+	{
+		GameObject scene = Get<List<GameObject>>(fights, "UnifiedFightScenePool")[0];
+		Assert.True(scene.activeSelf);
+		Assert.Equal(new Vector3(0, 0, 1.5f), scene.transform.position);
+		PlayerLoop.RunFrames(3);
+		return scene.GetComponent<StairDismount>();
+	}
+
+	[Fact]
+	public void SwipesThatLandLowerTheEnemysEnergyAndThePlayerWins()
+	{
+		LoadLevel();
+		DonePlayerHealth playerHealth = level.player.GetComponent<DonePlayerHealth>();
+		DoneEnemyHealth guardHealth = level.guard.GetComponent<DoneEnemyHealth>();
+
+		// The guard sees the player next to it: the frontal fight starts and the level is left.
+		PlayerLoop.RunSeconds(1);
+		Assert.True(fights.playerIsFighting);
+		Assert.Equal(FightSceneMainController.FightKind.Frontal, fights.actualFightKind);
+		Assert.Same(level.guard, fights.actualEnemyToFight);
+		Assert.False(level.guard.activeSelf);
+		Assert.Equal(new Vector3(-5000, -5000, -5000), level.player.transform.position);
+		float healthBeforeFight = playerHealth.health;
+
+		StairDismount fight = BroughtInFightScene();
+		GameObject scene = fight.gameObject;
+		Assert.Equal((int)healthBeforeFight - 20, fight.playerEnergyBar.valueCurrent);
+		Assert.Equal(100, fight.enemyEnergyBar.valueCurrent);
+
+		// The enemy guards, then attacks (the counter-attack windows the player misses cost energy);
+		// once its attack is over the "finish him" prompt shows and the player's swipes land.
+		for (int frame = 0; frame < 1500 && !GUI.Drawn.Any(l => l.Contains("FinishHim")); frame++)
+			PlayerLoop.RunFrame();
+		Assert.True(fight.fightPlayerHealth < healthBeforeFight - 20);
+		HostInput.Swipe(300, 320, 700, 320);
+		PlayerLoop.RunFrames(10);
+		Assert.Equal(50, fight.enemyEnergyBar.valueCurrent);
+		HostInput.Swipe(700, 320, 300, 320);
+		PlayerLoop.RunFrames(10);
+		Assert.Equal(0, fight.enemyEnergyBar.valueCurrent);
+
+		// Finish him: a tap on the enemy's body ends the fight with the player as the winner.
+		Vector3 onBody = fight.fightCamera.WorldToScreenPoint(scene.transform.Find("FightEnemySpine").position);
+		HostInput.Tap(onBody.x, Screen.height - onBody.y);
+		PlayerLoop.RunFrames(3);
+		Assert.True(scene.GetComponent<RagdollHelper>().ragdolled);
+		Assert.True(fights.playerIsFighting);
+		PlayerLoop.RunSeconds(6);
+		Assert.False(fights.playerIsFighting);
+		Assert.Equal(DoneEnemyHealth.GuardHealthStatus.Dead, guardHealth.guardHealthStatus);
+		Assert.Equal(fight.fightPlayerHealth, playerHealth.health);
+		Assert.Equal(new Vector3(0, 0, 1.5f), level.player.transform.position);
+		Assert.True(level.player.GetComponent<CapsuleCollider>().enabled);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AWeakPlayerFallsToTheOpeningBlowAndTheGuardWins()
+	{
+		LoadLevel();
+		DonePlayerHealth playerHealth = level.player.GetComponent<DonePlayerHealth>();
+		playerHealth.cinematicCameraEndSource = Resources.Load("Cinematics/PlayerDeadCamera") as GameObject;
+		playerHealth.cinematicCameraEndSource.AddComponent<CinematicShow>();
+		playerHealth.TakeDamage(85);
+		PlayerLoop.RunSeconds(1);
+		StairDismount fight = Get<List<GameObject>>(fights, "UnifiedFightScenePool")[0].GetComponent<StairDismount>();
+		Assert.False(fights.playerIsFighting);
+		Assert.Equal(0, fight.playerEnergyBar.valueCurrent);
+		Assert.True(playerHealth.playerDead);
+		Assert.True(level.guard.activeSelf);
+		Assert.Equal(100f, level.guard.GetComponent<DoneEnemyHealth>().health);
+		Assert.Equal(new Vector3(0, 0, 1.5f), level.player.transform.position);
+		NoExceptions();
+	}
+}

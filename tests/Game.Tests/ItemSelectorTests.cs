@@ -1,0 +1,99 @@
+using UnityEngine;
+using Xunit;
+
+public class ItemSelectorTests : EngineTest
+{
+	InLevel level;
+	ButtonSelectionManager items;
+	PlayerLevelManager playerLevel;
+	ItemInventoryContentSaveState saved;
+	UO_Inventory inventory;
+	DonePlayerHealth health;
+
+	// A level entered with a small health pack (ID 0, two owned) in item slot 1 and a big one
+	// (ID 1, one owned) in slot 2, and the player down to 40 health. No code in the game sets the
+	// selector up (its caller, a level script, is missing): this does what that script would, with
+	// the item messages PlayerLevelManager receives and the selector's own set-up.
+	void EnterLevel()
+	{
+		level = InLevel.Load(l =>
+		{
+			playerLevel = l.playerInfo.GetComponent<PlayerLevelManager>();
+			playerLevel.levelDrivenMaxNumberOfItemSmall = playerLevel.levelDrivenMaxNumberOfItemBig = 3;
+		});
+		items = level.itemButtons.GetComponent<ButtonSelectionManager>();
+		saved = level.playerInfo.GetComponent<ItemInventoryContentSaveState>();
+		inventory = GameObject.FindGameObjectWithTag("MenuInventory").GetComponent<UO_Inventory>();
+		saved.ItemNumbers[0] = inventory.UO_items[0].numberOfItem = 2;
+		saved.ItemNumbers[1] = inventory.UO_items[1].numberOfItem = 1;
+		level.playerInfo.SendMessage("SetIdOfEquippedItem1", (object)0);
+		level.playerInfo.SendMessage("HowManyRemainingItem1", 2);
+		level.playerInfo.SendMessage("SetIdOfEquippedItem2", 1);
+		level.playerInfo.SendMessage("HowManyRemainingItem2", 1);
+		items.InitializeItemsSelectionButtons(new[] { -1, 0, 1 });
+		health = level.player.GetComponent<DonePlayerHealth>();
+		health.TakeDamage(60);
+		PlayerLoop.RunFrames(2);
+	}
+
+	int Counter { get { return items.textCounter.RemainingChip; } }
+
+	[Fact]
+	public void UsingAHealthPackFromTheSelectorRaisesHealthAndUsesTheItem()
+	{
+		EnterLevel();
+		Assert.Equal(2, Counter);
+		level.itemButtons.SendMessage("ButtonClicked");
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(65f, health.health);
+		Assert.Equal(1, Counter);
+		Assert.Equal(1, saved.ItemNumbers[0]);
+		Assert.Equal(1, inventory.UO_items[0].numberOfItem);
+
+		// Open the selector, pick the big pack in the second slot, then use it: the last one goes.
+		level.itemButtons.SendMessage("ButtonLongClicked");
+		PlayerLoop.RunSeconds(1);
+		items.buttonSelection[2].SendMessage("ButtonClicked");
+		PlayerLoop.RunSeconds(1);
+		Assert.Equal(1, items.GetActualItemIDOnButton());
+		Assert.Equal("ItemIcon1", items.GetComponent<EnergyBarToolkit.EnergyBarRenderer>().textureBar.name);
+		Assert.Equal(1, Counter);
+		level.itemButtons.SendMessage("ButtonClicked");
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(100f, health.health);
+		Assert.Equal(0, Counter);
+		Assert.Equal(0, saved.ItemNumbers[1]);
+		Assert.Equal(0, inventory.UO_items[1].numberOfItem);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AnEmptySlotOrAHealthyPlayerUsesNothing()
+	{
+		EnterLevel();
+		level.itemButtons.SendMessage("ButtonLongClicked");
+		PlayerLoop.RunSeconds(1);
+		items.buttonSelection[2].SendMessage("ButtonClicked");
+		PlayerLoop.RunSeconds(1);
+		level.itemButtons.SendMessage("ButtonClicked");
+		health.TakeDamage(60);
+		level.itemButtons.SendMessage("ButtonClicked");
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(40f, health.health);
+		Assert.Equal(0, Counter);
+		Assert.Equal(0, saved.ItemNumbers[1]);
+
+		// Back on the small pack with 95 health: refused, nothing used.
+		health.IncreaseHealth(55);
+		level.itemButtons.SendMessage("ButtonLongClicked");
+		PlayerLoop.RunSeconds(1);
+		items.buttonSelection[1].SendMessage("ButtonClicked");
+		PlayerLoop.RunSeconds(1);
+		level.itemButtons.SendMessage("ButtonClicked");
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(95f, health.health);
+		Assert.Equal(2, Counter);
+		Assert.Equal(2, saved.ItemNumbers[0]);
+		NoExceptions();
+	}
+}
