@@ -146,7 +146,8 @@ public class Character : MonoBehaviour
 
 	/// <summary>
 	/// Message sent right after ExplodingDistractionUsed: one distraction leaves the stack and
-	/// the save; the last one empties the slot (the sender updates CharacterEquipmentCheck).
+	/// the save; the last one empties the slot and the count of CharacterEquipmentCheck (the
+	/// sender lowers that count only while some are left).
 	/// </summary>
 	public void OneDistractionUsed(int id)
 	{
@@ -155,6 +156,7 @@ public class Character : MonoBehaviour
 		if (ArmorSlot[2].stack <= 0)
 		{
 			ArmorSlot[2] = null;
+			characterEquipmentCheck.distraction7NumberInInventory = 0;
 			playersinv.RemoveItemContentID(id);
 			SaveEquippedIDs();
 		}

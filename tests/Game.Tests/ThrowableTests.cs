@@ -1,0 +1,344 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The tutorial level's player with his weapon selector, fire and throw buttons, a brick equipped as
+// throwable, and one guard patrolling beyond where the brick lands.
+public class ThrowableTests : EngineTest
+{
+	GameObject player, equipment, weaponButtons, aimingPoint;
+	Item brick;
+	DoneEnemyAI guard;
+
+	static GameObject Add(string name, string tag = null, GameObject parent = null)
+	{
+		GameObject go = Make(name, tag);
+		if (parent != null)
+			go.transform.parent = parent.transform;
+		return go;
+	}
+
+	static T Button<T>(string name, Rect inset) where T : Component
+	{
+		GameObject go = Add(name);
+		go.transform.localScale = Vector3.zero;
+		go.AddComponent<GUITexture>().pixelInset = inset;
+		return go.AddComponent<T>();
+	}
+
+	static ButtonSelectionManager Selector(string name, ButtonSelectionManager.SelectionButtonKind kind)
+	{
+		GameObject go = Add(name);
+		go.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		ButtonSelectionManager manager = go.AddComponent<ButtonSelectionManager>();
+		manager.buttonManagerKind = kind;
+		manager.textureList = Enumerable.Range(0, 12).Select(i => new Texture2D(1, 1)).ToArray();
+		manager.textCounter = Add(name + "Counter", null, go).AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		manager.buttonSelection = Enumerable.Range(0, 3).Select(i => Add(name + "Slot" + i, null, go)).Select(slot => { slot.AddComponent<EnergyBarToolkit.EnergyBarRenderer>(); return slot.AddComponent<ButtonSelection>(); }).ToArray();
+		manager.buttonSelectionEndPositions = new Vector2[3];
+		return manager;
+	}
+
+	// A thrown object as its prefab is made: body, collider switched on after the throw, the noise
+	// sphere that collects the guards around it.
+	static GameObject ThrowablePrefab(string name, string hitSound, bool exploding = false)
+	{
+		GameObject prefab = Resources.Load("Throwables/" + name) as GameObject;
+		prefab.AddComponent<Rigidbody>();
+		prefab.AddComponent<BoxCollider>().enabled = false;
+		ThrowedMeleeDistractionCollisions collisions = prefab.AddComponent<ThrowedMeleeDistractionCollisions>();
+		collisions.hitSomethingAudioEffectName = hitSound;
+		collisions.isExplodingDistraction = exploding;
+		GameObject noise = Add("NoiseSphere", null, prefab);
+		noise.AddComponent<SphereCollider>().isTrigger = true;
+		noise.AddComponent<StealthEnemyCollector>();
+		return prefab;
+	}
+
+	void BuildScene()
+	{
+		GameObject info = Make("PlayerInformation", "PlayerInformation");
+		info.AddComponent<PlayerInformation>();
+		MeleeWeaponResistanceSave resistance = info.AddComponent<MeleeWeaponResistanceSave>();
+		resistance.meleeWeaponResistance[3] = 2;
+		resistance.meleeWeaponStunTimeFloat[3] = 15;
+		BoosterSaveState boosters = info.AddComponent<BoosterSaveState>();
+		info.AddComponent<ChipLevelSaveState>().chipInformation = new[] { new ChipInformation(), new ChipInformation(), new ChipInformation() };
+		GameObject usefull = Make("UsefullScripts", "UsefullScripts");
+		usefull.AddComponent<GlobalAspectRatioGuiManager_C>();
+		usefull.AddComponent<SaveGameController>();
+		usefull.AddComponent<GetWWWTimeCS>();
+		UsefullResources sounds = usefull.AddComponent<UsefullResources>();
+		sounds.throwBrickHitGround = sounds.throwExplosiveDistractionHitGround = sounds.enemyHitted = new AudioClip();
+		Make("CreateItemManager", "CreateItemManager").AddComponent<CreateItemManager>();
+		equipment = Add("EquipmentPage", "MenuEquipmentPage");
+		equipment.AddComponent<Inventory>();
+		equipment.AddComponent<InventoryDisplay>();
+		equipment.AddComponent<Character>();
+		equipment.AddComponent<CharacterEquipmentCheck>();
+		Add("EquipInventory", "EquipInventoryContentForSave").AddComponent<EquipmentInventoryContentSaveState>().InventoryContentID = new[] { 1, 3 };
+		foreach (string prefab in new[] { "Knife", "DonaldDistraction", "FireAxe", "Pipe", "Plank", "ShotGun", "ShotgunAmmo", "GunAmmo" })
+			Add("PFB_Weapon_" + prefab, null, equipment).AddComponent<Item>();
+		Item gunItem = Add("PFB_Weapon_Gun9mm", null, equipment).AddComponent<Item>();
+		gunItem.ID_Weapon = 1;
+		equipment.GetComponent<Character>().ArmorSlot[0] = gunItem;
+		brick = Add("PFB_Weapon_Brick", null, equipment).AddComponent<Item>();
+		brick.ID_Weapon = 3;
+		equipment.GetComponent<Inventory>().Contents = new[] { brick.transform };
+		foreach (string bar in new[] { "BarEnergy", "BarMentalHealth", "BarStrength" })
+			Add(bar).AddComponent<EnergyBar>();
+		Add("PlayerCameraOffset").AddComponent<HealthBloodOnSceen>();
+		foreach (string name in new[] { "Player_Controller", "EndLevelPoint", "LevelEndedScene" })
+			Add(name);
+		Add("CinematicCamera").AddComponent<Camera>();
+		Add("LevelEndedCamera").AddComponent<Camera>();
+		Add("Cappello").AddComponent<MeshRenderer>();
+		Add("BackGround").AddComponent<MeshRenderer>();
+		Add("LevelEndedButton").AddComponent<Animation>();
+		Add("PlayerMesh", "PlayerMesh_Hidden").AddComponent<SkinnedMeshRenderer>().materials = Enumerable.Range(0, 10).Select(i => new Material(Shader.Find("Diffuse"))).ToArray();
+		Add("CoverFinder", "HELPER_CoverFinder").AddComponent<FindBestCoverAroundTarget>().guardDefendantDestinationPoint = Add("GuardDefendantDestination");
+		Add("Ground").AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+		GameObject.Find("Ground").transform.position = new Vector3(0, -0.5f, 0);
+
+		GameObject cam = Make("PlayerCamera", "MainCamera");
+		cam.transform.position = new Vector3(0.8f, 2.5f, -2);
+		Camera camera = cam.AddComponent<Camera>();
+		ZoomCamera zoom = cam.AddComponent<ZoomCamera>();
+		CrosshairGUI crosshair = Add("Crosshair").AddComponent<CrosshairGUI>();
+		ShootModeButton shootMode = Button<ShootModeButton>("ButtonShootModeEnable", new Rect(100, 100, 64, 64));
+		shootMode.textureVector = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+		shootMode.crosshairGUI = crosshair;
+		FireButton fire = shootMode.fireButton = Button<FireButton>("ButtonFire", new Rect(100, 180, 64, 64));
+		Button<ReloadButton>("ButtonReload", new Rect(200, 180, 64, 64)).fireButton = fire;
+		LocomotionModeButton locomotion = Button<LocomotionModeButton>("ButtonLocomotionMode", new Rect(100, 20, 64, 64));
+		locomotion.textureVector = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
+		locomotion.zoomCamera = zoom;
+		Button<ReleaseActionsManager>("ButtonReleaseAction", new Rect(200, 20, 64, 64));
+		aimingPoint = Add("AimingPoint");
+		aimingPoint.AddComponent<MeshRenderer>();
+		GameObject throwButton = Add("ButtonThrow");
+		ThrowMeleeButton throwMelee = throwButton.AddComponent<ThrowMeleeButton>();
+		throwMelee.playerCamera = camera;
+		throwMelee.throwLayerMask = ~0;
+		throwMelee.aimingPoint = aimingPoint;
+		throwMelee.locomotionModeButton = locomotion;
+		throwMelee.shootModeButton = shootMode;
+		DistractionAttackButton distraction = throwMelee.distractionAttackButton = throwButton.AddComponent<DistractionAttackButton>();
+		distraction.aimingPoint = aimingPoint;
+		fire.throwManager = shootMode.distractionAttackButton = locomotion.distractionAttackButton = distraction;
+		Add("GO_Weapons").AddComponent<WeaponGameObjectReference>();
+		GunM9 gun = Add("GO_GunM9").AddComponent<GunM9>();
+		gun.inventoryDisplay = equipment.GetComponent<InventoryDisplay>();
+		gun.crosshairGUI = crosshair;
+		gun.GO_Weapons = GameObject.Find("GO_Weapons");
+		gun.shootEffect_GO = Add("ShootEffect", null, gun.gameObject);
+		Shotgun shotgun = Add("GO_Shotgun").AddComponent<Shotgun>();
+		shotgun.inventoryDisplay = gun.inventoryDisplay;
+		shotgun.crosshairGUI = crosshair;
+		ButtonSelectionManager selection = Selector("SelectWeaponButtonManager", ButtonSelectionManager.SelectionButtonKind.Weapon);
+		weaponButtons = selection.gameObject;
+		selection.otherManager = Selector("SelectItemButtonManager", ButtonSelectionManager.SelectionButtonKind.Item);
+		selection.otherManager.otherManager = selection;
+		selection.buttonWeaponShoot = fire.gameObject;
+		selection.buttonWeaponReload = GameObject.Find("ButtonReload");
+		selection.buttonWeaponCrossHair = crosshair.gameObject;
+		selection.shootModeButton = shootMode.gameObject;
+		selection.buttonWeaponDistractionThrow = throwButton;
+		locomotion.weaponButtonManager = shootMode.weaponButtonManager = weaponButtons;
+
+		player = Make("Player", "Player");
+		player.AddComponent<CapsuleCollider>().center = Vector3.up;
+		player.AddComponent<Rigidbody>().isKinematic = true;
+		Animator anim = player.AddComponent<Animator>();
+		anim.SetInteger("LocomotionModeSelector", 2);
+		Add("PlayerHeadForEnemies", null, player).transform.localPosition = new Vector3(0, 1.7f, 0);
+		DonePlayerHealth health = player.AddComponent<DonePlayerHealth>();
+		health.boosterSaveState = boosters;
+		player.AddComponent<ActualMissionData>();
+		player.AddComponent<TakeControlOfGuardManager>();
+		player.AddComponent<HideEscapeController>();
+		player.AddComponent<PlayerDressChangementManager>().normalDressTextureList = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
+		SwipeRotation swipe = player.AddComponent<SwipeRotation>();
+		swipe.cameraOffsetTransform = Add("PlayerCameraPivot", null, player).transform;
+		swipe.cameraTransform = swipe.playerCamera = swipe.playerCameraCovered = cam.transform;
+		swipe.radarTargetTransform = Add("RadarTarget").transform;
+		swipe.weaponGameObjectReference = GameObject.Find("GO_Weapons").GetComponent<WeaponGameObjectReference>();
+		swipe.rotateSpeed = 1;
+		swipe.smoothing = swipe.defaultSmoothing = 1;
+		TouchLogic touch = player.AddComponent<TouchLogic>();
+		touch.playerCamera = camera;
+		swipe.touchLogic = touch;
+		player.AddComponent<AnimationControllerAndSync>();
+		player.AddComponent<FreeMovementMotor>();
+		player.AddComponent<PlayerMoveController>();
+		locomotion.strengthController = health.strengthController = player.AddComponent<StrengthController>();
+		gun.anim = anim;
+		ThrowEquippedWeaponManager thrower = player.AddComponent<ThrowEquippedWeaponManager>();
+		thrower.brickID = 3; thrower.plankID = 4; thrower.pipeID = 5; thrower.fireAxeID = 6; thrower.explosiveDistractionID = 7;
+		thrower.throwPoint = Add("ThrowPoint", null, player).transform;
+		thrower.throwPoint.localPosition = new Vector3(0.3f, 1.6f, 0.3f);
+		thrower.throwAnimDelay = 0.3f;
+		thrower.brickRanges = new float[] { 10, 10, 10, 10 };
+		thrower.brickObject = ThrowablePrefab("ThrowedBrick", "throwBrickHitGround");
+		GameObject sphere = Add("PlayerSphereCollider", null, player);
+		SphereCollider sphereCollider = sphere.AddComponent<SphereCollider>();
+		sphereCollider.radius = 15;
+		sphereCollider.isTrigger = true;
+		sphere.AddComponent<Rigidbody>().isKinematic = true;
+		sphere.AddComponent<PlayerEnemySight_Optim>();
+		gun.SetPlayerSphereCollider(sphere);
+
+		GameObject gameController = Make("GameController", "GameController");
+		gameController.AddComponent<LevelLogicManager_JS>();
+		gameController.AddComponent<AudioSource>();
+		DoneLastPlayerSighting sighting = gameController.AddComponent<DoneLastPlayerSighting>();
+		sighting.waitTimeForResetGlobalPosition = 5;
+		sighting.panicAudio = gameController.AddComponent<AudioSource>();
+		sighting.shootingModeAudio = gameController.AddComponent<AudioSource>();
+		gameController.AddComponent<LevelLogicManager>().enabled = false;
+		gameController.AddComponent<GuardMainManager>();
+		gameController.AddComponent<EndLevelController>();
+		ActiveEnemyManager culling = gameController.AddComponent<ActiveEnemyManager>();
+		culling.playerFieldOfViewAngle = 120;
+		culling.frontVisibleDistance = 60;
+		culling.backVisibleDistance = 30;
+		SpokenAudioController spoken = gameController.AddComponent<SpokenAudioController>();
+		spoken.spokeAudioSource = gameController.AddComponent<AudioSource>();
+		spoken.enemyHit = new AudioClip[] { new AudioClip() };
+		gameController.AddComponent<BulletTimeController>();
+		gameController.AddComponent<ApplicationStateManager>();
+		gameController.AddComponent<SfxManager>();
+		gameController.AddComponent<OnScreenArrowPositionHelper>();
+		gameController.AddComponent<DoneHashIDs>();
+		BloodManager blood = gameController.AddComponent<BloodManager>();
+		blood.bloodParticle = Add("BloodParticle");
+		blood.bloodParticle.AddComponent<ParticleEmitter>();
+		blood.bloodDrop_GO = Add("BloodDrop");
+
+		// A guard on its only waypoint 20 m ahead, looking away from the player.
+		GameObject guardGO = Make("Enemy_Guard", "Enemy");
+		guardGO.transform.position = new Vector3(0, 0, 20);
+		guardGO.AddComponent<CapsuleCollider>().center = Vector3.up;
+		guardGO.AddComponent<Animator>();
+		guardGO.AddComponent<NavMeshAgent>();
+		guardGO.AddComponent<DoneEnemySight>();
+		guardGO.AddComponent<DoneEnemyHealth>();
+		guardGO.AddComponent<DoneEnemyAnimation>();
+		DoneEnemyShooting shooting = guardGO.AddComponent<DoneEnemyShooting>();
+		shooting.effectManager = guardGO.AddComponent<GTA_WeaponManager>();
+		shooting.effectManager.trailStart = Add("TrailStart", null, guardGO).transform;
+		shooting.effectManager.shootClip = new AudioClip();
+		shooting.fireSparks = Add("FireSparks");
+		GameObject body = Add("Spine", "Enemy_Gun_Collider", guardGO);
+		body.transform.localPosition = new Vector3(0, 1.2f, 0);
+		body.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.6f, 0.3f);
+		body.AddComponent<Rigidbody>();
+		guardGO.AddComponent<FallController>().bodyTransform = body.transform;
+		guardGO.GetComponent<DoneEnemyHealth>().ragdollBody = body.transform;
+		guard = guardGO.AddComponent<DoneEnemyAI>();
+		guard.patrolWayPoints = new[] { Add("Waypoint_01").transform };
+		guard.patrolWayPoints[0].position = guardGO.transform.position;
+	}
+
+	void BuildLevel(System.Action more = null, int[] selectorIDs = null)
+	{
+		Application.RegisterScene("FirstLevel_Tutorial_Final", () => { BuildScene(); more?.Invoke(); });
+		Application.LoadLevel("FirstLevel_Tutorial_Final");
+		PlayerLoop.RunFrames(2);
+		// What the level's start does: the saved equipment is put on, the selector gets the gun and
+		// the brick, and the player's option turns auto-fire off.
+		equipment.GetComponent<Character>().UseItem(brick, 1, true);
+		weaponButtons.GetComponent<ButtonSelectionManager>().InitializeWeaponsSelectionButtons(selectorIDs ?? new[] { 1, 3, -1 });
+		GameObject.Find("ButtonFire").SendMessage("AutoFireOption", false);
+		PlayerLoop.RunFrame();
+	}
+
+	[Fact]
+	public void ThrownBrickLandsAndItsNoiseSendsTheGuardToCheck()
+	{
+		BuildLevel();
+		// The player looks a little down, takes the brick on the selector and aims at the ground.
+		HostInput.Swipe(700, 200, 700, 240);
+		PlayerLoop.RunFrames(8);
+		weaponButtons.SendMessage("ButtonClicked");
+		PlayerLoop.RunFrames(3);
+		Vector3 aimed = aimingPoint.transform.position;
+		Assert.InRange(aimed.z, 8f, 17f);
+		Assert.Equal(0f, aimed.y, 3);
+
+		HostInput.Tap(890, 430);
+		PlayerLoop.RunSeconds(0.5f);
+		GameObject thrown = GameObject.Find("ThrowedBrick(Clone)");
+		Assert.NotNull(thrown);
+		Assert.True(thrown.GetComponent<Rigidbody>().velocity.z > 1, "velocity " + thrown.GetComponent<Rigidbody>().velocity);
+		Assert.Equal(1, GameObject.Find("PlayerInformation").GetComponent<MeleeWeaponResistanceSave>().meleeWeaponResistance[3]);
+
+		// Its flight: over the aimed point, then down on the ground.
+		thrown.transform.position = aimed + Vector3.up * 3;
+		PlayerLoop.RunFrames(3);
+		Assert.Equal(DoneEnemyAI.EnemyActions.patrol, guard.actualEnemyAction);
+		thrown.transform.position = aimed + Vector3.up * 0.2f;
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(DoneEnemyAI.EnemyActions.search, guard.actualEnemyAction);
+		Assert.True(Vector3.Distance(guard.enemySight.personalLastSighting, aimed) < 0.5f, "checks " + guard.enemySight.personalLastSighting);
+		// (Once there, the guard turns round and sees the player standing in the open.)
+		float closest = float.MaxValue;
+		for (int i = 0; i < 50; i++, PlayerLoop.RunSeconds(0.1f))
+			closest = Mathf.Min(closest, Vector3.Distance(guard.transform.position, aimed));
+		Assert.True(closest < 1, "closest " + closest);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void UsedUpThrowablesLeaveTheEquipment()
+	{
+		Item bomb = null;
+		BuildLevel(() =>
+		{
+			player.GetComponent<ThrowEquippedWeaponManager>().explosiveDistractionObject = ThrowablePrefab("ThrowedBomb", "throwExplosiveDistractionHitGround", true);
+			GameObject.Find("PlayerInformation").GetComponent<MeleeWeaponResistanceSave>().meleeWeaponResistance[3] = 1;
+			bomb = Add("PFB_Weapon_DonaldDistraction_Held", null, equipment).AddComponent<Item>();
+			bomb.ID_Weapon = 7;
+			bomb.stackable = true;
+			bomb.stack = 1;
+			equipment.GetComponent<Inventory>().Contents = new[] { brick.transform, bomb.transform };
+			EquipmentInventoryContentSaveState save = GameObject.Find("EquipInventory").GetComponent<EquipmentInventoryContentSaveState>();
+			save.InventoryContentID = new[] { 1, 3, 7 };
+			save.distraction7Number = 1;
+		}, new[] { 1, 3, 7 });
+		Character character = equipment.GetComponent<Character>();
+		CharacterEquipmentCheck check = equipment.GetComponent<CharacterEquipmentCheck>();
+		character.UseItem(bomb, 2, true);
+		check.SetDistraction7Count(1);
+		EquipmentInventoryContentSaveState saved = GameObject.Find("EquipInventory").GetComponent<EquipmentInventoryContentSaveState>();
+
+		// The brick's last use breaks it.
+		weaponButtons.SendMessage("ButtonClicked");
+		PlayerLoop.RunFrames(3);
+		HostInput.Tap(890, 430);
+		PlayerLoop.RunSeconds(0.5f);
+		Assert.NotNull(GameObject.Find("ThrowedBrick(Clone)"));
+		Assert.Null(character.ArmorSlot[1]);
+		Assert.Equal(0, check.meleeIDWeaponEquipped);
+		Assert.Equal(0, saved.equippedMeleeID);
+		Assert.DoesNotContain(3, saved.InventoryContentID);
+
+		// The only explosive distraction is thrown once, and then there is none left.
+		weaponButtons.SendMessage("ButtonLongClicked");
+		PlayerLoop.RunFrame();
+		weaponButtons.GetComponent<ButtonSelectionManager>().buttonSelection[1].SendMessage("ButtonClicked");
+		PlayerLoop.RunFrames(3);
+		HostInput.Tap(890, 430);
+		PlayerLoop.RunSeconds(0.5f);
+		GameObject.Find("ThrowedBomb(Clone)").transform.position = Vector3.forward * 10;
+		Assert.Null(character.ArmorSlot[2]);
+		Assert.Equal(0, saved.distraction7Number);
+		Assert.Equal(0, saved.equippedDistractionID);
+		Assert.DoesNotContain(7, saved.InventoryContentID);
+		Assert.Equal(0, check.distraction7NumberInInventory);
+		HostInput.Tap(890, 430);
+		PlayerLoop.RunSeconds(0.5f);
+		Assert.Single(Object.FindObjectsOfType<ThrowedMeleeDistractionCollisions>().Where(t => t.name == "ThrowedBomb(Clone)"));
+		NoExceptions();
+	}
+}
