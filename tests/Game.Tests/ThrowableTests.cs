@@ -338,7 +338,7 @@ public class ThrowableTests : EngineTest
 		Assert.Equal(0, check.distraction7NumberInInventory);
 		HostInput.Tap(890, 430);
 		PlayerLoop.RunSeconds(0.5f);
-		Assert.Single(Object.FindObjectsOfType<ThrowedMeleeDistractionCollisions>().Where(t => t.name == "ThrowedBomb(Clone)"));
+		Assert.Single(Object.FindObjectsOfType<ThrowedMeleeDistractionCollisions>(), t => t.name == "ThrowedBomb(Clone)");
 		NoExceptions();
 	}
 }
