@@ -111,7 +111,7 @@ public static class TitleScene
 	}
 
 	// A touch button of the in-game overlay: a GUITexture placed by its pixel inset (x from the right edge).
-	static GameObject HudButton(string name, GameObject parent, Rect inset)
+	public static GameObject HudButton(string name, GameObject parent, Rect inset)
 	{
 		GameObject go = Obj(name, null, parent);
 		go.transform.localScale = Vector3.zero;
@@ -119,7 +119,7 @@ public static class TitleScene
 		return go;
 	}
 
-	static GameObject Obj(string name, string tag = null, GameObject parent = null)
+	public static GameObject Obj(string name, string tag = null, GameObject parent = null)
 	{
 		GameObject go = new GameObject(name);
 		if (tag != null)

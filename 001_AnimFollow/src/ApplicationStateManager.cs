@@ -11,15 +11,15 @@ public class ApplicationStateManager : MonoBehaviour
 	public InGameUpperBarManager inGameUpperBarManager;
 	
 	public GUISkin optionWindowSkin;
-	public string qualityText = "Quality";
-	public string shadowsText = "Shadows";
-	public string postProcessText = "Effects";
-	public string audioText = "Audio";
-	public string autoFireText = "Auto fire";
-	public string swipeText = "Swipe";
-	public string backText = "Back";
-	public string onText = "On";
-	public string offText = "Off";
+	public string qualityText;
+	public string shadowsText;
+	public string postProcessText;
+	public string audioText;
+	public string autoFireText;
+	public string swipeText;
+	public string backText;
+	public string onText;
+	public string offText;
 	public int maxQualityOption = 4;
 	public float swipeSensibilityStep = 0.1f;
 	

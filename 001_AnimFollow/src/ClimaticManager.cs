@@ -29,12 +29,8 @@ public class ClimaticManager : MonoBehaviour
 	public ClimaticSetting evening = new ClimaticSetting();
 	public ClimaticSetting dawn = new ClimaticSetting();
 
-	[HideInInspector]public ClimaticStyle actualClimaticStyle;
-
 	public void Initialize(ClimaticStyle _climaticStyle)
 	{
-		actualClimaticStyle = _climaticStyle;
-
 		ClimaticSetting setting = noon;
 		switch (_climaticStyle)
 		{

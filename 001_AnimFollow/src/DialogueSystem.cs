@@ -7,14 +7,14 @@ using UnityEngine;
 /// </summary>
 public class DialogueSystem : MonoBehaviour
 {
-	public string ow_missionCompleteITA = "Missione completata!";
-	public string ow_missionCompleteENG = "Mission complete!";
-	public string cantFinishIfGuardsAlerted_ITA = "Non puoi uscire con le guardie in allarme!";
-	public string cantFinishIfGuardsAlerted_ENG = "You can't leave while the guards are alerted!";
-	public string story_CameraAdvertisement_ITA = "Attento alle telecamere!";
-	public string story_CameraAdvertisement_ENG = "Watch out for the cameras!";
-	public string pickedObject_ITA = "Oggetto raccolto!";
-	public string pickedObject_ENG = "Object picked up!";
+	public string ow_missionCompleteITA;
+	public string ow_missionCompleteENG;
+	public string cantFinishIfGuardsAlerted_ITA;
+	public string cantFinishIfGuardsAlerted_ENG;
+	public string story_CameraAdvertisement_ITA;
+	public string story_CameraAdvertisement_ENG;
+	public string pickedObject_ITA;
+	public string pickedObject_ENG;
 
 	public int pictureID_Player = 0;
 	// Speaker pictures by picture ID.

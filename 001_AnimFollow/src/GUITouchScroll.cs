@@ -33,21 +33,21 @@ public class GUITouchScroll : MonoBehaviour
 	// Tools upgrade price for each tools level of this bar (item or weapon tools).
 	public int[] upgradeToolsCost = new int[0];
 	
-	public string costText = "Cost";
-	public string timeText = "Time";
-	public string levelText = "Lev.";
-	public string buyText = "Build";
-	public string upgradeText = "Upgrade";
-	public string buyWithDiamondsText = "Now";
-	public string upgradeToolsText = "Upgrade tools";
-	public string okText = "OK";
-	public string notEnoughMoneyText = "Not enough money";
-	public string notEnoughDiamondsText = "Not enough diamonds";
-	public string noFreeSlotText = "No free slot";
-	public string playerLevelTooLowText = "Player level too low";
-	public string missingPartsText = "Parts missing";
-	public string maxLevelText = "Max level reached";
-	public string alreadyUpgradingText = "Tools are already upgrading";
+	public string costText;
+	public string timeText;
+	public string levelText;
+	public string buyText;
+	public string upgradeText;
+	public string buyWithDiamondsText;
+	public string upgradeToolsText;
+	public string okText;
+	public string notEnoughMoneyText;
+	public string notEnoughDiamondsText;
+	public string noFreeSlotText;
+	public string playerLevelTooLowText;
+	public string missingPartsText;
+	public string maxLevelText;
+	public string alreadyUpgradingText;
 	
 	private bool scrollableBarEnabled = false;
 	private int selectedItem = -1;

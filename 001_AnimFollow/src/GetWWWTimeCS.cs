@@ -24,8 +24,8 @@ public class GetWWWTimeCS : MonoBehaviour
 	[HideInInspector]public bool timeIsValidated;
 	[HideInInspector]public string noInterntConnection;
 
-	private string noInterntConnection_ITA = "Nessuna connessione a internet";
-	private string noInterntConnection_ENG = "No internet connection";
+	public string noInterntConnection_ITA;
+	public string noInterntConnection_ENG;
 
 	private List<GameObject> registeredObjects = new List<GameObject>();
 	private DateTime lastDeviceTime = DateTime.MinValue;

@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public class SendEmail_Gmail : MonoBehaviour
 {
-	public string senderAddress;
 	public string recipientAddress;
 
 	public void SendEmail(string _subject, string _body)

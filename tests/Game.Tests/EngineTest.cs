@@ -26,6 +26,12 @@ public abstract class EngineTest
 		return go;
 	}
 
+	// An object, tagged and under a parent where given, as the Host's title scene makes them.
+	protected static GameObject Add(string name, string tag = null, GameObject parent = null)
+	{
+		return TitleScene.Obj(name, tag, parent);
+	}
+
 	protected static void Set(object target, string field, object value)
 	{
 		target.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);

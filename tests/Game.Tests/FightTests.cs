@@ -10,15 +10,7 @@ class InLevel
 {
 	public GameObject playerInfo, player, gameController, guard, weaponButtons, itemButtons;
 
-	static GameObject Add(string name, string tag = null, GameObject parent = null)
-	{
-		GameObject go = new GameObject(name);
-		if (tag != null)
-			go.tag = tag;
-		if (parent != null)
-			go.transform.parent = parent.transform;
-		return go;
-	}
+	static GameObject Add(string name, string tag = null, GameObject parent = null) { return TitleScene.Obj(name, tag, parent); }
 
 	public static InLevel Load(System.Action<InLevel> more = null)
 	{
@@ -56,53 +48,21 @@ class InLevel
 			Add("PFB_Weapon_" + w);
 
 		GameObject cam = Add("PlayerCamera", "MainCamera");
-		Camera playerCam = cam.AddComponent<Camera>();
-		Add("CinematicCamera").AddComponent<Camera>();
-		Add("PlayerCameraOffset").AddComponent<HealthBloodOnSceen>();
-		foreach (string bar in new[] { "BarEnergy", "BarMentalHealth", "BarStrength" })
-			Add(bar).AddComponent<EnergyBar>();
-		foreach (string name in new[] { "Player_Controller", "ButtonLocomotionMode", "LevelEndedScene", "EndLevelPoint" })
-			Add(name);
-		Add("Cappello").AddComponent<MeshRenderer>();
-		Add("LevelEndedCamera").AddComponent<Camera>();
-		Add("BackGround").AddComponent<MeshRenderer>();
-		Add("LevelEndedButton").AddComponent<Animation>();
-		SkinnedMeshRenderer skin = Add("PlayerMesh", "PlayerMesh_Hidden").AddComponent<SkinnedMeshRenderer>();
-		skin.materials = Enumerable.Range(0, 10).Select(i => new Material(Shader.Find("Diffuse"))).ToArray();
-		Add("CoverFinder", "HELPER_CoverFinder").AddComponent<FindBestCoverAroundTarget>().guardDefendantDestinationPoint = Add("GuardDefendantDestination");
+		cam.AddComponent<Camera>();
+		Add("ButtonLocomotionMode");
+		LevelScene.LevelObjects();
 
-		player = Add("Player", "Player");
-		player.AddComponent<CapsuleCollider>().center = Vector3.up;
-		player.AddComponent<Rigidbody>().isKinematic = true;
-		player.AddComponent<Animator>();
-		Add("PlayerHeadForEnemies", null, player).transform.localPosition = new Vector3(0, 1.7f, 0);
-		DonePlayerHealth health = player.AddComponent<DonePlayerHealth>();
-		health.strengthController = player.AddComponent<StrengthController>();
-		health.boosterSaveState = boosters;
-		health.deathClip = new AudioClip();
-		player.AddComponent<HideEscapeController>();
-		player.AddComponent<PlayerDressChangementManager>().normalDressTextureList = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
-		ActualMissionData mission = player.AddComponent<ActualMissionData>();
+		player = LevelScene.StealthPlayer(boosters);
+		player.GetComponent<DonePlayerHealth>().deathClip = new AudioClip();
+		ActualMissionData mission = player.GetComponent<ActualMissionData>();
 		mission.openWorldPossibleItemsList.Add(0);
 		mission.openWorldPossibleItemsTextureList.Add(new Texture2D(1, 1));
 		mission.openWorldPossibleItemsNameList.Add("Item");
-		player.AddComponent<TakeControlOfGuardManager>();
 		player.AddComponent<FreeMovementMotor>();
-		SwipeRotation swipe = player.AddComponent<SwipeRotation>();
-		swipe.cameraOffsetTransform = Add("PlayerCameraPivot", null, player).transform;
-		swipe.cameraTransform = swipe.playerCamera = swipe.playerCameraCovered = cam.transform;
-		swipe.radarTargetTransform = Add("RadarTarget").transform;
-		swipe.touchLogic = player.AddComponent<TouchLogic>();
-		swipe.touchLogic.playerCamera = playerCam;
+		LevelScene.SwipeControls(player, cam);
 		player.AddComponent<AnimationControllerAndSync>();
 		player.AddComponent<ActionTimerManager>();
-		GameObject sphere = Add("PlayerSphereCollider", null, player);
-		SphereCollider sphereCollider = sphere.AddComponent<SphereCollider>();
-		sphereCollider.radius = 15;
-		sphereCollider.isTrigger = true;
-		sphere.AddComponent<Rigidbody>().isKinematic = true;
-		sphere.AddComponent<ShaderManager>();
-		sphere.AddComponent<PlayerEnemySight_Optim>();
+		LevelScene.PlayerSphere(player).AddComponent<ShaderManager>();
 		Add("Radar").AddComponent<dfRadarMain>();
 		GameObject release = Add("ButtonReleaseAction");
 		release.AddComponent<GUITexture>().enabled = false;
@@ -121,60 +81,14 @@ class InLevel
 		weapons.buttonWeaponDistractionThrow = Add("ButtonThrow");
 		typeof(ButtonSelectionManager).GetField("storedFireWeaponId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(weapons, 0);
 
-		gameController = Add("GameController", "GameController");
-		gameController.AddComponent<AudioSource>();
-		DoneLastPlayerSighting sighting = gameController.AddComponent<DoneLastPlayerSighting>();
-		sighting.waitTimeForResetGlobalPosition = 5;
-		sighting.panicAudio = gameController.AddComponent<AudioSource>();
-		sighting.shootingModeAudio = gameController.AddComponent<AudioSource>();
-		gameController.AddComponent<LevelLogicManager>().tutorialLevel = true;
-		gameController.AddComponent<GuardMainManager>();
-		gameController.AddComponent<EndLevelController>();
-		ActiveEnemyManager culling = gameController.AddComponent<ActiveEnemyManager>();
-		culling.playerFieldOfViewAngle = 120;
-		culling.frontVisibleDistance = 60;
-		culling.backVisibleDistance = 30;
-		SpokenAudioController spoken = gameController.AddComponent<SpokenAudioController>();
-		spoken.spokeAudioSource = Add("SpokenAudio").AddComponent<AudioSource>();
-		spoken.enemyHit = new AudioClip[] { new AudioClip() };
-		gameController.AddComponent<BulletTimeController>();
-		gameController.AddComponent<ApplicationStateManager>();
-		gameController.AddComponent<OnScreenArrowPositionHelper>();
-		BloodManager blood = gameController.AddComponent<BloodManager>();
-		blood.bloodParticle = Add("BloodParticle");
-		blood.bloodDrop_GO = Add("BloodDrop");
-		gameController.AddComponent<SfxManager>();
-		gameController.AddComponent<DoneHashIDs>();
-		gameController.AddComponent<LevelLogicManager_JS>();
+		gameController = LevelScene.GuardsGameController();
 		gameController.AddComponent<InGameTutorialManager>();
 		gameController.AddComponent<InGameUpperBarManager>();
 		gameController.AddComponent<ClimaticManager>();
 		gameController.AddComponent<CinematicCameraManager>();
 		gameController.AddComponent<PlayerVisibilityManager>();
 
-		guard = Add("Enemy_Guard", "Enemy");
-		guard.AddComponent<CapsuleCollider>().center = Vector3.up;
-		guard.AddComponent<Animator>();
-		guard.AddComponent<NavMeshAgent>();
-		guard.AddComponent<DoneEnemySight>();
-		guard.AddComponent<DoneEnemyHealth>();
-		guard.AddComponent<DoneEnemyAnimation>();
-		DoneEnemyShooting shooting = guard.AddComponent<DoneEnemyShooting>();
-		shooting.effectManager = guard.AddComponent<GTA_WeaponManager>();
-		shooting.effectManager.trailStart = Add("TrailStart", null, guard).transform;
-		shooting.effectManager.trailStart.localPosition = new Vector3(0, 1.5f, 0.3f);
-		shooting.effectManager.shootClip = new AudioClip();
-		shooting.shootingLayerMask = -1;
-		shooting.fireSparks = Add("FireSparks");
-		GameObject body = Add("Spine", "Enemy_Gun_Collider", guard);
-		body.transform.localPosition = new Vector3(0, 1.2f, 0);
-		body.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.6f, 0.3f);
-		body.AddComponent<Rigidbody>();
-		guard.AddComponent<FallController>().bodyTransform = body.transform;
-		guard.GetComponent<DoneEnemyHealth>().ragdollBody = body.transform;
-		DoneEnemyAI ai = guard.AddComponent<DoneEnemyAI>();
-		ai.patrolWayPoints = new[] { Add("Waypoint_01").transform };
-		ai.patrolWaitTimeRanges = new Vector2(1, 1);
+		guard = LevelScene.Guard(Vector3.zero, Vector3.zero).gameObject;
 	}
 
 	ButtonSelectionManager Selector(GameObject go, ButtonSelectionManager.SelectionButtonKind kind)

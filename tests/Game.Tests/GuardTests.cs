@@ -18,77 +18,20 @@ public class GuardTests : EngineTest
 		BoosterSaveState boosters = info.AddComponent<BoosterSaveState>();
 		Make("UsefullScripts", "UsefullScripts").AddComponent<SaveGameController>();
 		Make("MainCamera", "MainCamera").AddComponent<Camera>();
-		Make("CinematicCamera").AddComponent<Camera>();
-		foreach (string name in new[] { "Player_Controller", "EndLevelPoint", "Cappello", "ButtonLocomotionMode",
-			"LevelEndedScene", "LevelEndedCamera", "BackGround", "LevelEndedButton", "PlayerCameraOffset" })
-			Make(name);
-		GameObject.Find("Cappello").AddComponent<MeshRenderer>();
-		GameObject.Find("LevelEndedCamera").AddComponent<Camera>();
-		GameObject.Find("BackGround").AddComponent<MeshRenderer>();
-		GameObject.Find("LevelEndedButton").AddComponent<Animation>();
-		GameObject.Find("PlayerCameraOffset").AddComponent<HealthBloodOnSceen>();
-		foreach (string bar in new[] { "BarEnergy", "BarMentalHealth", "BarStrength" })
-			Make(bar).AddComponent<EnergyBar>();
-		SkinnedMeshRenderer skin = Make("PlayerMesh", "PlayerMesh_Hidden").AddComponent<SkinnedMeshRenderer>();
-		skin.materials = Enumerable.Range(0, 10).Select(i => new Material(Shader.Find("Diffuse"))).ToArray();
+		Make("ButtonLocomotionMode");
+		LevelScene.LevelObjects();
 
-		player = Make("Player", "Player");
-		player.AddComponent<CapsuleCollider>().center = Vector3.up;
-		player.AddComponent<Rigidbody>().isKinematic = true;
-		player.AddComponent<Animator>();
-		GameObject head = Make("PlayerHeadForEnemies");
-		head.transform.parent = player.transform;
-		head.transform.localPosition = new Vector3(0, 1.7f, 0);
-		DonePlayerHealth health = player.AddComponent<DonePlayerHealth>();
-		health.strengthController = player.AddComponent<StrengthController>();
-		health.boosterSaveState = boosters;
-		player.AddComponent<HideEscapeController>();
-		player.AddComponent<PlayerDressChangementManager>().normalDressTextureList = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
-		player.AddComponent<ActualMissionData>();
-		player.AddComponent<TakeControlOfGuardManager>();
+		player = LevelScene.StealthPlayer(boosters);
 		SwipeRotation swipe = player.AddComponent<SwipeRotation>();
 		swipe.cameraOffsetTransform = Make("PlayerCameraPivot").transform;
 		swipe.enabled = false;
 		player.AddComponent<TouchLogic>().enabled = false;
 		player.AddComponent<AnimationControllerAndSync>().enabled = false;
 
-		gameController = Make("GameController", "GameController");
-		sighting = gameController.AddComponent<DoneLastPlayerSighting>();
-		gameController.AddComponent<AudioSource>();
-		sighting.waitTimeForResetGlobalPosition = 5;
-		sighting.panicAudio = gameController.AddComponent<AudioSource>();
-		sighting.shootingModeAudio = gameController.AddComponent<AudioSource>();
-		levelLogic = gameController.AddComponent<LevelLogicManager>();
-		levelLogic.tutorialLevel = true;
-		gameController.AddComponent<GuardMainManager>();
-		gameController.AddComponent<EndLevelController>();
-		ActiveEnemyManager culling = gameController.AddComponent<ActiveEnemyManager>();
-		culling.playerFieldOfViewAngle = 120;
-		culling.frontVisibleDistance = 60;
-		culling.backVisibleDistance = 30;
-		SpokenAudioController spoken = gameController.AddComponent<SpokenAudioController>();
-		spoken.spokeAudioSource = gameController.AddComponent<AudioSource>();
-		spoken.enemyHit = new AudioClip[] { new AudioClip() };
-		gameController.AddComponent<BulletTimeController>();
-		gameController.AddComponent<ApplicationStateManager>();
-		gameController.AddComponent<OnScreenArrowPositionHelper>();
-		BloodManager blood = gameController.AddComponent<BloodManager>();
-		blood.bloodParticle = Make("BloodParticle");
-		blood.bloodDrop_GO = Make("BloodDrop");
-		gameController.AddComponent<SfxManager>();
-		gameController.AddComponent<DoneHashIDs>();
-		gameController.AddComponent<LevelLogicManager_JS>();
-
-		sphere = Make("PlayerSphereCollider");
-		sphere.transform.parent = player.transform;
-		SphereCollider sphereCollider = sphere.AddComponent<SphereCollider>();
-		sphereCollider.radius = 15;
-		sphereCollider.isTrigger = true;
-		sphere.AddComponent<Rigidbody>().isKinematic = true;
-		sphere.AddComponent<PlayerEnemySight_Optim>();
-
-		GameObject coverFinder = Make("CoverFinder", "HELPER_CoverFinder");
-		coverFinder.AddComponent<FindBestCoverAroundTarget>().guardDefendantDestinationPoint = Make("GuardDefendantDestination");
+		gameController = LevelScene.GuardsGameController();
+		sighting = gameController.GetComponent<DoneLastPlayerSighting>();
+		levelLogic = gameController.GetComponent<LevelLogicManager>();
+		sphere = LevelScene.PlayerSphere(player);
 	}
 
 	void LoadLevel(System.Action guards)
@@ -98,43 +41,11 @@ public class GuardTests : EngineTest
 		PlayerLoop.RunFrame();
 	}
 
-	DoneEnemyAI Guard(Vector3 position, params Vector3[] waypoints)
-	{
-		GameObject guard = Make("Enemy_Guard", "Enemy");
-		guard.transform.position = position;
-		guard.AddComponent<CapsuleCollider>().center = Vector3.up;
-		guard.AddComponent<Animator>();
-		guard.AddComponent<NavMeshAgent>();
-		guard.AddComponent<DoneEnemySight>();
-		guard.AddComponent<DoneEnemyHealth>();
-		guard.AddComponent<DoneEnemyAnimation>();
-		DoneEnemyShooting shooting = guard.AddComponent<DoneEnemyShooting>();
-		shooting.effectManager = guard.AddComponent<GTA_WeaponManager>();
-		shooting.effectManager.trailStart = Make("TrailStart").transform;
-		shooting.effectManager.trailStart.parent = guard.transform;
-		shooting.effectManager.trailStart.localPosition = new Vector3(0, 1.5f, 0.3f);
-		shooting.effectManager.shootClip = new AudioClip();
-		shooting.shootingLayerMask = -1;
-		shooting.fireSparks = Make("FireSparks");
-		// The ragdoll's body, the collider the player's gun hits.
-		GameObject body = Make("Spine", "Enemy_Gun_Collider");
-		body.transform.parent = guard.transform;
-		body.transform.localPosition = new Vector3(0, 1.2f, 0);
-		body.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.6f, 0.3f);
-		body.AddComponent<Rigidbody>();
-		guard.AddComponent<FallController>().bodyTransform = body.transform;
-		guard.GetComponent<DoneEnemyHealth>().ragdollBody = body.transform;
-		DoneEnemyAI ai = guard.AddComponent<DoneEnemyAI>();
-		ai.patrolWayPoints = waypoints.Select((p, i) => { GameObject w = Make("Waypoint_0" + (i + 1)); w.transform.position = p; return w.transform; }).ToArray();
-		ai.patrolWaitTimeRanges = new Vector2(1, 1);
-		return ai;
-	}
-
 	[Fact]
 	public void PatrollingGuardWalksItsWaypoints()
 	{
 		DoneEnemyAI guard = null;
-		LoadLevel(() => guard = Guard(Vector3.zero, new Vector3(10, 0, 0), new Vector3(10, 0, 10)));
+		LoadLevel(() => guard = LevelScene.Guard(Vector3.zero, new Vector3(10, 0, 0), new Vector3(10, 0, 10)));
 		player.transform.position = new Vector3(-20, 0, 0);
 		// The route starts at the last waypoint, waits there, then goes round: last, first, last.
 		var reached = new System.Collections.Generic.List<Vector3>();
@@ -154,7 +65,7 @@ public class GuardTests : EngineTest
 	DoneEnemyAI GuardFacingPlayer(Vector3 playerPosition)
 	{
 		DoneEnemyAI guard = null;
-		LoadLevel(() => guard = Guard(Vector3.zero, Vector3.zero));
+		LoadLevel(() => guard = LevelScene.Guard(Vector3.zero, Vector3.zero));
 		player.transform.position = playerPosition;
 		return guard;
 	}

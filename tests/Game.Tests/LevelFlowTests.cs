@@ -14,14 +14,6 @@ public class LevelFlowTests : EngineTest
 	TextMesh moneyLine;
 	GameObject[] loseLines;
 
-	static GameObject Add(string name, string tag = null, GameObject parent = null)
-	{
-		GameObject go = Make(name, tag);
-		if (parent != null)
-			go.transform.parent = parent.transform;
-		return go;
-	}
-
 	void BuildLevel(int objectiveCount = 3)
 	{
 		Application.RegisterScene("Level01", () => BuildScene(objectiveCount));
@@ -57,7 +49,7 @@ public class LevelFlowTests : EngineTest
 		Add("GO_Shotgun").AddComponent<Shotgun>().inventoryDisplay = inventory;
 
 		GameObject cam = Make("PlayerCamera", "MainCamera");
-		Camera playerCam = cam.AddComponent<Camera>();
+		cam.AddComponent<Camera>();
 		cam.AddComponent<FxPro>();
 		cam.AddComponent<CameraFadeCoverPlaneManager>().meshRenderer = Add("FadePlane", null, cam).AddComponent<MeshRenderer>();
 		GameObject cinematic = Make("CinematicCamera");
@@ -101,12 +93,7 @@ public class LevelFlowTests : EngineTest
 		player.AddComponent<TakeControlOfGuardManager>();
 		player.AddComponent<HideEscapeController>();
 		player.AddComponent<PlayerDressChangementManager>().normalDressTextureList = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
-		SwipeRotation swipe = player.AddComponent<SwipeRotation>();
-		swipe.cameraOffsetTransform = Add("PlayerCameraPivot", null, player).transform;
-		swipe.cameraTransform = swipe.playerCamera = swipe.playerCameraCovered = cam.transform;
-		swipe.radarTargetTransform = Add("RadarTarget").transform;
-		swipe.touchLogic = player.AddComponent<TouchLogic>();
-		swipe.touchLogic.playerCamera = playerCam;
+		LevelScene.SwipeControls(player, cam);
 		player.AddComponent<AnimationControllerAndSync>();
 		player.AddComponent<FreeMovementMotor>();
 		player.AddComponent<ActionTimerManager>();

@@ -14,26 +14,26 @@ public class MainMenuTests : EngineTest
 	MainScreen menu;
 	ShopTutorialManager tutorial;
 
-	static GameObject Child(GameObject parent, string name, string tag = null)
+	internal static GameObject Child(GameObject parent, string name, string tag = null)
 	{
 		GameObject go = Make(name, tag);
 		go.transform.parent = parent.transform;
 		return go;
 	}
 
-	static MeshRenderer Mesh(GameObject go)
+	internal static MeshRenderer Mesh(GameObject go)
 	{
 		MeshRenderer r = go.AddComponent<MeshRenderer>();
 		r.sharedMaterial = new Material();
 		return r;
 	}
 
-	static MeshRenderer Mesh(string name) { return Mesh(Make(name)); }
+	internal static MeshRenderer Mesh(string name) { return Mesh(Make(name)); }
 
 	static TextMesh Text(string name) { return Make(name).AddComponent<TextMesh>(); }
 
 	// A small tappable object: collider and renderer, 5 cm wide.
-	static GameObject Button(string name, float x, float y, string tag = null, GameObject parent = null)
+	internal static GameObject Button(string name, float x, float y, string tag = null, GameObject parent = null)
 	{
 		GameObject go = parent == null ? Make(name, tag) : Child(parent, name, tag);
 		go.transform.position = new Vector3(x, y, 0);
@@ -43,7 +43,7 @@ public class MainMenuTests : EngineTest
 		return go;
 	}
 
-	static GameObject Anchor(string name, float x)
+	internal static GameObject Anchor(string name, float x)
 	{
 		GameObject go = Make(name);
 		go.transform.position = new Vector3(x, 0, -1);
@@ -77,14 +77,7 @@ public class MainMenuTests : EngineTest
 		Make("Default Notification Center");
 
 		GameObject saveManager = Make("Save Game Manager");
-		GameObject useful = Child(saveManager, "UsefullScripts", "UsefullScripts");
-		useful.AddComponent<GetWWWTimeCS>();
-		useful.AddComponent<SaveGameController>();
-		useful.AddComponent<GlobalAspectRatioGuiManager_C>();
-		useful.AddComponent<AdColonyMain>();
-		useful.AddComponent<AdColonyManager>();
-		useful.AddComponent<UAdvertisingManager>();
-		useful.AddComponent<DoActionsToEarnMoneyManager>();
+		UsefullScripts(saveManager);
 
 		GameObject profile = Child(saveManager, "PlayerInformation", "PlayerInformation");
 		info = profile.AddComponent<PlayerInformation>();
@@ -108,6 +101,19 @@ public class MainMenuTests : EngineTest
 
 		foreach (GameObject root in new[] { rig, pivot, overlay, saveManager })
 			Object.DontDestroyOnLoad(root);
+	}
+
+	// The save manager's useful scripts: time, saving, screen aspect, ads and the earn-money actions.
+	internal static void UsefullScripts(GameObject saveManager)
+	{
+		GameObject useful = Child(saveManager, "UsefullScripts", "UsefullScripts");
+		useful.AddComponent<GetWWWTimeCS>();
+		useful.AddComponent<SaveGameController>();
+		useful.AddComponent<GlobalAspectRatioGuiManager_C>();
+		useful.AddComponent<AdColonyMain>();
+		useful.AddComponent<AdColonyManager>();
+		useful.AddComponent<UAdvertisingManager>();
+		useful.AddComponent<DoActionsToEarnMoneyManager>();
 	}
 
 	// The MainScreen scene's own objects.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static MainMenuTests;  // the menu builders: Child, Mesh, Button, Anchor, UsefullScripts
 
 // Jobs around the main menu: debug shortcuts (J8), the option window (J10), the IAP / free diamonds
 // screen (J20) and the legacy 3D world selector (J43).
@@ -7,41 +8,6 @@ public class MenuExtrasTests : EngineTest
 {
 	PlayerInformation info;
 	Camera cam;
-
-	static GameObject Child(GameObject parent, string name, string tag = null)
-	{
-		GameObject go = Make(name, tag);
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
-	static MeshRenderer Mesh(GameObject go)
-	{
-		MeshRenderer r = go.AddComponent<MeshRenderer>();
-		r.sharedMaterial = new Material();
-		return r;
-	}
-
-	static GameObject Button(string name, float x, GameObject parent = null)
-	{
-		GameObject go = parent == null ? Make(name) : Child(parent, name);
-		go.transform.position = new Vector3(x, 0, 0);
-		go.transform.localScale = Vector3.one * 0.05f;
-		go.AddComponent<BoxCollider>();
-		Mesh(go);
-		return go;
-	}
-
-	// A touch button of the in-game overlay, placed by its pixel inset.
-	static GameObject Hud(GameObject overlay, string name, Rect inset)
-	{
-		GameObject go = Child(overlay, name);
-		go.transform.localScale = Vector3.zero;
-		go.AddComponent<GUITexture>().pixelInset = inset;
-		return go;
-	}
-
-	static void Anchor(string name, float x) { Make(name).transform.position = new Vector3(x, 0, -1); }
 
 	// Text meshes for the named TextMesh fields of a component.
 	static void Texts(object target, params string[] fields)
@@ -83,12 +49,12 @@ public class MenuExtrasTests : EngineTest
 		GameObject weaponButtons = Child(overlay, "SelectWeaponButtonManager");
 		weaponButtons.AddComponent<ButtonSelectionManager>();
 		Child(overlay, "SelectItemButtonManager").AddComponent<ButtonSelectionManager>();
-		Hud(overlay, "ButtonFire", new Rect(150, 40, 100, 100)).AddComponent<FireButton>();
-		LocomotionModeButton locomotion = Hud(overlay, "ButtonLocomotionMode", new Rect(260, 40, 80, 80)).AddComponent<LocomotionModeButton>();
+		TitleScene.HudButton("ButtonFire", overlay, new Rect(150, 40, 100, 100)).AddComponent<FireButton>();
+		LocomotionModeButton locomotion = TitleScene.HudButton("ButtonLocomotionMode", overlay, new Rect(260, 40, 80, 80)).AddComponent<LocomotionModeButton>();
 		locomotion.strengthController = player.AddComponent<StrengthController>();
 		locomotion.zoomCamera = playerCamera.AddComponent<ZoomCamera>();
 		locomotion.weaponButtonManager = weaponButtons;
-		Hud(overlay, "ButtonShootModeEnable", new Rect(150, 150, 80, 80)).AddComponent<ShootModeButton>().weaponButtonManager = weaponButtons;
+		TitleScene.HudButton("ButtonShootModeEnable", overlay, new Rect(150, 150, 80, 80)).AddComponent<ShootModeButton>().weaponButtonManager = weaponButtons;
 		GameObject weapons = Child(player, "GO_Weapons");
 		weapons.AddComponent<WeaponGameObjectReference>();
 		Child(weapons, "GO_GunM9").AddComponent<GunM9>().inventoryDisplay = inventoryDisplay;
@@ -98,14 +64,7 @@ public class MenuExtrasTests : EngineTest
 		livesBar.AddComponent<EnergyBarToolkit.EnergyBarRepeatRenderer>();
 
 		Child(saveManager, "EquipInventoryContentForSave", "EquipInventoryContentForSave");
-		GameObject useful = Child(saveManager, "UsefullScripts", "UsefullScripts");
-		useful.AddComponent<GetWWWTimeCS>();
-		useful.AddComponent<SaveGameController>();
-		useful.AddComponent<GlobalAspectRatioGuiManager_C>();
-		useful.AddComponent<AdColonyMain>();
-		useful.AddComponent<AdColonyManager>();
-		useful.AddComponent<UAdvertisingManager>();
-		useful.AddComponent<DoActionsToEarnMoneyManager>();
+		UsefullScripts(saveManager);
 		GameObject profile = Child(saveManager, "PlayerInformation", "PlayerInformation");
 		info = profile.AddComponent<PlayerInformation>();
 		info.actualNumberOfLives = 5;
@@ -135,7 +94,7 @@ public class MenuExtrasTests : EngineTest
 		foreach (string t in new[] { "ItemShop", "WeaponShop", "BoosterShop", "CreateItemManager" })
 			Make(t, t);
 		for (int i = 1; i <= 3; i++)
-			Button("CameraButton_#" + i, 0.1f * i).transform.position += new Vector3(0, -0.2f, 0);
+			Button("CameraButton_#" + i, 0.1f * i, -0.2f);
 		GameObject cube = Make("LoadingCube", "LoadingCube");
 		Mesh(cube);
 		cube.AddComponent<LoadingScreenManager>();
@@ -180,7 +139,7 @@ public class MenuExtrasTests : EngineTest
 
 		GameObject iap = Make("1 - IAP_FreeButtons");
 		IAP_EarnDiamondsWorkingManager free = iap.AddComponent<IAP_EarnDiamondsWorkingManager>();
-		free.watchAdButton = Button("IAP_WatchAdButton", 40, iap);
+		free.watchAdButton = Button("IAP_WatchAdButton", 40, 0, null, iap);
 		free.adAvailableTexture = new Texture2D(1, 1) { name = "AdAvailable" };
 		free.adNotAvailableTexture = new Texture2D(1, 1) { name = "AdNotAvailable" };
 
@@ -190,7 +149,7 @@ public class MenuExtrasTests : EngineTest
 		rate.connectToInternet_ErrorScreen = Make("1 - ConnectToInternetErrorScreen");
 		rate.connectingToInternet_CheckingScreen = Make("1 - ConnectingToInternetScreen");
 		rate.rateAppScreen = Make("1 - RateAppScreen");
-		Button("2c - RateApp_YES_Button", 0.1f, rate.rateAppScreen).transform.position += new Vector3(0, 0.2f, 0);
+		Button("2c - RateApp_YES_Button", 0.1f, 0.2f, null, rate.rateAppScreen);
 
 		GameObject manager = Make("MainMenuManager");
 		manager.AddComponent<AudioSource>();
@@ -351,7 +310,7 @@ public class MenuExtrasTests : EngineTest
 		{
 			cam = Make("MainMenuCamera", "MainMenuCamera").AddComponent<Camera>();
 			cam.transform.position = new Vector3(0, 0, -1);
-			Button("SwipeDetector_Left", -0.2f);
+			Button("SwipeDetector_Left", -0.2f, 0);
 			Make("MissionMenu").AddComponent<CreateFloatingMissions>();
 			Make("PlayerInformation", "PlayerInformation").AddComponent<LevelsSaveState>();
 			GameObject pivot = Make("WorldsPivot");

@@ -13,20 +13,19 @@ public class PlayerControlTests : EngineTest
 	GunM9 gun;
 	Item gunItem, ammo;
 
-	static GameObject Add(string name, string tag = null, GameObject parent = null)
-	{
-		GameObject go = Make(name, tag);
-		if (parent != null)
-			go.transform.parent = parent.transform;
-		return go;
-	}
+	static T Button<T>(string name, Rect inset) where T : Component { return TitleScene.HudButton(name, null, inset).AddComponent<T>(); }
 
-	static T Button<T>(string name, Rect inset) where T : Component
+	// What drives the player: swipes turning him and his camera at once, taps, his animation and moves.
+	internal static SwipeRotation DrivingControls(GameObject player, GameObject cam)
 	{
-		GameObject go = Add(name);
-		go.transform.localScale = Vector3.zero;
-		go.AddComponent<GUITexture>().pixelInset = inset;
-		return go.AddComponent<T>();
+		SwipeRotation swipe = LevelScene.SwipeControls(player, cam);
+		swipe.weaponGameObjectReference = GameObject.Find("GO_Weapons").GetComponent<WeaponGameObjectReference>();
+		swipe.rotateSpeed = 1;
+		swipe.smoothing = swipe.defaultSmoothing = 1;
+		player.AddComponent<AnimationControllerAndSync>();
+		player.AddComponent<FreeMovementMotor>();
+		player.AddComponent<PlayerMoveController>();
+		return swipe;
 	}
 
 	void BuildLevel()
@@ -98,19 +97,7 @@ public class PlayerControlTests : EngineTest
 		anim.SetInteger("LocomotionModeSelector", 2);
 		player.AddComponent<ActualMissionData>();
 		player.AddComponent<TakeControlOfGuardManager>();
-		swipe = player.AddComponent<SwipeRotation>();
-		swipe.cameraOffsetTransform = Add("PlayerCameraPivot", null, player).transform;
-		swipe.cameraTransform = swipe.playerCamera = swipe.playerCameraCovered = cam.transform;
-		swipe.radarTargetTransform = Add("RadarTarget").transform;
-		swipe.weaponGameObjectReference = GameObject.Find("GO_Weapons").GetComponent<WeaponGameObjectReference>();
-		swipe.rotateSpeed = 1;
-		swipe.smoothing = swipe.defaultSmoothing = 1;
-		TouchLogic touch = player.AddComponent<TouchLogic>();
-		touch.playerCamera = cam.GetComponent<Camera>();
-		swipe.touchLogic = touch;
-		player.AddComponent<AnimationControllerAndSync>();
-		player.AddComponent<FreeMovementMotor>();
-		player.AddComponent<PlayerMoveController>();
+		swipe = DrivingControls(player, cam);
 		locomotion.strengthController = player.AddComponent<StrengthController>();
 		gun.anim = anim;
 		gun.GO_Weapons = GameObject.Find("GO_Weapons");

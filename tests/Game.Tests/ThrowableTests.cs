@@ -10,21 +10,7 @@ public class ThrowableTests : EngineTest
 	Item brick;
 	DoneEnemyAI guard;
 
-	static GameObject Add(string name, string tag = null, GameObject parent = null)
-	{
-		GameObject go = Make(name, tag);
-		if (parent != null)
-			go.transform.parent = parent.transform;
-		return go;
-	}
-
-	static T Button<T>(string name, Rect inset) where T : Component
-	{
-		GameObject go = Add(name);
-		go.transform.localScale = Vector3.zero;
-		go.AddComponent<GUITexture>().pixelInset = inset;
-		return go.AddComponent<T>();
-	}
+	static T Button<T>(string name, Rect inset) where T : Component { return TitleScene.HudButton(name, null, inset).AddComponent<T>(); }
 
 	static ButtonSelectionManager Selector(string name, ButtonSelectionManager.SelectionButtonKind kind)
 	{
@@ -85,18 +71,7 @@ public class ThrowableTests : EngineTest
 		brick = Add("PFB_Weapon_Brick", null, equipment).AddComponent<Item>();
 		brick.ID_Weapon = 3;
 		equipment.GetComponent<Inventory>().Contents = new[] { brick.transform };
-		foreach (string bar in new[] { "BarEnergy", "BarMentalHealth", "BarStrength" })
-			Add(bar).AddComponent<EnergyBar>();
-		Add("PlayerCameraOffset").AddComponent<HealthBloodOnSceen>();
-		foreach (string name in new[] { "Player_Controller", "EndLevelPoint", "LevelEndedScene" })
-			Add(name);
-		Add("CinematicCamera").AddComponent<Camera>();
-		Add("LevelEndedCamera").AddComponent<Camera>();
-		Add("Cappello").AddComponent<MeshRenderer>();
-		Add("BackGround").AddComponent<MeshRenderer>();
-		Add("LevelEndedButton").AddComponent<Animation>();
-		Add("PlayerMesh", "PlayerMesh_Hidden").AddComponent<SkinnedMeshRenderer>().materials = Enumerable.Range(0, 10).Select(i => new Material(Shader.Find("Diffuse"))).ToArray();
-		Add("CoverFinder", "HELPER_CoverFinder").AddComponent<FindBestCoverAroundTarget>().guardDefendantDestinationPoint = Add("GuardDefendantDestination");
+		LevelScene.LevelObjects();
 		Add("Ground").AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
 		GameObject.Find("Ground").transform.position = new Vector3(0, -0.5f, 0);
 
@@ -146,32 +121,11 @@ public class ThrowableTests : EngineTest
 		selection.buttonWeaponDistractionThrow = throwButton;
 		locomotion.weaponButtonManager = shootMode.weaponButtonManager = weaponButtons;
 
-		player = Make("Player", "Player");
-		player.AddComponent<CapsuleCollider>().center = Vector3.up;
-		player.AddComponent<Rigidbody>().isKinematic = true;
-		Animator anim = player.AddComponent<Animator>();
+		player = LevelScene.StealthPlayer(boosters);
+		Animator anim = player.GetComponent<Animator>();
 		anim.SetInteger("LocomotionModeSelector", 2);
-		Add("PlayerHeadForEnemies", null, player).transform.localPosition = new Vector3(0, 1.7f, 0);
-		DonePlayerHealth health = player.AddComponent<DonePlayerHealth>();
-		health.boosterSaveState = boosters;
-		player.AddComponent<ActualMissionData>();
-		player.AddComponent<TakeControlOfGuardManager>();
-		player.AddComponent<HideEscapeController>();
-		player.AddComponent<PlayerDressChangementManager>().normalDressTextureList = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
-		SwipeRotation swipe = player.AddComponent<SwipeRotation>();
-		swipe.cameraOffsetTransform = Add("PlayerCameraPivot", null, player).transform;
-		swipe.cameraTransform = swipe.playerCamera = swipe.playerCameraCovered = cam.transform;
-		swipe.radarTargetTransform = Add("RadarTarget").transform;
-		swipe.weaponGameObjectReference = GameObject.Find("GO_Weapons").GetComponent<WeaponGameObjectReference>();
-		swipe.rotateSpeed = 1;
-		swipe.smoothing = swipe.defaultSmoothing = 1;
-		TouchLogic touch = player.AddComponent<TouchLogic>();
-		touch.playerCamera = camera;
-		swipe.touchLogic = touch;
-		player.AddComponent<AnimationControllerAndSync>();
-		player.AddComponent<FreeMovementMotor>();
-		player.AddComponent<PlayerMoveController>();
-		locomotion.strengthController = health.strengthController = player.AddComponent<StrengthController>();
+		PlayerControlTests.DrivingControls(player, cam);
+		locomotion.strengthController = player.GetComponent<StrengthController>();
 		gun.anim = anim;
 		ThrowEquippedWeaponManager thrower = player.AddComponent<ThrowEquippedWeaponManager>();
 		thrower.brickID = 3; thrower.plankID = 4; thrower.pipeID = 5; thrower.fireAxeID = 6; thrower.explosiveDistractionID = 7;
@@ -180,64 +134,15 @@ public class ThrowableTests : EngineTest
 		thrower.throwAnimDelay = 0.3f;
 		thrower.brickRanges = new float[] { 10, 10, 10, 10 };
 		thrower.brickObject = ThrowablePrefab("ThrowedBrick", "throwBrickHitGround");
-		GameObject sphere = Add("PlayerSphereCollider", null, player);
-		SphereCollider sphereCollider = sphere.AddComponent<SphereCollider>();
-		sphereCollider.radius = 15;
-		sphereCollider.isTrigger = true;
-		sphere.AddComponent<Rigidbody>().isKinematic = true;
-		sphere.AddComponent<PlayerEnemySight_Optim>();
-		gun.SetPlayerSphereCollider(sphere);
+		gun.SetPlayerSphereCollider(LevelScene.PlayerSphere(player));
 
-		GameObject gameController = Make("GameController", "GameController");
-		gameController.AddComponent<LevelLogicManager_JS>();
-		gameController.AddComponent<AudioSource>();
-		DoneLastPlayerSighting sighting = gameController.AddComponent<DoneLastPlayerSighting>();
-		sighting.waitTimeForResetGlobalPosition = 5;
-		sighting.panicAudio = gameController.AddComponent<AudioSource>();
-		sighting.shootingModeAudio = gameController.AddComponent<AudioSource>();
-		gameController.AddComponent<LevelLogicManager>().enabled = false;
-		gameController.AddComponent<GuardMainManager>();
-		gameController.AddComponent<EndLevelController>();
-		ActiveEnemyManager culling = gameController.AddComponent<ActiveEnemyManager>();
-		culling.playerFieldOfViewAngle = 120;
-		culling.frontVisibleDistance = 60;
-		culling.backVisibleDistance = 30;
-		SpokenAudioController spoken = gameController.AddComponent<SpokenAudioController>();
-		spoken.spokeAudioSource = gameController.AddComponent<AudioSource>();
-		spoken.enemyHit = new AudioClip[] { new AudioClip() };
-		gameController.AddComponent<BulletTimeController>();
-		gameController.AddComponent<ApplicationStateManager>();
-		gameController.AddComponent<SfxManager>();
-		gameController.AddComponent<OnScreenArrowPositionHelper>();
-		gameController.AddComponent<DoneHashIDs>();
-		BloodManager blood = gameController.AddComponent<BloodManager>();
-		blood.bloodParticle = Add("BloodParticle");
-		blood.bloodParticle.AddComponent<ParticleEmitter>();
-		blood.bloodDrop_GO = Add("BloodDrop");
+		GameObject gameController = LevelScene.GuardsGameController();
+		gameController.GetComponent<LevelLogicManager>().enabled = false;
+		GameObject.Find("BloodParticle").AddComponent<ParticleEmitter>();
 
 		// A guard on its only waypoint 20 m ahead, looking away from the player.
-		GameObject guardGO = Make("Enemy_Guard", "Enemy");
-		guardGO.transform.position = new Vector3(0, 0, 20);
-		guardGO.AddComponent<CapsuleCollider>().center = Vector3.up;
-		guardGO.AddComponent<Animator>();
-		guardGO.AddComponent<NavMeshAgent>();
-		guardGO.AddComponent<DoneEnemySight>();
-		guardGO.AddComponent<DoneEnemyHealth>();
-		guardGO.AddComponent<DoneEnemyAnimation>();
-		DoneEnemyShooting shooting = guardGO.AddComponent<DoneEnemyShooting>();
-		shooting.effectManager = guardGO.AddComponent<GTA_WeaponManager>();
-		shooting.effectManager.trailStart = Add("TrailStart", null, guardGO).transform;
-		shooting.effectManager.shootClip = new AudioClip();
-		shooting.fireSparks = Add("FireSparks");
-		GameObject body = Add("Spine", "Enemy_Gun_Collider", guardGO);
-		body.transform.localPosition = new Vector3(0, 1.2f, 0);
-		body.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.6f, 0.3f);
-		body.AddComponent<Rigidbody>();
-		guardGO.AddComponent<FallController>().bodyTransform = body.transform;
-		guardGO.GetComponent<DoneEnemyHealth>().ragdollBody = body.transform;
-		guard = guardGO.AddComponent<DoneEnemyAI>();
-		guard.patrolWayPoints = new[] { Add("Waypoint_01").transform };
-		guard.patrolWayPoints[0].position = guardGO.transform.position;
+		guard = LevelScene.Guard(new Vector3(0, 0, 20), new Vector3(0, 0, 20));
+		guard.GetComponent<DoneEnemyShooting>().shootingLayerMask = 0;  // its shots hit nothing: the player is not under fire here
 	}
 
 	void BuildLevel(System.Action more = null, int[] selectorIDs = null)
