@@ -18,12 +18,6 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         public float time { get; set; }
         public float length => clip != null ? clip.length : 1f;
-
-        public float normalizedTime
-        {
-            get => length > 0f ? time / length : 0f;
-            set => time = value * length;
-        }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -62,39 +56,6 @@ namespace UnityEngine
         {
             foreach (var s in list) if (s.name == name) return s;
             return null;
-        }
-
-        // Unknown names get a state with a blank clip, as art assets are absent here.
-        public AnimationState this[string name]
-        {
-            get
-            {
-                var list = List;
-                var s = Find(list, name);
-                if (s == null)
-                {
-                    var blank = new AnimationClip();
-                    blank.name = name;
-                    s = new AnimationState(name, blank);
-                    list.Add(s);
-                }
-                return s;
-            }
-        }
-
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (var s in List) if (s.enabled) return true;
-                return false;
-            }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            var s = Find(List, name);
-            return s != null && s.enabled;
         }
 
         public bool Play()

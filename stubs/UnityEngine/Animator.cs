@@ -7,13 +7,10 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        private const float StateLength = 1f;
-
         private struct LayerState
         {
             internal int fullPathHash;
             internal int shortNameHash;
-            internal float time;
         }
 
         // Per-animator tables; a memberwise copy of the component makes its own on first use.
@@ -24,7 +21,6 @@ namespace UnityEngine
             internal Dictionary<int, int> ints = new Dictionary<int, int>();
             internal Dictionary<int, bool> bools = new Dictionary<int, bool>();
             internal Dictionary<int, LayerState> layers = new Dictionary<int, LayerState>();
-            internal Dictionary<int, float> layerWeights = new Dictionary<int, float>();
 
             internal Data CopyFor(Animator a) => new Data
             {
@@ -32,8 +28,7 @@ namespace UnityEngine
                 floats = new Dictionary<int, float>(floats),
                 ints = new Dictionary<int, int>(ints),
                 bools = new Dictionary<int, bool>(bools),
-                layers = new Dictionary<int, LayerState>(layers),
-                layerWeights = new Dictionary<int, float>(layerWeights)
+                layers = new Dictionary<int, LayerState>(layers)
             };
         }
 
@@ -50,7 +45,6 @@ namespace UnityEngine
             }
         }
 
-        public float speed { get; set; } = 1f;
         public bool applyRootMotion { get; set; }
 
         public static int StringToHash(string name)
@@ -66,10 +60,6 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
         public void SetFloat(int id, float value) => D.floats[id] = value;
-
-        // Damped form: moves the stored value toward the target over dampTime, one step per call.
-        public void SetFloat(string name, float value, float dampTime, float deltaTime) =>
-            SetFloat(StringToHash(name), value, dampTime, deltaTime);
 
         public void SetFloat(int id, float value, float dampTime, float deltaTime)
         {
@@ -97,18 +87,11 @@ namespace UnityEngine
         public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
         public void ResetTrigger(int id) => D.bools[id] = false;
 
-        public void SetLayerWeight(int layerIndex, float weight) => D.layerWeights[layerIndex] = weight;
-        public float GetLayerWeight(int layerIndex) =>
-            D.layerWeights.TryGetValue(layerIndex, out var w) ? w : (layerIndex == 0 ? 1f : 0f);
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
-            EnterState(stateName, layer, normalizedTime);
-
         public void CrossFade(string stateName, float transitionDuration, int layer = -1,
             float normalizedTime = float.NegativeInfinity) =>
-            EnterState(stateName, layer, normalizedTime);
+            EnterState(stateName, layer);
 
-        private void EnterState(string stateName, int layer, float normalizedTime)
+        private void EnterState(string stateName, int layer)
         {
             if (layer < 0) layer = 0;
             string path = stateName ?? string.Empty;
@@ -119,15 +102,14 @@ namespace UnityEngine
             D.layers[layer] = new LayerState
             {
                 fullPathHash = StringToHash(path),
-                shortNameHash = StringToHash(shortName),
-                time = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * StateLength
+                shortNameHash = StringToHash(shortName)
             };
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             D.layers.TryGetValue(layerIndex, out var s);
-            return new AnimatorStateInfo(s.fullPathHash, s.shortNameHash, s.time / StateLength, StateLength);
+            return new AnimatorStateInfo(s.fullPathHash, s.shortNameHash);
         }
 
         // Finds a descendant named after the bone ("Hips", "mixamorig:Hips", "Bip01 Hips"); else this transform.
@@ -151,18 +133,6 @@ namespace UnityEngine
                 if (deeper != null) return deeper;
             }
             return null;
-        }
-
-        internal override void EngineUpdate()
-        {
-            if (D.layers.Count == 0) return;
-            float dt = Time.deltaTime * speed;
-            foreach (var key in new List<int>(D.layers.Keys))
-            {
-                var s = D.layers[key];
-                s.time += dt;
-                D.layers[key] = s;
-            }
         }
     }
 }

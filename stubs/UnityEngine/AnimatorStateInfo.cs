@@ -5,24 +5,15 @@ namespace UnityEngine
     {
         private int fullPath;
         private int shortName;
-        private float normalized;
-        private float stateLength;
 
-        internal AnimatorStateInfo(int fullPathHash, int shortNameHash, float normalizedTime, float length)
+        internal AnimatorStateInfo(int fullPathHash, int shortNameHash)
         {
             fullPath = fullPathHash;
             shortName = shortNameHash;
-            normalized = normalizedTime;
-            stateLength = length;
         }
 
-        public int fullPathHash => fullPath;
-        public int shortNameHash => shortName;
-        public int nameHash => fullPath;
         // No controller assets exist here, so a state's tag is taken to be its own name.
         public int tagHash => shortName;
-        public float normalizedTime => normalized;
-        public float length => stateLength;
 
         public bool IsName(string name)
         {

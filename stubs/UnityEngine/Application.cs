@@ -9,12 +9,9 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<string> levels = new List<string>();
-        internal static bool quitRequested;
 
         public static string loadedLevelName { get; private set; } = "";
         public static int loadedLevel { get { return levels.IndexOf(loadedLevelName); } }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
 
         // Host/tests: the builder creates the scene's objects when the level is loaded.
         public static void RegisterScene(string name, Action builder)
@@ -24,21 +21,12 @@ namespace UnityEngine
         }
 
         public static void LoadLevel(string name) { PlayerLoop.RequestLoad(Level(name), false); }
-        public static void LoadLevel(int index) { if (Known(index)) PlayerLoop.RequestLoad(levels[index], false); }
         public static void LoadLevelAdditive(string name) { PlayerLoop.RequestLoad(Level(name), true); }
-        public static void LoadLevelAdditive(int index) { if (Known(index)) PlayerLoop.RequestLoad(levels[index], true); }
 
         static string Level(string name)
         {
             if (!levels.Contains(name)) levels.Add(name);
             return name;
-        }
-
-        static bool Known(int index)
-        {
-            if (index >= 0 && index < levels.Count) return true;
-            Debug.LogError("Level '" + index + "' couldn't be loaded because it has not been added to the build settings.");
-            return false;
         }
 
         internal static void SetLoaded(string name) { loadedLevelName = name; }
@@ -65,12 +53,6 @@ namespace UnityEngine
             }
         }
 
-        public static void Quit()
-        {
-            quitRequested = true;
-            Debug.Log("Application.Quit()");
-        }
-
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL(" + url + ")"); }
 
         internal static void ResetState()
@@ -78,7 +60,6 @@ namespace UnityEngine
             scenes.Clear();
             levels.Clear();
             loadedLevelName = "";
-            quitRequested = false;
         }
     }
 }

@@ -15,9 +15,6 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
 
-        // True after Play until Stop or the clip ends (never ends while looping), and while a one-shot sounds.
-        public bool isPlaying => (playing && clip != null) || oneShotLeft > 0f;
-
         public void Play()
         {
             lastRealtime = Time.realtimeSinceStartup;

@@ -6,23 +6,12 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { PlayerLoop.Write(Text(message)); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { PlayerLoop.Write("Warning: " + Text(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { PlayerLoop.Write("Error: " + Text(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { PlayerLoop.Write("Exception: " + exception); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void Break() { PlayerLoop.Write("Debug.Break()"); }
 
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest) { }
 
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
     }

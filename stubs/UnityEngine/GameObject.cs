@@ -13,11 +13,6 @@ namespace UnityEngine
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true, null) { }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         internal GameObject(string name, bool active, Transform parent)
         {
             m_name = name;
@@ -114,10 +109,8 @@ namespace UnityEngine
         }
 
         public T[] GetComponents<T>() { return ToArray<T>(Collect(typeof(T), 0, true)); }
-        public Component[] GetComponents(Type type) { return Typed(type, Collect(type, 0, true)); }
 
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
         public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
@@ -128,8 +121,6 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>() { return ToArray<T>(Collect(typeof(T), 1, false)); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return ToArray<T>(Collect(typeof(T), 1, includeInactive)); }
-        public Component[] GetComponentsInChildren(Type type) { return Typed(type, Collect(type, 1, false)); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Typed(type, Collect(type, 1, includeInactive)); }
 
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
@@ -138,9 +129,6 @@ namespace UnityEngine
             List<Component> found = Collect(type, -1, false);
             return found.Count > 0 ? found[0] : null;
         }
-
-        public T[] GetComponentsInParent<T>() { return ToArray<T>(Collect(typeof(T), -1, false)); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) { return ToArray<T>(Collect(typeof(T), -1, includeInactive)); }
 
         // direction 0: this object; 1: this and its children depth first; -1: this and its parents.
         List<Component> Collect(Type type, int direction, bool includeInactive)
@@ -168,13 +156,6 @@ namespace UnityEngine
             return a;
         }
 
-        static Component[] Typed(Type type, List<Component> list)
-        {
-            Component[] a = (Component[])Array.CreateInstance(typeof(Component).IsAssignableFrom(type) ? type : typeof(Component), list.Count);
-            for (int i = 0; i < a.Length; i++) a[i] = list[i];
-            return a;
-        }
-
         // ---- messages ----
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -188,30 +169,12 @@ namespace UnityEngine
 
         public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
             for (Transform t = transform; t != null; t = t.parent) received |= t.gameObject.Deliver(methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            if (!Broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
-        }
-
-        bool Broadcast(string methodName, object value)
-        {
-            if (!activeInHierarchy) return false;
-            bool received = Deliver(methodName, value);
-            foreach (Transform child in transform.children.ToArray()) received |= child.gameObject.Broadcast(methodName, value);
-            return received;
         }
 
         bool Deliver(string methodName, object value)

@@ -1,11 +1,11 @@
-// Stand-in for the Unity player's touch/keyboard source: the host's queue of taps, swipes, holds and keys (x,y from the top-left).
+// Stand-in for the Unity player's touch/keyboard source: the host's queue of taps, swipes and keys (x,y from the top-left).
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public static class HostInput
     {
-        internal enum Kind { Tap, Swipe, Key, Hold, Release }
+        internal enum Kind { Tap, Swipe, Key }
 
         internal sealed class Command
         {
@@ -30,21 +30,6 @@ namespace UnityEngine
         public static void Key(KeyCode key)
         {
             queue.Enqueue(new Command { kind = Kind.Key, key = key });
-        }
-
-        public static void Hold(float x, float y)
-        {
-            queue.Enqueue(new Command { kind = Kind.Hold, from = new Vector2(x, y) });
-        }
-
-        public static void Release()
-        {
-            queue.Enqueue(new Command { kind = Kind.Release });
-        }
-
-        public static int Pending
-        {
-            get { return queue.Count + (Input.Busy ? 1 : 0); }
         }
     }
 }

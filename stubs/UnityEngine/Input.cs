@@ -11,15 +11,11 @@ namespace UnityEngine
             public Vector2 pos, prev;
             public TouchPhase phase;
             public readonly Queue<Vector2> steps = new Queue<Vector2>();
-            public bool held;
         }
 
         static readonly List<Finger> fingers = new List<Finger>();
         static Touch[] current = new Touch[0];
-        static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
-        static readonly List<KeyCode> keysToRelease = new List<KeyCode>();
         static int busyFrames;
         static bool mouseHeld;
         static Vector3 mousePos;
@@ -30,8 +26,6 @@ namespace UnityEngine
         internal static bool guiHeld;
         internal static Vector2 guiPointer;
 
-        internal static bool Busy { get { return busyFrames > 0; } }
-
         public static int touchCount { get { return current.Length; } }
 
         public static Touch[] touches { get { return (Touch[])current.Clone(); } }
@@ -40,21 +34,14 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get { return mousePos; } }
 
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-        public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
         internal static void BeginFrame()
         {
             DropFinished();
             keysDown.Clear();
-            keysUp.Clear();
-            foreach (KeyCode k in keysToRelease) { keysHeld.Remove(k); keysUp.Add(k); }
-            keysToRelease.Clear();
             guiClick = null;
             guiPress = null;
 
@@ -62,7 +49,7 @@ namespace UnityEngine
             {
                 f.prev = f.pos;
                 if (f.steps.Count > 0) { f.pos = f.steps.Dequeue(); f.phase = TouchPhase.Moved; }
-                else f.phase = f.held ? TouchPhase.Stationary : TouchPhase.Ended;
+                else f.phase = TouchPhase.Ended;
             }
 
             if (busyFrames > 0) busyFrames--;
@@ -76,40 +63,28 @@ namespace UnityEngine
             switch (c.kind)
             {
                 case HostInput.Kind.Tap:
-                    AddFinger(c.from, false);
+                    AddFinger(c.from);
                     guiClick = c.from;
                     busyFrames = 2;
                     break;
                 case HostInput.Kind.Swipe:
-                    Finger f = AddFinger(c.from, false);
+                    Finger f = AddFinger(c.from);
                     for (int i = 1; i <= HostInput.SwipeMoves; i++)
                         f.steps.Enqueue(Vector2.Lerp(c.from, c.to, (float)i / HostInput.SwipeMoves));
                     busyFrames = HostInput.SwipeMoves + 2;
                     break;
-                case HostInput.Kind.Hold:
-                    AddFinger(c.from, true);
-                    guiClick = c.from;
-                    busyFrames = 1;
-                    break;
-                case HostInput.Kind.Release:
-                    foreach (Finger h in fingers)
-                        if (h.held && h.phase != TouchPhase.Began) { h.held = false; h.phase = TouchPhase.Ended; h.steps.Clear(); }
-                    busyFrames = 1;
-                    break;
                 case HostInput.Kind.Key:
-                    keysHeld.Add(c.key);
                     keysDown.Add(c.key);
-                    keysToRelease.Add(c.key);
                     busyFrames = 2;
                     break;
             }
         }
 
-        static Finger AddFinger(Vector2 at, bool held)
+        static Finger AddFinger(Vector2 at)
         {
             int id = 0;
             while (fingers.Exists(f => f.id == id)) id++;
-            Finger n = new Finger { id = id, pos = at, prev = at, phase = TouchPhase.Began, held = held };
+            Finger n = new Finger { id = id, pos = at, prev = at, phase = TouchPhase.Began };
             fingers.Add(n);
             guiPress = at;
             return n;
@@ -144,8 +119,7 @@ namespace UnityEngine
                 mousePos = new Vector3(p.x, p.y, 0f);
                 guiPointer = pointer.pos;
             }
-            if (anyDown && !mouseHeld) { keysHeld.Add(KeyCode.Mouse0); keysDown.Add(KeyCode.Mouse0); }
-            if (!anyDown && mouseHeld) { keysHeld.Remove(KeyCode.Mouse0); keysUp.Add(KeyCode.Mouse0); }
+            if (anyDown && !mouseHeld) keysDown.Add(KeyCode.Mouse0);
             mouseHeld = anyDown;
             guiHeld = anyDown;
         }
@@ -162,10 +136,7 @@ namespace UnityEngine
             HostInput.queue.Clear();
             fingers.Clear();
             current = new Touch[0];
-            keysHeld.Clear();
             keysDown.Clear();
-            keysUp.Clear();
-            keysToRelease.Clear();
             busyFrames = 0;
             mouseHeld = false;
             mousePos = Vector3.zero;

@@ -85,12 +85,6 @@ namespace UnityEngine
 
         public MeshFilter() { }
 
-        public Mesh sharedMesh
-        {
-            get => shared;
-            set => shared = value;
-        }
-
         // Like Unity: the first read gives this filter its own copy (a new empty mesh when none is set).
         public Mesh mesh
         {

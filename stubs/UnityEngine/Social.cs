@@ -18,7 +18,6 @@ namespace UnityEngine
     {
         public bool authenticated { get; set; }
         public string userName { get; set; } = string.Empty;
-        public string id { get; set; } = string.Empty;
 
         // When set, a sign-in waits (as the account chooser does) until the test calls CompleteSignIn.
         public bool signInWaits { get; set; }

@@ -14,9 +14,7 @@ namespace UnityEngine
 
         public string url { get; }
         public string error { get; }
-        public bool isDone => true;
         public string text => string.Empty;
-        public byte[] bytes => new byte[0];
 
         // The request is already over; as in Unity, a coroutine yielding on it resumes on the next frame.
         bool waited;

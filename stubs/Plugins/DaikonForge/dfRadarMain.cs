@@ -8,8 +8,6 @@ public class dfRadarMain : MonoBehaviour
 
     readonly List<dfRadarMarker> markers = new List<dfRadarMarker>();
 
-    public IList<dfRadarMarker> Markers { get { return markers.AsReadOnly(); } }
-
     internal void AddMarker(dfRadarMarker marker)
     {
         if (!markers.Contains(marker)) markers.Add(marker);

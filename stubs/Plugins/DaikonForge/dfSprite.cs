@@ -5,8 +5,6 @@ public class dfSprite : MonoBehaviour
 {
     Vector3 relativePosition;
 
-    public Vector3 RelativePosition { get { return relativePosition; } }
-
     public void setRelativePosition(Vector3 value)
     {
         relativePosition = value;

@@ -20,11 +20,6 @@ namespace GooglePlayGames
             }
         }
 
-        public static PlayGamesPlatform Activate()
-        {
-            return Instance;
-        }
-
         // Drops the saved slots (between tests).
         public static void Reset()
         {

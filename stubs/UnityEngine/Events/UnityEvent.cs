@@ -17,8 +17,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => L.Add(call);
 
-        public void RemoveListener(UnityAction call) => L.Remove(call);
-
         public void RemoveAllListeners() => L.Clear();
 
         public void Invoke()

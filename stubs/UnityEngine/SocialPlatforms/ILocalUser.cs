@@ -7,7 +7,6 @@ namespace UnityEngine.SocialPlatforms
     {
         bool authenticated { get; }
         string userName { get; }
-        string id { get; }
         void Authenticate(Action<bool> callback);
     }
 }
