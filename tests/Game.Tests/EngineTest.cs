@@ -8,14 +8,21 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts from an empty engine with its own save folder.
-public abstract class EngineTest
+public abstract class EngineTest : IDisposable
 {
+	readonly string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
 	protected EngineTest()
 	{
-		string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(data);
 		Environment.SetEnvironmentVariable("GAME_DATA", data);
 		PlayerLoop.Reset();
+	}
+
+	public void Dispose()
+	{
+		PlayerLoop.Reset();
+		Directory.Delete(data, true);
 	}
 
 	protected static GameObject Make(string name, string tag = null)
