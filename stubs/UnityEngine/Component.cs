@@ -11,7 +11,6 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-        internal virtual void OnEngineAwake() { }
         internal virtual void EngineUpdate() { }
 
         public bool CompareTag(string tag) { return gameObject.tag == tag; }

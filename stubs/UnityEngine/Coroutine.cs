@@ -12,7 +12,6 @@ namespace UnityEngine
 
         internal MonoBehaviour owner;
         internal string method;
-        internal IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal Wait wait;
         internal double until;

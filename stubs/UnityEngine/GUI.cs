@@ -11,7 +11,6 @@ namespace UnityEngine
         static GUISkin currentSkin, defaultSkin;
         static List<string> drawing = new List<string>();
         static readonly List<Rect> groups = new List<Rect>();
-        static Vector2 groupOffset;
         static bool pressTaken;
         static int sliderIndex, hotSlider = -1;
         static bool warnedNullTexture;
@@ -73,7 +72,7 @@ namespace UnityEngine
             if (hotSlider == index && Input.guiHeld)
             {
                 Vector2 local = ToLocal(Input.guiPointer);
-                float t = position.height == 0f ? 0f : (local.y - (position.y + groupOffset.y)) / position.height;
+                float t = position.height == 0f ? 0f : (local.y - (position.y + GroupOffset.y)) / position.height;
                 t = t < 0f ? 0f : (t > 1f ? 1f : t);
                 value = topValue + (bottomValue - topValue) * t;
             }
@@ -92,18 +91,19 @@ namespace UnityEngine
 
         static void BeginGroup(Rect position)
         {
-            Rect abs = new Rect(position.x + groupOffset.x, position.y + groupOffset.y, position.width, position.height);
-            groups.Add(abs);
-            groupOffset = new Vector2(abs.x, abs.y);
+            groups.Add(new Rect(position.x + GroupOffset.x, position.y + GroupOffset.y, position.width, position.height));
         }
 
         static void EndGroup()
         {
             groups.RemoveAt(groups.Count - 1);
-            groupOffset = groups.Count == 0 ? Vector2.zero : new Vector2(groups[groups.Count - 1].x, groups[groups.Count - 1].y);
         }
 
-        internal static Vector2 GroupOffset { get { return groupOffset; } }
+        // The top-left corner of the innermost open group, in unscaled GUI pixels.
+        internal static Vector2 GroupOffset
+        {
+            get { return groups.Count == 0 ? Vector2.zero : new Vector2(groups[groups.Count - 1].x, groups[groups.Count - 1].y); }
+        }
 
         static Vector2 ToLocal(Vector2 screenTopLeft)
         {
@@ -121,7 +121,7 @@ namespace UnityEngine
             Vector2 local = ToLocal(screenTopLeft);
             foreach (Rect g in groups)
                 if (!Inside(g, local)) return false;
-            return Inside(new Rect(position.x + groupOffset.x, position.y + groupOffset.y, position.width, position.height), local);
+            return Inside(new Rect(position.x + GroupOffset.x, position.y + GroupOffset.y, position.width, position.height), local);
         }
 
         static string Text(string text)
@@ -133,7 +133,7 @@ namespace UnityEngine
 
         static void Record(string kind, Rect position, string content, GUIStyle style)
         {
-            float x0 = position.x + groupOffset.x, y0 = position.y + groupOffset.y;
+            float x0 = position.x + GroupOffset.x, y0 = position.y + GroupOffset.y;
             float x1 = x0 + position.width, y1 = y0 + position.height;
             Matrix4x4 m = matrix;
             float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
@@ -166,7 +166,6 @@ namespace UnityEngine
             color = Color.white;
             currentSkin = null;
             groups.Clear();
-            groupOffset = Vector2.zero;
         }
 
         internal static void EndFrame()

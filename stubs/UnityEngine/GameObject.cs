@@ -72,7 +72,6 @@ namespace UnityEngine
             c.gameObject = this;
             components.Add(c);
             PlayerLoop.RegisterComponent(c);
-            c.OnEngineAwake();
             if (activeInHierarchy) PlayerLoop.ActivateComponent(c);
             return c;
         }

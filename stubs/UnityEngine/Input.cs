@@ -17,7 +17,6 @@ namespace UnityEngine
         static Touch[] current = new Touch[0];
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static int busyFrames;
-        static bool mouseHeld;
         static Vector3 mousePos;
 
         // Pointer state for GUI, in top-left (OnGUI) pixels.
@@ -119,8 +118,7 @@ namespace UnityEngine
                 mousePos = new Vector3(p.x, p.y, 0f);
                 guiPointer = pointer.pos;
             }
-            if (anyDown && !mouseHeld) keysDown.Add(KeyCode.Mouse0);
-            mouseHeld = anyDown;
+            if (anyDown && !guiHeld) keysDown.Add(KeyCode.Mouse0);
             guiHeld = anyDown;
         }
 
@@ -138,7 +136,6 @@ namespace UnityEngine
             current = new Touch[0];
             keysDown.Clear();
             busyFrames = 0;
-            mouseHeld = false;
             mousePos = Vector3.zero;
             guiClick = null;
             guiPress = null;

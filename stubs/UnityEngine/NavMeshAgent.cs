@@ -63,7 +63,7 @@ namespace UnityEngine
         public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
         {
             if (!Active("CalculatePath")) return false;
-            path.Set(new[] { transform.position, targetPosition }, NavMeshPathStatus.PathComplete);
+            path.Set(new[] { transform.position, targetPosition });
             return true;
         }
 
@@ -96,11 +96,9 @@ namespace UnityEngine
     {
         private Vector3[] m_Corners = new Vector3[0];
 
-        private NavMeshPathStatus m_Status = NavMeshPathStatus.PathInvalid;
-
         public Vector3[] corners => (Vector3[])m_Corners.Clone();
 
-        internal void Set(Vector3[] points, NavMeshPathStatus s) { m_Corners = points; m_Status = s; }
+        internal void Set(Vector3[] points) { m_Corners = points; }
     }
 
     public enum NavMeshPathStatus

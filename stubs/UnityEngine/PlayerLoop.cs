@@ -148,11 +148,7 @@ namespace UnityEngine
         {
             foreach (Component c in root.components.ToArray())
             {
-                if (c is Behaviour b && b.enabledCalled)
-                {
-                    b.enabledCalled = false;
-                    if (b is MonoBehaviour) Call(b, MessagesOf(b).OnDisable, null);
-                }
+                if (c is Behaviour b) Disable(b);
                 if (c is MonoBehaviour mb) StopCoroutines(mb, null);
             }
             foreach (Transform t in root.transform.children.ToArray()) Deactivate(t.gameObject);
@@ -162,11 +158,15 @@ namespace UnityEngine
         {
             if (!b.awoken || b.destroyed || !b.gameObject.activeInHierarchy) return;
             if (b.enabled && !b.enabledCalled) ActivateComponent(b);
-            else if (!b.enabled && b.enabledCalled)
-            {
-                b.enabledCalled = false;
-                if (b is MonoBehaviour) Call(b, MessagesOf(b).OnDisable, null);
-            }
+            else if (!b.enabled) Disable(b);
+        }
+
+        // OnDisable for a behaviour whose OnEnable ran.
+        static void Disable(Behaviour b)
+        {
+            if (!b.enabledCalled) return;
+            b.enabledCalled = false;
+            if (b is MonoBehaviour) Call(b, MessagesOf(b).OnDisable, null);
         }
 
         static void RunStarts()
@@ -225,11 +225,7 @@ namespace UnityEngine
                 Collect(go, tree);
                 foreach (GameObject g in tree)
                     foreach (Component c in g.components.ToArray())
-                        if (c is Behaviour b && b.enabledCalled)
-                        {
-                            b.enabledCalled = false;
-                            if (b is MonoBehaviour) Call(b, MessagesOf(b).OnDisable, null);
-                        }
+                        if (c is Behaviour b) Disable(b);
                 foreach (GameObject g in tree)
                     foreach (Component c in g.components.ToArray())
                         if (c.awoken && c is MonoBehaviour) Call(c, MessagesOf(c).OnDestroy, null);
@@ -246,11 +242,7 @@ namespace UnityEngine
             else if (o is Component c)
             {
                 if (c is Transform) { Debug.LogError("Destroying the transform component is not allowed."); return; }
-                if (c is Behaviour b && b.enabledCalled)
-                {
-                    b.enabledCalled = false;
-                    if (b is MonoBehaviour) Call(b, MessagesOf(b).OnDisable, null);
-                }
+                if (c is Behaviour b) Disable(b);
                 if (c.awoken && c is MonoBehaviour) Call(c, MessagesOf(c).OnDestroy, null);
                 c.destroyed = true;
                 if (c is MonoBehaviour mb) Forget(mb);
@@ -325,7 +317,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.gameObject.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = owner, method = method, routine = routine };
+            Coroutine co = new Coroutine { owner = owner, method = method };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);
@@ -432,7 +424,7 @@ namespace UnityEngine
         }
 
         static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
-        static readonly Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
+        static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
 
         static Messages MessagesOf(Component c)
         {
@@ -455,25 +447,23 @@ namespace UnityEngine
         // Instance methods with that name and 0 or 1 parameters, the most derived class first.
         internal static MethodInfo[] FindMethods(Type type, string name)
         {
-            string key = type.AssemblyQualifiedName + ":" + name;
-            if (methodCache.TryGetValue(key, out MethodInfo[] found)) return found;
+            if (methodCache.TryGetValue((type, name), out MethodInfo[] found)) return found;
             List<MethodInfo> list = new List<MethodInfo>();
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition && !list.Exists(x => x.GetBaseDefinition() == m.GetBaseDefinition()))
                         list.Add(m);
             found = list.ToArray();
-            methodCache[key] = found;
+            methodCache[(type, name)] = found;
             return found;
         }
 
         static MethodInfo FindMethod(Type type, string name, bool allowOneArg)
         {
-            foreach (MethodInfo m in FindMethods(type, name))
+            MethodInfo[] ms = FindMethods(type, name);
+            foreach (MethodInfo m in ms)
                 if (m.GetParameters().Length == 0) return m;
-            if (allowOneArg)
-                foreach (MethodInfo m in FindMethods(type, name)) return m;
-            return null;
+            return allowOneArg && ms.Length > 0 ? ms[0] : null;
         }
 
         // Calls a message; an IEnumerator result runs as a coroutine of the target; exceptions are logged.
