@@ -73,10 +73,10 @@ public static class TitleScene
 		// Title scene objects
 		GameObject usefull = Obj("UsefullScripts", "UsefullScripts");
 		usefull.AddComponent<GlobalAspectRatioGuiManager_C>();
-		usefull.AddComponent<SaveGameController>();
+		SaveGameController saveGameController = usefull.AddComponent<SaveGameController>();
 		CloudSavedGamesManager cloud = usefull.AddComponent<CloudSavedGamesManager>();
 		cloud.playerinformationGO = info;
-		cloud.saveGameController = usefull.GetComponent<SaveGameController>();
+		cloud.saveGameController = saveGameController;
 		cloud.gameIcon = new Texture2D(64, 64);
 		// The splash scene's sign-in result, kept from that scene; made here (not signed in) when no splash scene ran
 		if (GameObject.Find("SplashScreenRetrievedInformation") == null)

@@ -58,6 +58,11 @@ namespace GooglePlayGames.BasicApi.SavedGame
             return new SavedGameMetadata(this, slot.Filename, slot.Description, slot.Played, slot.Modified, open);
         }
 
+        List<ISavedGameMetadata> Snapshots()
+        {
+            return slots.ConvertAll(s => (ISavedGameMetadata)Snapshot(s, false));
+        }
+
         Slot OpenSlotOf(ISavedGameMetadata metadata)
         {
             SavedGameMetadata m = metadata as SavedGameMetadata;
@@ -105,7 +110,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
         public void FetchAllSavedGames(DataSource source, Action<SavedGameRequestStatus, List<ISavedGameMetadata>> callback)
         {
             if (!SignedIn) { callback(SavedGameRequestStatus.AuthenticationError, new List<ISavedGameMetadata>()); return; }
-            callback(SavedGameRequestStatus.Success, slots.ConvertAll(s => (ISavedGameMetadata)Snapshot(s, false)));
+            callback(SavedGameRequestStatus.Success, Snapshots());
         }
 
         // Opens the picker; it stays open until the player (a test or the host) calls ChooseSavedGame,
@@ -123,7 +128,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
         public bool SelectUIOpen { get { return pickerCallback != null; } }
 
-        public IList<ISavedGameMetadata> Slots { get { return slots.ConvertAll(s => (ISavedGameMetadata)Snapshot(s, false)).AsReadOnly(); } }
+        public IList<ISavedGameMetadata> Slots { get { return Snapshots().AsReadOnly(); } }
 
         public byte[] CoverImageOf(string filename)
         {

@@ -28,12 +28,11 @@ internal static class ComponentState
         return roots;
     }
 
-    static void Siblings(GameObject go, List<GameObject> roots, out List<GameObject> siblings)
+    static List<GameObject> Children(Transform parent)
     {
-        siblings = new List<GameObject>();
-        Transform parent = go.transform.parent;
-        if (parent == null) siblings.AddRange(roots);
-        else for (int i = 0; i < parent.childCount; i++) siblings.Add(parent.GetChild(i).gameObject);
+        List<GameObject> children = new List<GameObject>();
+        for (int i = 0; i < parent.childCount; i++) children.Add(parent.GetChild(i).gameObject);
+        return children;
     }
 
     static int Rank(GameObject go, List<GameObject> siblings)
@@ -54,9 +53,8 @@ internal static class ComponentState
         JsonArray names = new JsonArray(), ranks = new JsonArray();
         foreach (GameObject g in chain)
         {
-            Siblings(g, roots, out List<GameObject> siblings);
             names.Add(g.name);
-            ranks.Add(Rank(g, siblings));
+            ranks.Add(Rank(g, g.transform.parent == null ? roots : Children(g.transform.parent)));
         }
         return new JsonObject { ["path"] = names, ["rank"] = ranks };
     }
@@ -75,8 +73,7 @@ internal static class ComponentState
             foreach (GameObject c in candidates)
                 if (c.name == name && rank-- == 0) { found = c; break; }
             if (found == null) return null;
-            candidates = new List<GameObject>();
-            for (int k = 0; k < found.transform.childCount; k++) candidates.Add(found.transform.GetChild(k).gameObject);
+            candidates = Children(found.transform);
         }
         return found;
     }
@@ -165,19 +162,7 @@ internal static class ComponentState
 
     static IEnumerable<FieldInfo> ValueFields(Type type)
     {
-        if (IsEngineStruct(type))
-        {
-            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) yield return f;
-            yield break;
-        }
-        HashSet<string> names = new HashSet<string>();
-        for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
-            foreach (FieldInfo f in t.GetFields(InstanceFields))
-            {
-                if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-                if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
-                if (names.Add(f.Name)) yield return f;
-            }
+        return IsEngineStruct(type) ? type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : SerializedFields(type);
     }
 
     static bool IsEngineStruct(Type t)
