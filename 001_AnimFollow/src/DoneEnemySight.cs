@@ -88,7 +88,7 @@ public class DoneEnemySight : MonoBehaviour
 		// Sneaking steps make no noise; walking and running are heard along the walkable path.
 		if (playerMovementCheck.playerIsMoving && !hideEscapeController.playerIsHidden
 		    && !playerAnim.GetCurrentAnimatorStateInfo(0).IsTag("Sneak")
-		    && CalculatePathLength(player.position) <= hearingDistance)
+		    && StealthEnemyCollector.CalculatePathLength(player.position, nav) <= hearingDistance)
 		{
 			personalLastSighting = player.position;
 			isEaringFootSteps = true;
@@ -223,24 +223,5 @@ public class DoneEnemySight : MonoBehaviour
 		if (Vector3.Angle(direction, _transform.forward) >= fieldOfViewAngle * 0.5f)
 			return false;
 		return Physics.Raycast(eyes, direction.normalized, out _hit, sightDistance, sightLayerMask);
-	}
-
-	// Walking distance from the guard to the point: guard, path corners, point.
-	float CalculatePathLength(Vector3 _targetPosition)
-	{
-		NavMeshPath path = new NavMeshPath();
-		if (nav.enabled)
-			nav.CalculatePath(_targetPosition, path);
-
-		Vector3[] allWayPoints = new Vector3[path.corners.Length + 2];
-		allWayPoints[0] = _transform.position;
-		allWayPoints[allWayPoints.Length - 1] = _targetPosition;
-		for (int i = 0; i < path.corners.Length; i++)
-			allWayPoints[i + 1] = path.corners[i];
-
-		float pathLength = 0;
-		for (int i = 0; i < allWayPoints.Length - 1; i++)
-			pathLength += Vector3.Distance(allWayPoints[i], allWayPoints[i + 1]);
-		return pathLength;
 	}
 }

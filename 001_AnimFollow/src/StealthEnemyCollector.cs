@@ -285,7 +285,7 @@ public class StealthEnemyCollector : MonoBehaviour
 	/// target (3,0,4) gives 3 + 4 = 7. With no path the result is the straight-line distance, so an
 	/// unreachable spot can still pass the check.
 	/// </summary>
-	private	float CalculatePathLength( Vector3 targetPosition, NavMeshAgent navSource) {
+	public static float CalculatePathLength( Vector3 targetPosition, NavMeshAgent navSource) {
 		var path = new NavMeshPath();
 		if (navSource.enabled)navSource.CalculatePath( targetPosition, path ); //IF is enabled, calculate
 		
