@@ -13,8 +13,6 @@ public class BulletTimeController : MonoBehaviour
 	public float bulletTimeDuration = 1.0f;
 
 	private bool bulletTimeActive;
-	// Slow motion on the next discovery of the player is allowed again once no guard is alerted
-	private bool bulletTimeForDiscoveryEnabled = true;
 
 	public void ActivateBulletTime_StunMode(float _bulletTimeRetard, AudioClip _clip)
 	{
@@ -41,8 +39,9 @@ public class BulletTimeController : MonoBehaviour
 		return bulletTimeActive;
 	}
 
+	// Sent by DoneLastPlayerSighting once no guard is alerted. Only a stun starts slow motion
+	// here, so there is nothing to re-enable.
 	public void ReenableBulletTimeForNextDiscovery()
 	{
-		bulletTimeForDiscoveryEnabled = true;
 	}
 }

@@ -393,14 +393,7 @@ public class CloudSavedGamesManager : MonoBehaviour {
 
 	public void DeserializeGameObjectTreeFromByteArray(TimeSpan _cloudTotalTimePlayed)
 	{
-		if(saveGameSerializedByteArray.Length > 0)
-		{
-			LevelSerializer.LoadObjectTree(saveGameSerializedByteArray,null);
-
-			MessageBoxManager.Show(cloudMessage_CloudLoadCompleted_Title, cloudMessage_CloudLoadCompleted_Body);
-
-			SyncLocalSaveAndTimeGameToCLoud(_cloudTotalTimePlayed);
-		}
+		AutomaticLoadFromSplash_DeserializeGameObjectTreeFromByteArray(_cloudTotalTimePlayed);
 	}
 
 	public void AutomaticLoadFromSplash_DeserializeGameObjectTreeFromByteArray(TimeSpan _cloudTotalTimePlayed)

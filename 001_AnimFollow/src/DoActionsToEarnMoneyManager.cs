@@ -19,8 +19,9 @@ public class DoActionsToEarnMoneyManager : MonoBehaviour
 	{
 		adColonyManager = GetComponent<AdColonyManager>();
 		saveGameController = GetComponent<SaveGameController>();
-		playerInformation = GameObject.FindGameObjectWithTag("PlayerInformation").GetComponent<PlayerInformation>();
-		playerLivesManager = GameObject.FindGameObjectWithTag("PlayerInformation").GetComponent<PlayerLivesManager>();
+		GameObject playerInformationGO = GameObject.FindGameObjectWithTag("PlayerInformation");
+		playerInformation = playerInformationGO.GetComponent<PlayerInformation>();
+		playerLivesManager = playerInformationGO.GetComponent<PlayerLivesManager>();
 	}
 	
 	public void WatchADToEarnLifes ()

@@ -18,7 +18,7 @@ public class HealthBloodOnSceen : MonoBehaviour
 
 	public void FightPlayerHitted(float _health)
 	{
-		bloodAlpha = Mathf.Clamp01(1f - _health / maxHealth);
+		PlayerHitted(_health);
 	}
 
 	public void ResetBloodOnScreen()

@@ -6,10 +6,8 @@ using UnityEngine;
 /// </summary>
 public class OpenWorldLogicManager : MonoBehaviour
 {
-	private bool enemiesGenerationEnabled = true;
-
+	// No enemy generation runs on this object, so there is nothing to stop.
 	public void DisableEnemiesGeneration()
 	{
-		enemiesGenerationEnabled = false;
 	}
 }

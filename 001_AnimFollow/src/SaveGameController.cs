@@ -27,8 +27,7 @@ public class SaveGameController : MonoBehaviour
 	public void DeleteOldAndSaveGameNow()
 	{
 		playerInformation.totalTimePlayed = playerInformation.totalTimePlayed.Add(new TimeSpan(0, 0, GetPassedTimeSinceLastSave()));
-		LOCAL_DeleteAllLocalSavedGames();
-		LevelSerializer.SaveGame(saveGameName);
+		LOCAL_SaveGameFromCloud();
 	}
 
 	/// <summary>

@@ -19,8 +19,9 @@ public class ShootingEnemy_Health : MonoBehaviour {
 	void Start () {
 		animator = GetComponent<Animator>();
 		shootingEnemy_AI = GetComponent<ShootingEnemy_AI>();
-		shootingEnemy_Manager = GameObject.FindGameObjectWithTag("GameController").GetComponent<ShootingEnemy_Manager>();
-		levelLogicManager = GameObject.FindGameObjectWithTag("GameController").GetComponent<LevelLogicManager>();
+		GameObject gameController = GameObject.FindGameObjectWithTag("GameController");
+		shootingEnemy_Manager = gameController.GetComponent<ShootingEnemy_Manager>();
+		levelLogicManager = gameController.GetComponent<LevelLogicManager>();
 	}
 
 	/// <summary>

@@ -22,8 +22,6 @@ public class ShootingEnemy_Manager : MonoBehaviour {
 	private ActiveEnemyManager activeEnemyManager;
 	private ShootingEnemy_PlayerController shootingEnemy_PlayerController;
 
-	private int aliveShootingEnemies;
-
 	void Awake () {
 		levelLogicManager = GetComponent<LevelLogicManager>();
 		endLevelController = GetComponent<EndLevelController>();
@@ -47,8 +45,6 @@ public class ShootingEnemy_Manager : MonoBehaviour {
 
 		shootingEnemy_PlayerController.StartShootingMode(_activationTrigger.GetComponentsInChildren<PlayerCoverObject>(true), _activationTrigger.transform);
 
-		aliveShootingEnemies = shootingEnemies.Length;
-
 		for(int i = 0; i < shootingEnemies.Length; i++){
 			shootingEnemies[i].gameObject.SetActive(true);
 			endLevelController.AddShootingEnemyForLevelEnd(shootingEnemies[i].gameObject);
@@ -60,9 +56,8 @@ public class ShootingEnemy_Manager : MonoBehaviour {
 	public void ShootingEnemyKilled (GameObject _shootingEnemy) {
 		endLevelController.RemoveShootingEnemyForLevelEnd(_shootingEnemy);
 
-		aliveShootingEnemies -= 1;
-
-		if(aliveShootingEnemies <= 0){
+		// The section's living enemies are the ones still listed for the level end.
+		if(endLevelController.shootingEnemiesInLevel.Count == 0){
 			EndShootingEnemies();
 		}
 	}

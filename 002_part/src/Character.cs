@@ -98,14 +98,14 @@ public class Character : MonoBehaviour
 		if (ArmorSlot[0] != null)
 			return;
 
-		Item gun = FindInInventory(1);
+		Item gun = playersinv.FindItem(1);
 		if (gun == null)
 		{
 			Item gunSource = GameObject.Find("PFB_Weapon_Gun9mm").GetComponent<Item>();
 			gunSource.canGet = true;
 			gunSource.equipFromSaveGame = true;
 			gunSource.PickUpItem();
-			gun = FindInInventory(1);
+			gun = playersinv.FindItem(1);
 		}
 		UseItem(gun, 0, true);
 	}
@@ -190,17 +190,6 @@ public class Character : MonoBehaviour
 		Destroy(ArmorSlot[slot].gameObject);
 		ArmorSlot[slot] = null;
 		EquippedWeaponsChanged();
-	}
-
-	Item FindInInventory(int weaponID)
-	{
-		for (int i = 0; i < playersinv.Contents.Length; i++)
-		{
-			Item item = playersinv.Contents[i].GetComponent<Item>();
-			if (item.ID_Weapon == weaponID)
-				return item;
-		}
-		return null;
 	}
 
 	int SlotOfWeapon(int weaponID)

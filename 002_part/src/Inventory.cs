@@ -73,22 +73,36 @@ public class Inventory : MonoBehaviour
 	/// </summary>
 	public void OneKnifeUsed()
 	{
+		Item item = FindItem(0);
+		if (item == null)
+		{
+			return;
+		}
+
+		item.stack--;
+		inventoryContentForSave.knivesNumber--;
+		if (item.stack <= 0)
+		{
+			RemoveItem(item.transform);
+			RemoveItemContentID(0);
+			Destroy(item.gameObject);
+		}
+		inventoryDisplay.UpdateInventory();
+	}
+
+	/// <summary>
+	/// The first held item with this weapon id; null when there is none.
+	/// </summary>
+	public Item FindItem(int weaponID)
+	{
 		for (int i = 0; i < Contents.Length; i++)
 		{
 			Item item = Contents[i].GetComponent<Item>();
-			if (item.ID_Weapon == 0)
+			if (item.ID_Weapon == weaponID)
 			{
-				item.stack--;
-				inventoryContentForSave.knivesNumber--;
-				if (item.stack <= 0)
-				{
-					RemoveItem(item.transform);
-					RemoveItemContentID(0);
-					Destroy(item.gameObject);
-				}
-				inventoryDisplay.UpdateInventory();
-				return;
+				return item;
 			}
 		}
+		return null;
 	}
 }
