@@ -3,6 +3,17 @@ using Xunit;
 
 public class AmbienceTests : EngineTest
 {
+	// The player, outside the door's trigger.
+	static GameObject PlayerAwayFromTheDoor()
+	{
+		GameObject player = Make("Player", "Player");
+		player.AddComponent<BoxCollider>();
+		player.AddComponent<Rigidbody>().isKinematic = true;
+		player.transform.position = new Vector3(10, 0, 0);
+		PlayerLoop.RunFrames(2);
+		return player;
+	}
+
 	[Fact]
 	public void DoorSwingsOpenWhenThePlayerEntersAndClosesWhenHeLeaves()
 	{
@@ -14,11 +25,7 @@ public class AmbienceTests : EngineTest
 		opener.door = door.transform;
 		opener.openDoorClip = new AudioClip[] { new AudioClip() };
 		opener.doorLocked = false;
-		GameObject player = Make("Player", "Player");
-		player.AddComponent<BoxCollider>();
-		player.AddComponent<Rigidbody>().isKinematic = true;
-		player.transform.position = new Vector3(10, 0, 0);
-		PlayerLoop.RunFrames(2);
+		GameObject player = PlayerAwayFromTheDoor();
 
 		player.transform.position = Vector3.zero;
 		PlayerLoop.RunSeconds(4);
@@ -39,11 +46,7 @@ public class AmbienceTests : EngineTest
 		GameObject door = Make("Door");
 		DoorOpenerManager opener = trigger.AddComponent<DoorOpenerManager>();
 		opener.door = door.transform;
-		GameObject player = Make("Player", "Player");
-		player.AddComponent<BoxCollider>();
-		player.AddComponent<Rigidbody>().isKinematic = true;
-		player.transform.position = new Vector3(10, 0, 0);
-		PlayerLoop.RunFrames(2);
+		GameObject player = PlayerAwayFromTheDoor();
 		player.transform.position = Vector3.zero;
 		PlayerLoop.RunSeconds(3);
 		Assert.Equal(0f, door.transform.localEulerAngles.y, 3);

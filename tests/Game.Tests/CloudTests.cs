@@ -24,7 +24,7 @@ public class CloudTests : EngineTest
 	static GameObject Usefull { get { return GameObject.FindGameObjectWithTag("UsefullScripts"); } }
 
 	// A program start (the cloud stays): signed in, the splash scene signs in and picks the longest cloud slot; else the title opens directly.
-	static void StartProgram(bool signedIn)
+	internal static void StartProgram(bool signedIn)
 	{
 		PlayerLoop.Reset();
 		Application.RegisterScene("TitleScreen", TitleScene.Build);
@@ -43,7 +43,7 @@ public class CloudTests : EngineTest
 	}
 
 	// A cloud slot written on another device with the profile tree as it is now.
-	static void PutCloudSlot(string name, TimeSpan played)
+	internal static void PutCloudSlot(string name, TimeSpan played)
 	{
 		byte[] data = LevelSerializer.SaveObjectTree(InfoObject);
 		bool wasSignedIn = User.authenticated;

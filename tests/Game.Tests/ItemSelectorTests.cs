@@ -38,6 +38,15 @@ public class ItemSelectorTests : EngineTest
 
 	int Counter { get { return items.textCounter.RemainingChip; } }
 
+	// Opens the selector with a long click and picks the item in the given slot.
+	void Pick(int slot)
+	{
+		level.itemButtons.SendMessage("ButtonLongClicked");
+		PlayerLoop.RunSeconds(1);
+		items.buttonSelection[slot].SendMessage("ButtonClicked");
+		PlayerLoop.RunSeconds(1);
+	}
+
 	[Fact]
 	public void UsingAHealthPackFromTheSelectorRaisesHealthAndUsesTheItem()
 	{
@@ -51,10 +60,7 @@ public class ItemSelectorTests : EngineTest
 		Assert.Equal(1, inventory.UO_items[0].numberOfItem);
 
 		// Open the selector, pick the big pack in the second slot, then use it: the last one goes.
-		level.itemButtons.SendMessage("ButtonLongClicked");
-		PlayerLoop.RunSeconds(1);
-		items.buttonSelection[2].SendMessage("ButtonClicked");
-		PlayerLoop.RunSeconds(1);
+		Pick(2);
 		Assert.Equal(1, items.GetActualItemIDOnButton());
 		Assert.Equal("ItemIcon1", items.GetComponent<EnergyBarToolkit.EnergyBarRenderer>().textureBar.name);
 		Assert.Equal(1, Counter);
@@ -71,10 +77,7 @@ public class ItemSelectorTests : EngineTest
 	public void AnEmptySlotOrAHealthyPlayerUsesNothing()
 	{
 		EnterLevel();
-		level.itemButtons.SendMessage("ButtonLongClicked");
-		PlayerLoop.RunSeconds(1);
-		items.buttonSelection[2].SendMessage("ButtonClicked");
-		PlayerLoop.RunSeconds(1);
+		Pick(2);
 		level.itemButtons.SendMessage("ButtonClicked");
 		health.TakeDamage(60);
 		level.itemButtons.SendMessage("ButtonClicked");
@@ -85,10 +88,7 @@ public class ItemSelectorTests : EngineTest
 
 		// Back on the small pack with 95 health: refused, nothing used.
 		health.IncreaseHealth(55);
-		level.itemButtons.SendMessage("ButtonLongClicked");
-		PlayerLoop.RunSeconds(1);
-		items.buttonSelection[1].SendMessage("ButtonClicked");
-		PlayerLoop.RunSeconds(1);
+		Pick(1);
 		level.itemButtons.SendMessage("ButtonClicked");
 		PlayerLoop.RunFrames(2);
 		Assert.Equal(95f, health.health);

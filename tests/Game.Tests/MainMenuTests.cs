@@ -9,7 +9,6 @@ public class MainMenuTests : EngineTest
 	PlayerInformation info;
 	ListOfMissionsForSave missions;
 	InGameTutorialSave tutorialSave;
-	PlayerLivesManager livesManager;
 	Camera cam;
 	MainScreen menu;
 	ShopTutorialManager tutorial;
@@ -79,25 +78,13 @@ public class MainMenuTests : EngineTest
 		GameObject saveManager = Make("Save Game Manager");
 		UsefullScripts(saveManager);
 
-		GameObject profile = Child(saveManager, "PlayerInformation", "PlayerInformation");
-		info = profile.AddComponent<PlayerInformation>();
-		info.actualNumberOfLives = lives;
-		info.totalDiamonds = diamonds;
-		info.totalSkulls = skulls;
-		missions = profile.AddComponent<ListOfMissionsForSave>();
-		missions.missionList = new[]
-		{
+		info = Profile(saveManager, lives, skulls,
 			new MissionClass { sceneName = "Mission_01", moneyForStoryMode = 500, storyBestTime = 125, isLocked = false, storyGoldSkullTaken = true },
-			new MissionClass { sceneName = "Mission_02", moneyForStoryMode = 700 },
-		};
-		missions.owMissionsBestTime = new float[2];
-		tutorialSave = profile.AddComponent<InGameTutorialSave>();
+			new MissionClass { sceneName = "Mission_02", moneyForStoryMode = 700 });
+		info.totalDiamonds = diamonds;
+		missions = info.GetComponent<ListOfMissionsForSave>();
+		tutorialSave = info.GetComponent<InGameTutorialSave>();
 		tutorialSave.shopTutorialIsEnded = tutorialEnded;
-		profile.AddComponent<MeleeWeaponResistanceSave>();
-		PlayerLevelManager levels = profile.AddComponent<PlayerLevelManager>();
-		levels.life = new LifeClass();
-		levels.lifeGenerationWaitTime = 1800;
-		livesManager = profile.AddComponent<PlayerLivesManager>();
 
 		foreach (GameObject root in new[] { rig, pivot, overlay, saveManager })
 			Object.DontDestroyOnLoad(root);
@@ -114,6 +101,25 @@ public class MainMenuTests : EngineTest
 		useful.AddComponent<AdColonyManager>();
 		useful.AddComponent<UAdvertisingManager>();
 		useful.AddComponent<DoActionsToEarnMoneyManager>();
+	}
+
+	// The save manager's profile: lives and skulls, the story missions, the shop tutorial ended, the player's level and lives.
+	internal static PlayerInformation Profile(GameObject saveManager, int lives, int skulls, params MissionClass[] missionList)
+	{
+		GameObject profile = Child(saveManager, "PlayerInformation", "PlayerInformation");
+		PlayerInformation info = profile.AddComponent<PlayerInformation>();
+		info.actualNumberOfLives = lives;
+		info.totalSkulls = skulls;
+		ListOfMissionsForSave missions = profile.AddComponent<ListOfMissionsForSave>();
+		missions.missionList = missionList;
+		missions.owMissionsBestTime = new float[missionList.Length];
+		profile.AddComponent<InGameTutorialSave>().shopTutorialIsEnded = true;
+		profile.AddComponent<MeleeWeaponResistanceSave>();
+		PlayerLevelManager levels = profile.AddComponent<PlayerLevelManager>();
+		levels.life = new LifeClass();
+		levels.lifeGenerationWaitTime = 1800;
+		profile.AddComponent<PlayerLivesManager>();
+		return info;
 	}
 
 	// The MainScreen scene's own objects.
@@ -275,16 +281,17 @@ public class MainMenuTests : EngineTest
 		menu._boosterShopScrollBar = GameObject.Find("Shop_BoosterScrollBar").GetComponent<GUITouchScroll>();
 	}
 
-	void EnterMenu()
+	internal static void EnterMenu(System.Action buildMenu)
 	{
-		Application.RegisterScene("MainScreen", BuildMenu);
+		Application.RegisterScene("MainScreen", buildMenu);
 		Application.LoadLevel("MainScreen");
 		PlayerLoop.RunFrames(2);
 	}
 
 	// A finger down and up on the object as the menu camera sees it now.
-	void Tap(string name)
+	internal static void Tap(string name)
 	{
+		Camera cam = GameObject.FindGameObjectWithTag("MainMenuCamera").GetComponent<Camera>();
 		Vector3 p = cam.WorldToScreenPoint(GameObject.Find(name).transform.position);
 		HostInput.Tap(p.x, Screen.height - p.y);
 		PlayerLoop.RunFrames(2);
@@ -298,7 +305,7 @@ public class MainMenuTests : EngineTest
 	public void HomeMovesTheCameraToTheBuildingView()
 	{
 		BuildKept();
-		EnterMenu();
+		EnterMenu(BuildMenu);
 		Tap("HomeButton");
 		Assert.Equal(GameObject.Find("CameraPosition_Build").transform.position, cam.transform.position);
 		Assert.False(Active("CameraButton_#1"));
@@ -310,7 +317,7 @@ public class MainMenuTests : EngineTest
 	public void TheTutorialIsReplayedWithoutSpendingALife()
 	{
 		BuildKept(lives: 3);
-		EnterMenu();
+		EnterMenu(BuildMenu);
 		Tap("TutorialStart");
 		Assert.Equal("FirstLevel_Tutorial_Final", Application.loadedLevelName);
 		Assert.Equal(3, info.actualNumberOfLives);
@@ -321,7 +328,7 @@ public class MainMenuTests : EngineTest
 	public void AnAdForALifeIsNeverAvailableSoItGivesNothing()
 	{
 		BuildKept(lives: 2);
-		EnterMenu();
+		EnterMenu(BuildMenu);
 		menu.GoToLifeScreen();
 		Tap("2 - LifeButton - WatchADForLife");
 		PlayerLoop.RunSeconds(1);
@@ -334,7 +341,7 @@ public class MainMenuTests : EngineTest
 	public void AChapterThenAMissionTabFillsTheMissionPanel()
 	{
 		BuildKept();
-		EnterMenu();
+		EnterMenu(BuildMenu);
 
 		Tap("Chapter_Selector_#1");
 		Assert.Equal(GameObject.Find("Chapter_Position_#1").transform.position, cam.transform.position);
@@ -362,7 +369,7 @@ public class MainMenuTests : EngineTest
 	public void StartingAMissionSpendsALifeAndLoadsTheRedirectionScreen()
 	{
 		BuildKept(lives: 3);
-		EnterMenu();
+		EnterMenu(BuildMenu);
 		Tap("Chapter_Selector_#1");
 		Tap("7 - StoryGo_Button");
 		Assert.True(Active("StartMissionConfirmationScreen"));
@@ -384,7 +391,7 @@ public class MainMenuTests : EngineTest
 	public void WithNoLivesTheStartButtonOpensTheLifeScreen()
 	{
 		BuildKept(lives: 0);
-		EnterMenu();
+		EnterMenu(BuildMenu);
 		Tap("Chapter_Selector_#1");
 		Tap("7 - StoryGo_Button");
 
@@ -400,7 +407,7 @@ public class MainMenuTests : EngineTest
 	public void LivesAreBoughtWithDiamondsOnlyWhenThereAreEnough()
 	{
 		BuildKept(lives: 2, diamonds: 2);
-		EnterMenu();
+		EnterMenu(BuildMenu);
 		menu.GoToLifeScreen();
 
 		Tap("1 - LifeButton_BuyWithDiamonds");
@@ -427,7 +434,7 @@ public class MainMenuTests : EngineTest
 		BuildKept();
 		tutorialSave.canRateAppWindowsBeShown = true;
 		info.enteredInMainScreenCounter = 6;
-		EnterMenu();
+		EnterMenu(BuildMenu);
 		Assert.Equal(7, info.enteredInMainScreenCounter);
 		Assert.False(Active("1 - RateAppScreen"));
 
@@ -451,14 +458,12 @@ public class MainMenuTests : EngineTest
 		BuildKept(diamonds: 50, tutorialEnded: false);
 		info.startingMoney = 100;
 		info.startingDiamonds = 5;
-		Application.RegisterScene("MainScreen", () =>
+		EnterMenu(() =>
 		{
 			BuildMenu();
 			tutorial.tutorialShopSteps = new[] { new TutorialShopSteps { touch3d_ChapterSelector = true }, new TutorialShopSteps() };
 			tutorial.stepString_ENG = new[] { "Choose a chapter", "Choose a mission" };
 		});
-		Application.LoadLevel("MainScreen");
-		PlayerLoop.RunFrames(2);
 		Assert.Equal(100, info.totalMoney);
 		Assert.Equal(5, info.totalDiamonds);
 
@@ -477,7 +482,7 @@ public class MainMenuTests : EngineTest
 	public void TheOpenWorldMissionIsLockedBelowItsSkulls()
 	{
 		BuildKept(lives: 3, skulls: 2);
-		EnterMenu();
+		EnterMenu(BuildMenu);
 		Tap("Chapter_Selector_OW");
 		Assert.Equal(GameObject.Find("Tutorial_Position").transform.position, cam.transform.position);
 		Assert.True(GameObject.Find("OW_AccessDenied_1").GetComponent<MeshRenderer>().enabled);

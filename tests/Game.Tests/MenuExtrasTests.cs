@@ -1,6 +1,6 @@
 using UnityEngine;
 using Xunit;
-using static MainMenuTests;  // the menu builders: Child, Mesh, Button, Anchor, UsefullScripts
+using static MainMenuTests;  // the menu builders: Child, Mesh, Button, Anchor, UsefullScripts, Profile; EnterMenu, Tap
 
 // Jobs around the main menu: debug shortcuts (J8), the option window (J10), the IAP / free diamonds
 // screen (J20) and the legacy 3D world selector (J43).
@@ -65,19 +65,7 @@ public class MenuExtrasTests : EngineTest
 
 		Child(saveManager, "EquipInventoryContentForSave", "EquipInventoryContentForSave");
 		UsefullScripts(saveManager);
-		GameObject profile = Child(saveManager, "PlayerInformation", "PlayerInformation");
-		info = profile.AddComponent<PlayerInformation>();
-		info.actualNumberOfLives = 5;
-		info.totalSkulls = 1;
-		ListOfMissionsForSave missions = profile.AddComponent<ListOfMissionsForSave>();
-		missions.missionList = new MissionClass[0];
-		missions.owMissionsBestTime = new float[0];
-		profile.AddComponent<InGameTutorialSave>().shopTutorialIsEnded = true;
-		profile.AddComponent<MeleeWeaponResistanceSave>();
-		PlayerLevelManager levels = profile.AddComponent<PlayerLevelManager>();
-		levels.life = new LifeClass();
-		levels.lifeGenerationWaitTime = 1800;
-		profile.AddComponent<PlayerLivesManager>();
+		info = Profile(saveManager, 5, 1);
 
 		foreach (GameObject root in new[] { rig, pivot, overlay, saveManager })
 			Object.DontDestroyOnLoad(root);
@@ -164,20 +152,6 @@ public class MenuExtrasTests : EngineTest
 		menu.backButtonRectangleY = 90;
 	}
 
-	void EnterMenu()
-	{
-		Application.RegisterScene("MainScreen", BuildMenu);
-		Application.LoadLevel("MainScreen");
-		PlayerLoop.RunFrames(2);
-	}
-
-	void Tap(string name)
-	{
-		Vector3 p = cam.WorldToScreenPoint(GameObject.Find(name).transform.position);
-		HostInput.Tap(p.x, Screen.height - p.y);
-		PlayerLoop.RunFrames(2);
-	}
-
 	static void Click(float x, float y)
 	{
 		HostInput.Tap(x, y);
@@ -218,7 +192,7 @@ public class MenuExtrasTests : EngineTest
 	{
 		BuildKept();
 		info.optionPostProcessLevel = 1;
-		EnterMenu();
+		EnterMenu(BuildMenu);
 		Assert.True(GameObject.Find("Camera").GetComponent<FxPro>().enabled);
 		Assert.Equal(2, QualitySettings.GetQualityLevel());
 
@@ -261,7 +235,7 @@ public class MenuExtrasTests : EngineTest
 	{
 		BuildKept();
 		info.totalDiamonds = 4;
-		EnterMenu();
+		EnterMenu(BuildMenu);
 		Assert.Null(GameObject.Find("1 - IAP_FreeButtons"));
 
 		Click(500, 30);  // diamond counter of the top bar
@@ -288,7 +262,7 @@ public class MenuExtrasTests : EngineTest
 		info.totalDiamonds = 4;
 		info.enteredInMainScreenCounter = 7;
 		GameObject.FindGameObjectWithTag("PlayerInformation").GetComponent<InGameTutorialSave>().canRateAppWindowsBeShown = true;
-		EnterMenu();
+		EnterMenu(BuildMenu);
 		Assert.NotNull(GameObject.Find("1 - RateAppScreen"));
 
 		Tap("2c - RateApp_YES_Button");

@@ -1,7 +1,5 @@
 using System;
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.SavedGame;
 using Reign;
 using UnityEngine;
 using Xunit;
@@ -129,29 +127,15 @@ public class StartTests : EngineTest
 	{
 		// Cloud slots written on other devices: the saved profile tree with the play time
 		StartProgram();
-		byte[][] data = new byte[3][];
+		int[] hours = { 1, 3, 2 };
 		for (int i = 0; i < 3; i++)
 		{
 			Info.totalSkulls = i + 1;
-			data[i] = LevelSerializer.SaveObjectTree(InfoObject);
+			CloudTests.PutCloudSlot("Slot" + i, TimeSpan.FromHours(hours[i]));
 		}
-		((StandInLocalUser)Social.localUser).authenticated = true;
-		ISavedGameClient cloud = PlayGamesPlatform.Instance.SavedGame;
-		int[] hours = { 1, 3, 2 };
-		for (int i = 0; i < 3; i++)
-			cloud.OpenWithAutomaticConflictResolution("Slot" + i, DataSource.ReadNetworkOnly, ConflictResolutionStrategy.UseLongestPlaytime, (status, slot) =>
-				cloud.CommitUpdate(slot, new SavedGameMetadataUpdate.Builder().WithUpdatedPlayedTime(TimeSpan.FromHours(hours[i])).WithUpdatedDescription("Saved").Build(), data[i], (s, m) => { }));
 
 		// The splash scene signs in (the test's own sign-in), then opens the title screen
-		PlayerLoop.Reset();
-		((StandInLocalUser)Social.localUser).authenticated = true;
-		GameObject splash = new GameObject("SplashScreenRetrievedInformation");
-		CloudServicesLogInFromMainScreen login = splash.AddComponent<CloudServicesLogInFromMainScreen>();
-		login.splashScreenLoading = splash.AddComponent<SplashScreenLoading>();
-		login.splashScreenLoading.cloudServicesLogIn = login;
-		Application.RegisterScene("TitleScreen", TitleScene.Build);
-		PlayerLoop.RunFrames(3);
-		Assert.Equal("TitleScreen", Application.loadedLevelName);
+		CloudTests.StartProgram(true);
 		Assert.Equal("Slot1", GameObject.Find("SplashScreenRetrievedInformation").GetComponent<CloudServicesLogInFromMainScreen>().splashScreen_saveBundleMetadata.Filename);
 		Assert.False(Title.logInCycleCompelted);
 

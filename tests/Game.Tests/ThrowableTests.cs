@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static PlayerControlTests;  // Button
 
 // The tutorial level's player with his weapon selector, fire and throw buttons, a brick equipped as
 // throwable, and one guard patrolling beyond where the brick lands.
@@ -9,8 +10,6 @@ public class ThrowableTests : EngineTest
 	GameObject player, equipment, weaponButtons, aimingPoint;
 	Item brick;
 	DoneEnemyAI guard;
-
-	static T Button<T>(string name, Rect inset) where T : Component { return TitleScene.HudButton(name, null, inset).AddComponent<T>(); }
 
 	static ButtonSelectionManager Selector(string name, ButtonSelectionManager.SelectionButtonKind kind)
 	{
