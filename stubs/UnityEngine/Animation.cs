@@ -22,16 +22,17 @@ namespace UnityEngine
 
     public class Animation : Behaviour, IEnumerable
     {
-        // Per-component state list; a memberwise copy of the component makes its own on first use.
-        private sealed class States
+        // Per-component state list; a copy of the component gets its own.
+        private List<AnimationState> states = new List<AnimationState>();
+
+        internal override Object ShallowClone()
         {
-            internal Animation owner;
-            internal List<AnimationState> list = new List<AnimationState>();
+            Animation copy = (Animation)base.ShallowClone();
+            copy.states = new List<AnimationState>();
+            foreach (var s in states)
+                copy.states.Add(new AnimationState(s.name, s.clip) { speed = s.speed });
+            return copy;
         }
-
-        private States states;
-
-        public Animation() { states = new States { owner = this }; }
 
         public AnimationClip clip { get; set; }
 
@@ -39,16 +40,9 @@ namespace UnityEngine
         {
             get
             {
-                if (states.owner != this)
-                {
-                    var fresh = new States { owner = this };
-                    foreach (var s in states.list)
-                        fresh.list.Add(new AnimationState(s.name, s.clip) { speed = s.speed });
-                    states = fresh;
-                }
-                if (clip != null && Find(states.list, clip.name) == null)
-                    states.list.Add(new AnimationState(clip.name, clip));
-                return states.list;
+                if (clip != null && Find(states, clip.name) == null)
+                    states.Add(new AnimationState(clip.name, clip));
+                return states;
             }
         }
 

@@ -13,18 +13,16 @@ namespace UnityEngine
             internal int shortNameHash;
         }
 
-        // Per-animator tables; a memberwise copy of the component makes its own on first use.
+        // Per-animator tables; a copy of the component gets its own.
         private sealed class Data
         {
-            internal Animator owner;
             internal Dictionary<int, float> floats = new Dictionary<int, float>();
             internal Dictionary<int, int> ints = new Dictionary<int, int>();
             internal Dictionary<int, bool> bools = new Dictionary<int, bool>();
             internal Dictionary<int, LayerState> layers = new Dictionary<int, LayerState>();
 
-            internal Data CopyFor(Animator a) => new Data
+            internal Data Copy() => new Data
             {
-                owner = a,
                 floats = new Dictionary<int, float>(floats),
                 ints = new Dictionary<int, int>(ints),
                 bools = new Dictionary<int, bool>(bools),
@@ -34,15 +32,13 @@ namespace UnityEngine
 
         private Data data;
 
-        public Animator() { data = new Data { owner = this }; }
+        public Animator() { data = new Data(); }
 
-        private Data D
+        internal override Object ShallowClone()
         {
-            get
-            {
-                if (data.owner != this) data = data.CopyFor(this);
-                return data;
-            }
+            Animator copy = (Animator)base.ShallowClone();
+            copy.data = data.Copy();
+            return copy;
         }
 
         public bool applyRootMotion { get; set; }
@@ -59,33 +55,33 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
-        public void SetFloat(int id, float value) => D.floats[id] = value;
+        public void SetFloat(int id, float value) => data.floats[id] = value;
 
         public void SetFloat(int id, float value, float dampTime, float deltaTime)
         {
             float current = GetFloat(id);
             float t = dampTime <= 0f ? 1f : Mathf.Clamp01(deltaTime / (dampTime + deltaTime));
-            D.floats[id] = current + (value - current) * t;
+            data.floats[id] = current + (value - current) * t;
         }
 
         public float GetFloat(string name) => GetFloat(StringToHash(name));
-        public float GetFloat(int id) => D.floats.TryGetValue(id, out var v) ? v : 0f;
+        public float GetFloat(int id) => data.floats.TryGetValue(id, out var v) ? v : 0f;
 
         public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
-        public void SetBool(int id, bool value) => D.bools[id] = value;
+        public void SetBool(int id, bool value) => data.bools[id] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
-        public bool GetBool(int id) => D.bools.TryGetValue(id, out var v) && v;
+        public bool GetBool(int id) => data.bools.TryGetValue(id, out var v) && v;
 
         public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
-        public void SetInteger(int id, int value) => D.ints[id] = value;
+        public void SetInteger(int id, int value) => data.ints[id] = value;
         public int GetInteger(string name) => GetInteger(StringToHash(name));
-        public int GetInteger(int id) => D.ints.TryGetValue(id, out var v) ? v : 0;
+        public int GetInteger(int id) => data.ints.TryGetValue(id, out var v) ? v : 0;
 
         // A trigger stays set until ResetTrigger, since no transition consumes it here.
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public void SetTrigger(int id) => D.bools[id] = true;
+        public void SetTrigger(int id) => data.bools[id] = true;
         public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) => D.bools[id] = false;
+        public void ResetTrigger(int id) => data.bools[id] = false;
 
         public void CrossFade(string stateName, float transitionDuration, int layer = -1,
             float normalizedTime = float.NegativeInfinity) =>
@@ -99,7 +95,7 @@ namespace UnityEngine
             int dot = path.LastIndexOf('.');
             if (dot >= 0) shortName = path.Substring(dot + 1);
             else path = (layer == 0 ? "Base Layer" : "Layer " + layer) + "." + path;
-            D.layers[layer] = new LayerState
+            data.layers[layer] = new LayerState
             {
                 fullPathHash = StringToHash(path),
                 shortNameHash = StringToHash(shortName)
@@ -108,7 +104,7 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            D.layers.TryGetValue(layerIndex, out var s);
+            data.layers.TryGetValue(layerIndex, out var s);
             return new AnimatorStateInfo(s.fullPathHash, s.shortNameHash);
         }
 

@@ -7,16 +7,14 @@ namespace UnityEngine
     {
         private sealed class Props
         {
-            internal Material owner;
             internal Dictionary<string, Color> colors = new Dictionary<string, Color>();
             internal Dictionary<string, float> floats = new Dictionary<string, float>();
             internal Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 
-            internal Props CopyFor(Material m)
+            internal Props Copy()
             {
                 return new Props
                 {
-                    owner = m,
                     colors = new Dictionary<string, Color>(colors),
                     floats = new Dictionary<string, float>(floats),
                     textures = new Dictionary<string, Texture>(textures)
@@ -33,7 +31,7 @@ namespace UnityEngine
 
         public Material()
         {
-            props = new Props { owner = this };
+            props = new Props();
             props.colors["_Color"] = Color.white;
         }
 
@@ -45,19 +43,16 @@ namespace UnityEngine
 
         public Material(Material source)
         {
-            props = source.P.CopyFor(this);
+            props = source.props.Copy();
             shaderValue = source.shaderValue;
             name = source.name;
         }
 
-        // A memberwise copy of a material gets its own property tables on first use.
-        private Props P
+        internal override Object ShallowClone()
         {
-            get
-            {
-                if (props.owner != this) props = props.CopyFor(this);
-                return props;
-            }
+            Material copy = (Material)base.ShallowClone();
+            copy.props = props.Copy();
+            return copy;
         }
 
         internal static Material Default
@@ -87,18 +82,18 @@ namespace UnityEngine
 
         public Texture mainTexture
         {
-            get => P.textures.TryGetValue("_MainTex", out var t) ? t : null;
-            set => P.textures["_MainTex"] = value;
+            get => props.textures.TryGetValue("_MainTex", out var t) ? t : null;
+            set => props.textures["_MainTex"] = value;
         }
 
-        public void SetColor(string propertyName, Color value) => P.colors[propertyName] = value;
+        public void SetColor(string propertyName, Color value) => props.colors[propertyName] = value;
 
         public Color GetColor(string propertyName) =>
-            P.colors.TryGetValue(propertyName, out var c) ? c : new Color(0f, 0f, 0f, 0f);
+            props.colors.TryGetValue(propertyName, out var c) ? c : new Color(0f, 0f, 0f, 0f);
 
-        public void SetFloat(string propertyName, float value) => P.floats[propertyName] = value;
+        public void SetFloat(string propertyName, float value) => props.floats[propertyName] = value;
 
         public float GetFloat(string propertyName) =>
-            P.floats.TryGetValue(propertyName, out var f) ? f : 0f;
+            props.floats.TryGetValue(propertyName, out var f) ? f : 0f;
     }
 }

@@ -34,7 +34,8 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        internal Object ShallowClone() { return (Object)MemberwiseClone(); }
+        // A memberwise copy; engine types with per-instance tables override it to copy them.
+        internal virtual Object ShallowClone() { return (Object)MemberwiseClone(); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
