@@ -26,6 +26,7 @@ public class GUITouchScroll : MonoBehaviour
 	public Rect buyWithDiamondsButtonRectangle = new Rect(660, 300, 280, 70);
 	public Rect slotsRectangle = new Rect(360, 390, 580, 130);
 	public Rect upgradeToolsButtonRectangle = new Rect(20, 540, 320, 80);
+	public Rect upgradeToolsFinishRectangle = new Rect(360, 540, 580, 80);
 	public Rect windowRectangle = new Rect(230, 160, 500, 300);
 	public Rect windowLeftButtonRectangle = new Rect(260, 380, 200, 60);
 	public Rect windowRightButtonRectangle = new Rect(500, 380, 200, 60);
@@ -274,23 +275,41 @@ public class GUITouchScroll : MonoBehaviour
 		return true;
 	}
 	
-	// Diamonds finish a running build: its share of the entry's diamond price for the time left.
-	private int DiamondsToFinish (CreateSlotClass _slot)
+	// Diamonds finish a running build or tools upgrade: its share of the diamond price for the
+	// time left.
+	private int DiamondsToFinish (int _diamondsCost, TimeSpan _remainingTime, float _waitTimeSeconds)
 	{
-		return (int)(1 + STORE_itemList[_slot.ItemID].diamondsCost * _slot.RemainingTime.TotalSeconds / _slot.BuildWaitingTime);
+		return (int)(1 + _diamondsCost * _remainingTime.TotalSeconds / _waitTimeSeconds);
 	}
 	
-	private void FinishSlotWithDiamonds (CreateSlotClass _slot)
+	private bool PayToFinish (int _price)
 	{
-		int price = DiamondsToFinish(_slot);
-		if (playerInformation.totalDiamonds < price)
+		if (playerInformation.totalDiamonds < _price)
 		{
 			ShowNoMoneyWindow(notEnoughDiamondsText);
-			return;
+			return false;
 		}
-		playerInformation.totalDiamonds -= price;
+		playerInformation.totalDiamonds -= _price;
+		return true;
+	}
+	
+	private void FinishSlotWithDiamonds (CreateSlotClass _slot, int _price)
+	{
+		if (!PayToFinish(_price))
+			return;
 		_slot.boughtWithDiamonds = true;
 		FinishNow(_slot);
+		saveGameController.DeleteOldAndSaveGameNow();
+	}
+	
+	// CreateItemManager stops counting a tools upgrade bought with diamonds and ends it at once.
+	private void FinishToolsUpgradeWithDiamonds (UpgradeToolsPropertyClass _upgrade, int _price)
+	{
+		if (!PayToFinish(_price))
+			return;
+		_upgrade.boughtWithDiamond = true;
+		_upgrade.RemainingTime = TimeSpan.Zero;
+		_upgrade.offlineTimer = float.PositiveInfinity;
 		saveGameController.DeleteOldAndSaveGameNow();
 	}
 	
@@ -438,6 +457,7 @@ public class GUITouchScroll : MonoBehaviour
 			GUI.DrawTexture(upgradeToolsButtonRectangle, upgradeTexture);
 			if (GUI.Button(upgradeToolsButtonRectangle, upgradeToolsText))
 				UpgradeTools();
+			DrawToolsUpgrade();
 		}
 		
 		GUI.matrix = svMat;
@@ -455,12 +475,33 @@ public class GUITouchScroll : MonoBehaviour
 			GUI.DrawTexture(slotRectangle, slots[i].ItemIcon);
 			if (slots[i].isBusy && !slots[i].boughtWithDiamonds)
 			{
-				TimeSpan left = slots[i].RemainingTime;
-				GUI.Label(new Rect(slotRectangle.x, slotRectangle.y, slotRectangle.width, slotRectangle.height / 2), string.Format("{0:00}:{1:00}:{2:00}", (int)left.TotalHours, left.Minutes, left.Seconds));
-				if (GUI.Button(new Rect(slotRectangle.x, slotRectangle.y + slotRectangle.height / 2, slotRectangle.width, slotRectangle.height / 2), buyWithDiamondsText + " " + DiamondsToFinish(slots[i])))
-					FinishSlotWithDiamonds(slots[i]);
+				int price = DiamondsToFinish(STORE_itemList[slots[i].ItemID].diamondsCost, slots[i].RemainingTime, slots[i].BuildWaitingTime);
+				if (FinishButton(slotRectangle, slots[i].RemainingTime, price))
+					FinishSlotWithDiamonds(slots[i], price);
 			}
 		}
+	}
+	
+	// The running tools upgrade of this bar, with its time left and the diamond price to finish now.
+	private void DrawToolsUpgrade ()
+	{
+		bool isItemBar = storeKind == StoreKind.Item;
+		if (!(isItemBar ? createItemManager.STORE_ItemTools_IsUpgrading : createItemManager.STORE_WeaponTools_IsUpgrading))
+			return;
+		UpgradeToolsPropertyClass upgrade = isItemBar ? createItemManager.upgradeItemToolsProperty[createItemManager.STORE_Level_Item] : createItemManager.upgradeWeaponToolsProperty[createItemManager.STORE_Level_Weapon];
+		if (upgrade.boughtWithDiamond)
+			return;
+		int price = DiamondsToFinish(upgrade.upgradeDiamondsCost, upgrade.RemainingTime, upgrade.upgradeWaitTimeSeconds);
+		if (FinishButton(upgradeToolsFinishRectangle, upgrade.RemainingTime, price))
+			FinishToolsUpgradeWithDiamonds(upgrade, price);
+	}
+	
+	// The time left over the finish-with-diamonds button. Once the time is up the button is gone,
+	// as for the player upgrade: what is due costs nothing more and still waits for the time check.
+	private bool FinishButton (Rect _rectangle, TimeSpan _left, int _price)
+	{
+		GUI.Label(new Rect(_rectangle.x, _rectangle.y, _rectangle.width, _rectangle.height / 2), string.Format("{0:00}:{1:00}:{2:00}", (int)_left.TotalHours, _left.Minutes, _left.Seconds));
+		return _left > TimeSpan.Zero && GUI.Button(new Rect(_rectangle.x, _rectangle.y + _rectangle.height / 2, _rectangle.width, _rectangle.height / 2), buyWithDiamondsText + " " + _price);
 	}
 	
 	private void DrawWindows ()

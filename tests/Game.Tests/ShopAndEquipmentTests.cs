@@ -119,6 +119,7 @@ public class ShopAndEquipmentTests : EngineTest
 		itemsView.UO_Inventory = w.items;
 		itemsView.itemInventoryContentSaveState = w.itemSave;
 		itemsView.loadedLevelNameExposer_ABS = w.menuInventory.AddComponent<LoadedLevelNameExposer>();
+		w.menuInventory.AddComponent<BoosterListManager>();
 
 		ResourcesForGuiTouchScroll resources = useful.AddComponent<ResourcesForGuiTouchScroll>();
 		w.itemBar = Bar("Shop_ItemScrollBar", GUITouchScroll.StoreKind.Item, resources, Entry("Medikit", 100, 600, 20), Entry("Energy drink", 100, 30, 20));
@@ -247,7 +248,7 @@ public class ShopAndEquipmentTests : EngineTest
 	}
 
 	[Fact]
-	public void OrdersAreRefusedWithoutMoneyAndFinishAtOnceWithDiamonds()
+	public void OrdersAreRefusedWithoutMoneyAndFinishWithDiamondsWhileTimeIsLeft()
 	{
 		World w = LoadMainScreen();
 		w.playerInformation.totalMoney = 50;
@@ -277,6 +278,53 @@ public class ShopAndEquipmentTests : EngineTest
 		PlayerLoop.RunSeconds(11);
 		Assert.False(slot.isBusy);
 		Assert.Equal(1, GameObject.Find("ItemPosition_02").transform.childCount);
+
+		// A build that is due (the desk is full) costs nothing more: no diamonds are taken or given.
+		w.playerInformation.totalMoney = 100;
+		Order(w.itemBar, 1, false);
+		PlayerLoop.RunSeconds(40);
+		w.itemBar.SendMessage("EnableScrollableBar", true);
+		Tap(430, 487);
+		Assert.Equal(23, w.playerInformation.totalDiamonds);
+		Assert.False(slot.boughtWithDiamonds);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AToolsUpgradeIsFinishedWithDiamondsFromTheBar()
+	{
+		World w = LoadMainScreen();
+		w.playerInformation.totalMoney = 100;
+		w.playerInformation.totalDiamonds = 30;
+		w.itemBar.upgradeToolsCost = new[] { 0, 100, 200 };
+		w.desk.upgradeItemToolsProperty[1] = new UpgradeToolsPropertyClass { upgradeWaitTimeSeconds = 600, upgradeDiamondsCost = 20 };
+		w.itemBar.SendMessage("EnableScrollableBar", true);
+
+		Tap(180, 580);   // upgrade tools
+		Assert.Equal(0, w.playerInformation.totalMoney);
+		PlayerLoop.RunSeconds(60);
+		Tap(650, 600);   // finish: (int)(1 + 20 diamonds * ~540 s left / 600 s) = 18
+		Assert.Equal(12, w.playerInformation.totalDiamonds);
+		PlayerLoop.RunSeconds(11);
+		Assert.Equal(2, w.desk.STORE_Level_Item);
+		Assert.False(w.desk.STORE_ItemTools_IsUpgrading);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ARunningBoosterIsListedInThePlayerInformationTab()
+	{
+		World w = LoadMainScreen();
+		w.info.GetComponent<BoosterSaveState>().PurchasedBoosterList = new[] { new BoosterSaveState.PurchasedBooster { id = 0, name = "Health x2", isUsedNow = true,
+			WaitingTime = 600, StartTime = DateTime.UtcNow, FinishTime = DateTime.UtcNow.AddSeconds(600) } };
+		EquipmentManager equipment = GameObject.FindGameObjectWithTag("EquipmentMenu").GetComponent<EquipmentManager>();
+		equipment.EnableEquipMenuBar(true);
+		equipment.EnableBaseWindow(true);
+		PlayerLoop.RunSeconds(60);
+		Assert.Contains(GUI.Drawn, l => l.Contains("Health x2  00:09:0"));
+
+		Tap(816, 96);   // weapons tab
+		Assert.DoesNotContain(GUI.Drawn, l => l.Contains("Health x2"));
 		NoExceptions();
 	}
 
