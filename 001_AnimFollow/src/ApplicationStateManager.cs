@@ -42,6 +42,10 @@ public class ApplicationStateManager : MonoBehaviour
 			player.GetComponent<TouchLogic>().applicationStateManager_ABS = this;
 			player.GetComponent<DonePlayerHealth>().SetStartingPlayerVariables(gameObject);
 		}
+		
+		// The main screen shows the lives bar and its countdown, also back from a mission.
+		if (Application.loadedLevelName == "MainScreen")
+			playerInformation.GetComponent<PlayerLivesManager>().ActivateLivesManager(true);
 	}
 	
 	public bool GetPauseState ()

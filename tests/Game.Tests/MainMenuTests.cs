@@ -325,6 +325,23 @@ public class MainMenuTests : EngineTest
 	}
 
 	[Fact]
+	public void TheLivesBarAndItsCountdownShowAgainBackFromAMission()
+	{
+		BuildKept(lives: 3);
+		EnterMenu(BuildMenu);
+		Tap("TutorialStart");
+		EnergyBarToolkit.EnergyBarRepeatRenderer bar = GameObject.Find("LivesBar").GetComponent<EnergyBarToolkit.EnergyBarRepeatRenderer>();
+		Assert.False(bar.Showing);
+
+		Application.LoadLevel("MainScreen");
+		PlayerLoop.RunFrames(2);
+		Assert.True(bar.Showing);
+		Assert.Equal(3, GameObject.Find("LivesBar").GetComponent<EnergyBar>().valueCurrent);
+		Assert.Contains(GUI.Drawn, l => l.Contains("Connecting"));
+		NoExceptions();
+	}
+
+	[Fact]
 	public void AnAdForALifeIsNeverAvailableSoItGivesNothing()
 	{
 		BuildKept(lives: 2);
