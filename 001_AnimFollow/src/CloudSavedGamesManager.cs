@@ -335,11 +335,15 @@ public class CloudSavedGamesManager : MonoBehaviour {
 
 
 		
-		// With no slot, the picker opens with LoadGame as its callback. callback is not invoked on
-		// this path.
+		// With no slot, the picker opens with LoadGame as its callback and nothing is committed, so
+		// callback reports a failed save.
 		if (m_saveBundleMetadata == null) 
 		{
 			ShowSaveSystemComplete();
+			if(callback != null)
+			{
+				callback(false);
+			}
 			return;
 		}
 		// The slot is reopened before each commit because CommitUpdate needs an opened game. If

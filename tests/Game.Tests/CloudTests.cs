@@ -131,6 +131,22 @@ public class CloudTests : EngineTest
 	}
 
 	[Fact]
+	public void ASaveWithNoSlotYetOpensThePickerAndTheNextSaveGoesUp()
+	{
+		StartProgram(false);
+		User.authenticated = Usefull.GetComponent<CloudSavedGamesManager>().isGooglePlayServicesUserAuthenticated = true;
+		SaveGameController saver = Usefull.GetComponent<SaveGameController>();
+		saver.SaveGameNowLocalAndCloud();
+		Assert.True(Cloud.SelectUIOpen);
+		Cloud.ChooseNewSavedGame();
+		Assert.StartsWith("Saved at", Cloud.Slots.Single().Description);
+
+		saver.SaveGameNowLocalAndCloud();
+		Assert.StartsWith("Saved game at", Cloud.Slots.Single().Description);
+		NoExceptions();
+	}
+
+	[Fact]
 	public void LoadingFromAnEmptyCloudUploadsTheProfileIntoANewSlotChosenInThePicker()
 	{
 		StartProgram(false);
