@@ -222,7 +222,7 @@ public class MadnessOpenWorldTests : EngineTest
 	const int SeedForHands = 2;
 
 	[Fact]
-	public void OpenWorldObjectiveIsPickedWhenTouchedNearAndTurnsRedWhenTooFar()
+	public void OpenWorldObjectiveIsPickedAfterThePlayerWalksToATouchedDestinationAndTurnsRedWhenTooFar()
 	{
 		Level level = BuildLevel(true);
 		// The touch player prefab: its camera and the touch-controlled body with the open-world inventory.
@@ -230,6 +230,7 @@ public class MadnessOpenWorldTests : EngineTest
 		GameObject body = new GameObject("Daniel_Rigged_TouchControlled");
 		body.transform.parent = touchPlayer.transform;
 		body.AddComponent<OW_InventorySystem>();
+		body.AddComponent<NavMeshAgent>();
 		GameObject eye = new GameObject("TouchCamera");
 		eye.transform.parent = touchPlayer.transform;
 		eye.transform.localPosition = new Vector3(0, 1, 0);
@@ -240,6 +241,10 @@ public class MadnessOpenWorldTests : EngineTest
 		marker.AddComponent<MeshRenderer>();
 		marker.AddComponent<BoxCollider>();
 		marker.AddComponent<PlaceObjectiveTouchControl>();
+		GameObject destination = Make("OW_TouchDestination");
+		destination.transform.position = new Vector3(2, 1, 4);
+		destination.AddComponent<BoxCollider>();
+		destination.AddComponent<OW_TouchDestination>();
 		PlayerLoop.RunSeconds(0.5f);
 		Camera touchCamera = GameObject.Find("TouchCamera").GetComponent<Camera>();
 		Vector3 onScreen = touchCamera.WorldToScreenPoint(marker.transform.position);
@@ -249,8 +254,10 @@ public class MadnessOpenWorldTests : EngineTest
 		Assert.Equal(new Color(0.57f, 0f, 0f, 1f), marker.GetComponent<MeshRenderer>().material.color);
 		Assert.False(level.logic.openWorldObjectIsPicked);
 
-		GameObject.Find("Daniel_Rigged_TouchControlled").transform.position = new Vector3(0, 0, 4);
-		PlayerLoop.RunFrames(2);
+		onScreen = touchCamera.WorldToScreenPoint(destination.transform.position);
+		HostInput.Tap(onScreen.x, Screen.height - onScreen.y);
+		PlayerLoop.RunSeconds(2);
+		Assert.Equal(new Vector3(2, 0, 4), level.player.transform.position);
 		onScreen = touchCamera.WorldToScreenPoint(marker.transform.position);
 		HostInput.Tap(onScreen.x, Screen.height - onScreen.y);
 		PlayerLoop.RunFrames(3);
