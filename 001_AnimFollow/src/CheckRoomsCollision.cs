@@ -31,6 +31,8 @@ public class CheckRoomsCollision : MonoBehaviour {
 	
 	public void DisableCheckOfRooms(){
 		checkInWichRoom = false;
+		// A check waiting out its 0.1 seconds would otherwise report one more room.
+		StopAllCoroutines();
 		// Resetting to -1 makes the next check report the current room even if it has not changed.
 		previousRoom = -1;
 	}

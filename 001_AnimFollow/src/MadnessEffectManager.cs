@@ -19,6 +19,7 @@ public class MadnessEffectManager : MonoBehaviour {
 	public GameObject danielRagdollSource;
 	public GameObject danielRagdoll;
 	private SpokenAudioController spokenAudioController;
+	private MadnessHouseTripController madnessHouseTripController;
 
 	//Setting for Test
 	public bool testHeadGoneEffect;
@@ -30,7 +31,7 @@ public class MadnessEffectManager : MonoBehaviour {
 	//Madness Section
 	private DonePlayerHealth donePlayerHealth;
 	private GameObject madnessHouseStartingPoint;
-	private Transform playerPositionBeforeMadnessHouse;
+	private Vector3 playerPositionBeforeMadnessHouse;
 	private GameObject gameController;
 	private Camera playerCamera;
 	private float slowMotionSpeed = 0.2f;
@@ -54,6 +55,7 @@ public class MadnessEffectManager : MonoBehaviour {
 		handsFromGroundEffect = GetComponent<HandsFromGroundEffect>();
 		bloodRainEffect = GetComponent<BloodRainEffect>();
 		distortedImageEffectManager = GetComponent<DistortedImageEffectManager>();
+		madnessHouseTripController = GetComponent<MadnessHouseTripController>();
 		playerVisibilityManager = GetComponent<PlayerVisibilityManager>();
 		gameController = GameObject.FindGameObjectWithTag("GameController");
 		playerCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
@@ -123,17 +125,31 @@ public class MadnessEffectManager : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// One trip a level: the player comes back to where he stood, inside the enter portal.
+	/// </summary>
 	public void EnablePlayerTransferToMadnessHouse (){
+		if (playerIsEnteredInMadnessHouse)
+			return;
+		playerPositionBeforeMadnessHouse = player.transform.position;
+		player.transform.position = madnessHouseStartingPoint.transform.position;
+		playerIsInMadnessHouse = true;
+		playerIsEnteredInMadnessHouse = true;
+		madnessHouseTripController.StartTrip();
 	}
 
 	public void EnablePlayerReturnToNormalGame (){
 		spokenAudioController.PlayerMadnessFakeKill(0);
 		playerIsInMadnessHouse = false;
+		player.transform.position = playerPositionBeforeMadnessHouse;
+		madnessHouseTripController.EndTrip();
 	}
 
 	public void EnablePlayerReturnToNormalGameBecauseKilled (){
 		spokenAudioController.PlayerMadnessFakeKill(0);
 		playerIsInMadnessHouse = false;
+		player.transform.position = playerPositionBeforeMadnessHouse;
+		madnessHouseTripController.EndTrip();
 	}
 
 	public void EnableFogEffect (){
@@ -169,8 +185,14 @@ public class MadnessEffectManager : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Called when a fake kill ends; inside the madness house the kill ends the trip.
+	/// </summary>
 	public void EnableBackToReality (){
-		backToRealityEffect.EnableBackToRealityEffect();
+		if (playerIsInMadnessHouse)
+			EnablePlayerReturnToNormalGameBecauseKilled();
+		else
+			backToRealityEffect.EnableBackToRealityEffect();
 	}
 
 	public void EnableBackToRealityForMadnessHouse (){

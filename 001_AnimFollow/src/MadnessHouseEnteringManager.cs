@@ -17,7 +17,9 @@ public class MadnessHouseEnteringManager : MonoBehaviour
         if (other.GetComponent<Collider> ().gameObject.name == "Player") {
             // Either flag can be set; enterPortal is checked first.
             if (enterPortal) {
+                madnessEffectManager.EnablePlayerTransferToMadnessHouse ();
             } else if (exitPortal) {
+                madnessEffectManager.EnablePlayerReturnToNormalGame ();
             }
         }
     }

@@ -119,17 +119,15 @@ public class MadnessOpenWorldTests : EngineTest
 		return room;
 	}
 
-	[Fact]
-	public void MadnessHouseChainsRoomsOnTheirConnectionPointsAndShowsOnlyThePlayersNeighbours()
+	// Five rooms in a row from (100, 0, 0), 10 apart along z, generated on the manager object.
+	static GenerateMadnessHouse House(GameObject manager)
 	{
-		BuildLevel(false);
 		const string rooms = "MadnessHouseResources/MadnessRooms/";
 		Room(rooms + "MadnessStartingPoint", new Vector3(0, 0, 10));
 		Room(rooms + "MiddleRoom_0", new Vector3(0, 0, 10));
 		Room(rooms + "MiddleRoom_1", new Vector3(0, 0, 10));
 		Room(rooms + "MiddleRoom_2", new Vector3(0, 0, 10));
 		Room(rooms + "EndingRoom_0", new Vector3(0, 0, 10));
-		GameObject manager = Make("MadnessEffectManager");
 		GenerateMadnessHouse house = manager.AddComponent<GenerateMadnessHouse>();
 		house.generateMadnessHouse = true;
 		house.spaceStartingPoint = new Vector3(100, 0, 0);
@@ -138,6 +136,39 @@ public class MadnessOpenWorldTests : EngineTest
 		house.middleRoomsNumber = 3;
 		house.endingRoomsNumber = 1;
 		house.hidePlaceNumber = 1;
+		return house;
+	}
+
+	// The "MadnessEffectManager" object with its effects and the patient prefab.
+	static GameObject EffectManager()
+	{
+		Make("CameBackToRealityPlane").AddComponent<MeshRenderer>();
+		GameObject manager = Make("MadnessEffectManager");
+		manager.AddComponent<PlayerVisibilityManager>();
+		BackToRealityEffect reality = manager.AddComponent<BackToRealityEffect>();
+		reality.durationWaitTime = 0.5f;
+		reality.lineThicknessReduction = 0.5f;
+		manager.AddComponent<MadnessEffect_HeadGone>();
+		manager.AddComponent<FogController>();
+		HandsFromGroundEffect hands = manager.AddComponent<HandsFromGroundEffect>();
+		hands.handsFromGroundEffect = Resources.Load("MadnessHouseResources/HandsFromGround") as GameObject;
+		hands.effectDuration = 1f;
+		manager.AddComponent<BloodRainEffect>();
+		manager.AddComponent<DistortedImageEffectManager>();
+		manager.AddComponent<MadnessEffectManager>();
+		GameObject patient = Resources.Load("MadnessHouseResources/MadnessPatient") as GameObject;
+		patient.AddComponent<BoxCollider>().isTrigger = true;
+		patient.AddComponent<AudioSource>();
+		patient.AddComponent<MadnessHouseEnemyManager>().audioClip = new AudioClip();
+		manager.AddComponent<MadnessHouseTripController>().madnessPatient = patient;
+		return manager;
+	}
+
+	[Fact]
+	public void MadnessHouseChainsRoomsOnTheirConnectionPointsAndShowsOnlyThePlayersNeighbours()
+	{
+		BuildLevel(false);
+		GenerateMadnessHouse house = House(Make("MadnessEffectManager"));
 		PlayerLoop.RunFrame();
 
 		Assert.Equal(5, house.generatedRoomList.Count);
@@ -175,26 +206,10 @@ public class MadnessOpenWorldTests : EngineTest
 	public void MadnessPatientScaresThePlayerLowersMentalHealthAndTheEffectEndsBackInReality()
 	{
 		Level level = BuildLevel(false);
-		Make("CameBackToRealityPlane").AddComponent<MeshRenderer>();
-		GameObject manager = Make("MadnessEffectManager");
-		manager.AddComponent<PlayerVisibilityManager>();
-		BackToRealityEffect reality = manager.AddComponent<BackToRealityEffect>();
-		reality.durationWaitTime = 0.5f;
-		reality.lineThicknessReduction = 0.5f;
-		manager.AddComponent<MadnessEffect_HeadGone>();
-		manager.AddComponent<FogController>();
-		HandsFromGroundEffect hands = manager.AddComponent<HandsFromGroundEffect>();
-		hands.handsFromGroundEffect = Resources.Load("MadnessHouseResources/HandsFromGround") as GameObject;
-		hands.effectDuration = 1f;
-		manager.AddComponent<BloodRainEffect>();
-		manager.AddComponent<DistortedImageEffectManager>();
-		MadnessEffectManager effects = manager.AddComponent<MadnessEffectManager>();
-		manager.AddComponent<MadnessHouseTripController>();
-		GameObject patient = Make("MadnessPatient");
-		patient.transform.position = new Vector3(10, 0, 0);
-		patient.AddComponent<BoxCollider>().isTrigger = true;
-		patient.AddComponent<AudioSource>();
-		patient.AddComponent<MadnessHouseEnemyManager>().audioClip = new AudioClip();
+		GameObject manager = EffectManager();
+		HandsFromGroundEffect hands = manager.GetComponent<HandsFromGroundEffect>();
+		MadnessEffectManager effects = manager.GetComponent<MadnessEffectManager>();
+		GameObject patient = Object.Instantiate(manager.GetComponent<MadnessHouseTripController>().madnessPatient, new Vector3(10, 0, 0), Quaternion.identity) as GameObject;
 		PlayerLoop.RunFrames(2);
 		Assert.Equal(100f, level.health.mentalHealth);
 
@@ -215,6 +230,66 @@ public class MadnessOpenWorldTests : EngineTest
 		Assert.False(effects.danielRagdoll);
 		Assert.False(level.swipe.disableJoystickMovement);
 		Assert.Equal(95f, level.health.mentalHealth);
+		NoExceptions();
+	}
+
+	// The player walks into the enter portal at (0, 0, 5); the house's starting point is in room 0,
+	// clear of the patient that comes to the room's spawn point (100, 0, 0).
+	static MadnessEffectManager EnterMadnessHouse(Level level)
+	{
+		GameObject manager = EffectManager();
+		House(manager);
+		level.player.AddComponent<CheckRoomsCollision>();
+		Make("MadnessHouseStartingPoint").transform.position = new Vector3(100, 0, -3);
+		GameObject portal = Make("MadnessHouseEnterPortal");
+		portal.transform.position = new Vector3(0, 0, 5);
+		portal.AddComponent<BoxCollider>().isTrigger = true;
+		portal.AddComponent<MadnessHouseEnteringManager>().enterPortal = true;
+		PlayerLoop.RunFrame();
+		level.player.transform.position = portal.transform.position;
+		PlayerLoop.RunFrames(2);
+		return manager.GetComponent<MadnessEffectManager>();
+	}
+
+	[Fact]
+	public void EnterPortalTakesThePlayerIntoTheMadnessHouseWithItsPatientsAndTheExitPortalBringsHimBack()
+	{
+		Level level = BuildLevel(false);
+		GameObject exit = Make("MadnessHouseExitPortal");
+		exit.transform.position = new Vector3(103, 0, -3);
+		exit.AddComponent<BoxCollider>().isTrigger = true;
+		exit.AddComponent<MadnessHouseEnteringManager>().exitPortal = true;
+		MadnessEffectManager effects = EnterMadnessHouse(level);
+		CheckRoomsCollision rooms = level.player.GetComponent<CheckRoomsCollision>();
+		Assert.Equal(new Vector3(100, 0, -3), level.player.transform.position);
+		Assert.True(effects.playerIsInMadnessHouse);
+		Assert.True(rooms.checkInWichRoom);
+		Assert.Equal(2, Object.FindObjectsOfType<MadnessHouseEnemyManager>().Length);
+
+		level.player.transform.position = exit.transform.position;
+		PlayerLoop.RunFrames(2);
+		Assert.False(effects.playerIsInMadnessHouse);
+		Assert.False(rooms.checkInWichRoom);
+		Assert.Equal(new[] { true, false, false, false, false }, Active(effects.GetComponent<GenerateMadnessHouse>()));
+		BackToRealityEffect reality = effects.GetComponent<BackToRealityEffect>();
+		Assert.True(reality.enableMadnessHouseEffect);
+		// Back inside the enter portal, he is not taken in again.
+		PlayerLoop.RunSeconds(3);
+		Assert.Equal(new Vector3(0, 0, 5), level.player.transform.position);
+		Assert.False(reality.enableMadnessHouseEffect);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void APatientsFakeKillInTheMadnessHouseTakesThePlayerBack()
+	{
+		Level level = BuildLevel(false);
+		MadnessEffectManager effects = EnterMadnessHouse(level);
+		Random.InitState(SeedForHands);
+		level.player.transform.position = new Vector3(100, 0, 0);
+		PlayerLoop.RunSeconds(2);
+		Assert.False(effects.playerIsInMadnessHouse);
+		Assert.Equal(new Vector3(0, 0, 5), level.player.transform.position);
 		NoExceptions();
 	}
 
