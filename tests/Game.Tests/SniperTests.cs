@@ -6,7 +6,8 @@ using Xunit;
 public class SniperTests : EngineTest
 {
 
-	GameObject gc, checkpoint;
+	GameObject gc, checkpoint, sniper;
+	SniperRifle rifle;
 	EnemyOrdeChackpointScreenManager screens;
 	PlayerInformation info;
 	GameObject[] hordes = new GameObject[2];
@@ -43,8 +44,6 @@ public class SniperTests : EngineTest
 		GameObject zoom = LevelScene.Obj("ZoomCamera");
 		zoom.AddComponent<Camera>();
 		zoom.AddComponent<Sniper_SliderZoomController>().cursorPointer = LevelScene.Obj("ZoomCursor").transform;
-		foreach (string button in new[] { "Sniper_Button_PerforantEquip", "Sniper_Button_ExplosiveEquip", "Sniper_Button_PoisonedEquip" })
-			LevelScene.Obj(button);
 
 		for (int h = 0; h < hordes.Length; h++)
 		{
@@ -66,7 +65,15 @@ public class SniperTests : EngineTest
 		world.ordeDrivenInteractiveObjects = hordes;
 		EnemyOrdeSpawner spawner = LevelScene.Obj("OrdeEnemySpawner").AddComponent<EnemyOrdeSpawner>();
 		spawner.ordeList = new[] { new OrdeClass { earning = 500 }, new OrdeClass { earning = 800 } };
-		LevelScene.Obj("M24_Gun").AddComponent<SniperBulletManager>();
+		// The sniper turns with its two cameras; the rifle fires through the middle of the active one.
+		sniper = LevelScene.Obj("SniperPlayer");
+		LevelScene.Obj("Daniel_Rigged_Sniper").AddComponent<Animator>();
+		GameObject gun = LevelScene.Obj("M24_Gun");
+		rifle = gun.AddComponent<SniperRifle>();
+		rifle.crouchedCamera = LevelScene.Obj("CrouchedCamera", null, sniper).AddComponent<Camera>();
+		rifle.zoomCamera = LevelScene.Obj("ZoomedCamera", null, sniper).AddComponent<Camera>();
+		gun.AddComponent<SniperBulletManager>();
+		sniper.AddComponent<SniperButtonListener>().sniperRifle = gun;
 
 		// The checkpoint screens: their buttons lie in front of their own camera, on the right half of the screen.
 		checkpoint = LevelScene.Obj("SniperCheckpoint");
@@ -78,17 +85,20 @@ public class SniperTests : EngineTest
 		foreach (FieldInfo field in typeof(EnemyOrdeChackpointScreenManager).GetFields())
 			if (field.FieldType == typeof(TextMesh))
 				field.SetValue(screens, LevelScene.Obj(field.Name).AddComponent<TextMesh>());
-		string[] buttons = { "Sniper_Button_StartSniper", "Sniper_Button_Continue", "Sniper_Buy_Perforant" };
+		string[] buttons = { "Sniper_Button_StartSniper", "Sniper_Button_Continue", "Sniper_Buy_Perforant", "Sniper_Buy_Explosive",
+			"Sniper_Button_PerforantEquip", "Sniper_Button_ExplosiveEquip", "Sniper_Button_PoisonedEquip" };
 		for (int i = 0; i < buttons.Length; i++)
 		{
 			GameObject button = LevelScene.Obj(buttons[i]);
 			button.transform.position = ButtonPosition(i);
 			button.AddComponent<BoxCollider>();
+			if (i > 3)
+				button.AddComponent<SniperBulletEquipButton>().bulletKind = i - 3;
 		}
 		PlayerLoop.RunFrames(2);
 	}
 
-	static Vector3 ButtonPosition(int i) => new Vector3(2 + i * 1.5f, 0, 10);
+	static Vector3 ButtonPosition(int i) => new Vector3(1 + i * 1.2f, -3, 10);
 
 	void TapButton(int i)
 	{
@@ -97,10 +107,16 @@ public class SniperTests : EngineTest
 		PlayerLoop.RunFrames(2);
 	}
 
-	static void Kill(GameObject enemy) => enemy.SendMessage("ApplyAllDamegeWithRandomForce");
+	// The sniper turns to the target and the fire button is pressed.
+	void ShootAt(GameObject target)
+	{
+		sniper.transform.LookAt(target.transform.position);
+		sniper.GetComponent<SniperButtonListener>().Shoot();
+		PlayerLoop.RunSeconds(0.5f);
+	}
 
 	[Fact]
-	public void FirstWaveSpawnsItsEnemiesAndKillingThemOpensTheCheckpointScreen()
+	public void FirstWaveSpawnsItsEnemiesAndShootingThemOpensTheCheckpointScreen()
 	{
 		BuildSniperLevel();
 		TouchLogic touch = GameObject.FindGameObjectWithTag("Player").GetComponent<TouchLogic>();
@@ -115,11 +131,16 @@ public class SniperTests : EngineTest
 		Assert.False(hordes[1].activeSelf);
 		Assert.Equal(enemiesBefore + 2, logic.totalNumberOfEnemiesInLevel);
 
-		Kill(GameObject.Find("SniperEnemy_0_0"));
-		PlayerLoop.RunFrames(2);
+		ShootAt(GameObject.Find("SniperEnemy_0_0"));
+		Assert.Equal(0f, GameObject.Find("SniperEnemy_0_0").GetComponent<SniperEnemy_AI>().health);
+		Assert.Equal(9999, info.sniperNormalBulletsCount);
+		Assert.Equal("9999", GameObject.Find("SniperAmmoCounter").GetComponent<EnergyBarToolkit.EnergyBarRenderer>().StringToDisplayOnTimer);
 		Assert.False(touch.sniperCheckPointControlEnabled);
-		Kill(GameObject.Find("SniperEnemy_0_1"));
-		PlayerLoop.RunFrames(2);
+		sniper.GetComponent<SniperButtonListener>().Zoom();
+		Assert.Equal(1, sniper.GetComponent<SniperButtonListener>().indexCamera);
+		Assert.True(rifle.zoomCamera.enabled);
+		Assert.False(rifle.crouchedCamera.enabled);
+		ShootAt(GameObject.Find("SniperEnemy_0_1"));
 		Assert.Equal(2, logic.totalKilledEnemies);
 		Assert.True(touch.sniperCheckPointControlEnabled);
 		Assert.True(screens.sniperCheckPointCamera.enabled);
@@ -196,23 +217,25 @@ public class SniperTests : EngineTest
 				c.transform.parent = valve.transform;
 				c.transform.position = new Vector3(10, 0, 50);
 			}
+			valve.AddComponent<BoxCollider>();
 			valves[i] = valve.AddComponent<WorldInteractionObjectManager>();
 			valves[i].interactionKind = AmbientInteractionKind.gasValve;
 			valves[i].sequencePositionNumber = i;
 		}
-		GameObject collector = Resources.Load("SniperModeResources/EnemyCollector") as GameObject;
-		collector.AddComponent<SphereCollider>().isTrigger = true;
-		collector.GetComponent<SphereCollider>().radius = 15;
-		collector.AddComponent<Rigidbody>().isKinematic = true;
-		collector.AddComponent<SniperEnemyCollector>();
+		CollectorPrefab("SniperModeResources/EnemyCollector", 15);
 		PlayerLoop.RunFrames(2);
 		return valves;
 	}
 
-	static void Shoot(WorldInteractionObjectManager target)
+	// A prefab from Resources whose trigger sphere collects the sniper enemies inside it.
+	static GameObject CollectorPrefab(string path, float radius)
 	{
-		target.SendMessage("HittedByGun", new RaycastHit());
-		PlayerLoop.RunSeconds(0.3f);
+		GameObject prefab = Resources.Load(path) as GameObject;
+		prefab.AddComponent<SphereCollider>().isTrigger = true;
+		prefab.GetComponent<SphereCollider>().radius = radius;
+		prefab.AddComponent<Rigidbody>().isKinematic = true;
+		prefab.AddComponent<SniperEnemyCollector>();
+		return prefab;
 	}
 
 	static bool Shown(WorldInteractionObjectManager target, string effect) => target.transform.Find(effect).gameObject.activeSelf;
@@ -224,12 +247,12 @@ public class SniperTests : EngineTest
 		TapButton(0);
 		WorldInteractionObjectManager[] valves = BuildValves();
 
-		Shoot(valves[1]);
+		ShootAt(valves[1].gameObject);
 		Assert.True(Shown(valves[1], "EffectWrong"));
 		Assert.False(Shown(valves[1], "EffectRight"));
-		Shoot(valves[0]);
+		ShootAt(valves[0].gameObject);
 		Assert.True(Shown(valves[0], "EffectRight"));
-		Shoot(valves[2]);
+		ShootAt(valves[2].gameObject);
 		Assert.True(Shown(valves[2], "EffectWrong"));
 		Assert.Equal(100f, GameObject.Find("SniperEnemy_0_0").GetComponent<SniperEnemy_AI>().health);
 		NoExceptions();
@@ -244,13 +267,33 @@ public class SniperTests : EngineTest
 
 		foreach (WorldInteractionObjectManager valve in valves)
 		{
-			Shoot(valve);
+			ShootAt(valve.gameObject);
 			Assert.True(Shown(valve, "EffectRight"));
 			Assert.False(Shown(valve, "EffectWrong"));
 		}
 		Assert.Equal(0f, GameObject.Find("SniperEnemy_0_0").GetComponent<SniperEnemy_AI>().health);
 		Assert.Equal(0f, GameObject.Find("SniperEnemy_0_1").GetComponent<SniperEnemy_AI>().health);
 		Assert.True(GameObject.FindGameObjectWithTag("Player").GetComponent<TouchLogic>().sniperCheckPointControlEnabled);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AnEquippedExplosiveBulletKillsTheEnemiesNearTheHit()
+	{
+		BuildSniperLevel();
+		GameObject explosion = CollectorPrefab("SniperModeResources/ExplosionSphere", 25);
+		explosion.AddComponent<ExplosionSphereManager>().sniperEnemyCollector = explosion.GetComponent<SniperEnemyCollector>();
+		info.totalDiamonds = 5;
+		TapButton(3);
+		TapButton(5);
+		Assert.Equal(2, rifle.equippedBullet);
+		TapButton(0);
+
+		ShootAt(GameObject.Find("SniperEnemy_0_0"));
+		Assert.Equal(0f, GameObject.Find("SniperEnemy_0_1").GetComponent<SniperEnemy_AI>().health);
+		Assert.Equal(0, info.sniperExplosiveBulletsCount);
+		// The horde is over and the spent kind is taken off on the checkpoint screen.
+		Assert.Equal(0, rifle.equippedBullet);
 		NoExceptions();
 	}
 }
