@@ -43,11 +43,12 @@ public class ShopAndEquipmentTests : EngineTest
 		return bar;
 	}
 
-	static World Build(bool gunBought)
+	static World Build(bool gunBought, string timeUrl)
 	{
 		World w = new World();
 		GameObject useful = Make("UsefullScripts", "UsefullScripts");
 		w.time = useful.AddComponent<GetWWWTimeCS>();
+		w.time.internetTimeUrl = timeUrl;
 		useful.AddComponent<SaveGameController>();
 		useful.AddComponent<GlobalAspectRatioGuiManager_C>();
 		useful.AddComponent<GlobalAspectRatioGuiManager_J>();
@@ -172,10 +173,10 @@ public class ShopAndEquipmentTests : EngineTest
 		return w;
 	}
 
-	static World LoadMainScreen(bool gunBought = false)
+	static World LoadMainScreen(bool gunBought = false, string timeUrl = null)
 	{
 		World w = null;
-		Application.RegisterScene("MainScreen", () => w = Build(gunBought));
+		Application.RegisterScene("MainScreen", () => w = Build(gunBought, timeUrl));
 		Application.LoadLevel("MainScreen");
 		PlayerLoop.RunFrames(2);
 		return w;
@@ -243,6 +244,22 @@ public class ShopAndEquipmentTests : EngineTest
 		Assert.Equal(1, w.itemSave.ItemNumbers[0]);
 		Assert.Equal(0, w.desk.itemSlot1Busy);
 		Assert.Equal(-1, w.desk.FinishedObjectID[0]);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void WithTheTimePageRunningAnOrderedItemIsBuiltAndLandsOnTheDesk()
+	{
+		using Servers.TimePageServer page = new Servers.TimePageServer();
+		World w = LoadMainScreen(timeUrl: page.Url);
+		w.playerInformation.totalMoney = 100;
+
+		Order(w.itemBar, 1, false);
+		Assert.True(w.desk.createSlot_Item[0].isBusy);
+		PlayerLoop.RunSeconds(35);
+		Assert.False(w.desk.createSlot_Item[0].isBusy);
+		Assert.Equal(1, GameObject.Find("ItemPosition_01").transform.childCount);
+		Assert.True(w.time.CheckIfInternetConnectionIsAvailable());
 		NoExceptions();
 	}
 
