@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -172,6 +174,7 @@ public class LevelFlowTests : EngineTest
 		revive.watchAdButtonRectangleY = 60;
 		gameController.AddComponent<CinematicCameraManager>();
 		gameController.AddComponent<LevelLogicManager_JS>();
+		gameController.AddComponent<SendEmail_Gmail>();
 		endLevel = gameController.AddComponent<EndLevelController>();
 		logic = gameController.AddComponent<LevelLogicManager>();
 		logic.levelObjectiveList = list;
@@ -228,6 +231,32 @@ public class LevelFlowTests : EngineTest
 		Assert.True(endScreen.rewardScreen.activeSelf);
 		Assert.Equal("2000", endScreen.moneyRewardItemNumericText.text);
 		Assert.Equal(300 + 2000, playerInfo.GetComponent<PlayerInformation>().totalMoney);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void AWonLevelSendsTheTesterEMailWithKillsTimeAndScore()
+	{
+		string folder = Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA"), "mail");
+		using Servers.MailServer server = new Servers.MailServer(folder);
+		BuildLevel();
+		SendEmail_Gmail mail = gameController.GetComponent<SendEmail_Gmail>();
+		mail.recipientAddress = "tester@example.com";
+		mail.mailHost = "127.0.0.1";
+		mail.mailPort = server.Port;
+		endLevel.sendTestEmail_Data = true;
+		logic.totalKilledEnemies = 2;
+		player.GetComponent<ActualMissionData>().missionTimer = 75;
+
+		gameController.SendMessage("PartialObjectiveReached");
+		gameController.SendMessage("PartialObjectiveReached");
+		Walk(exit.transform.position, 1);
+		// The body comes quoted-printable: "=" ends a line that goes on, "=0A" is a line break.
+		string body = File.ReadAllText(Directory.GetFiles(folder).Single()).Replace("=\r\n", "").Replace("=0A", "\n");
+		Assert.Contains("Subject: WIN - ID 0 LEVEL NAME  TIME TO COMPLETE 75", body);
+		Assert.Contains("Timer in Minutes: 1:15", body);
+		Assert.Contains("Killed enemies: 2 / 0", body);
+		Assert.Contains("TOTAL: 6200", body);
 		NoExceptions();
 	}
 
