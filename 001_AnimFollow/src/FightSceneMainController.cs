@@ -252,10 +252,13 @@ public class FightSceneMainController : MonoBehaviour {
 	void FightInstantiationController(GameObject _actualEnemy, DoneEnemyHealth _actualDoneEnemyHealth, Vector3 _fightPosition, Quaternion _fightRotation) {
 
 		GameObject fightScene = UnifiedFightScenePool[fightSceneIndex];
+		UnifiedFightScenePool[fightSceneIndex] = Instantiate(unifiedFightScene, poolPosition, Quaternion.identity) as GameObject;
 		fightSceneIndex = (fightSceneIndex + 1) % UnifiedFightScenePool.Count;
 		fightScene.transform.position = _fightPosition;
 		fightScene.transform.rotation = _fightRotation;
 		fightScene.SetActive(true);
+		instFightEnemy = fightScene;
+		instFightCamera = fightScene.GetComponent<StairDismount>().fightCamera.gameObject;
 	}
 	
 	

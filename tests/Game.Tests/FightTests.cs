@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -154,7 +153,7 @@ public class FightTests : EngineTest
 	FightSceneMainController fights;
 
 	// A level whose GameController runs the fights; the player stands 1.5 m in front of the guard.
-	void LoadLevel()
+	void LoadLevel(System.Action<InLevel> more = null)
 	{
 		level = InLevel.Load(l =>
 		{
@@ -168,17 +167,42 @@ public class FightTests : EngineTest
 				Set(weapons, "swipeTexture" + texture, new Texture2D(1, 1) { name = "Swipe" + texture });
 			weapons.finishHimTexture = new Texture2D(1, 1) { name = "FinishHim" };
 			l.player.transform.position = new Vector3(0, 0, 1.5f);
+			more?.Invoke(l);
 		});
 	}
 
-	// The pooled fight scene that the fight brought in.
-	StairDismount BroughtInFightScene()
+	// The only fight scene in play: the pooled one the fight brought in at the fight spot.
+	StairDismount BroughtInFightScene(Vector3 spot)
 	{
-		GameObject scene = Get<List<GameObject>>(fights, "UnifiedFightScenePool")[0];
-		Assert.True(scene.activeSelf);
-		Assert.Equal(new Vector3(0, 0, 1.5f), scene.transform.position);
+		StairDismount fight = Assert.Single(Object.FindObjectsOfType<StairDismount>());
+		Assert.Equal(spot, fight.transform.position);
 		PlayerLoop.RunFrames(3);
-		return scene.GetComponent<StairDismount>();
+		return fight;
+	}
+
+	// The enemy guards, then attacks (the counter-attack windows the player misses cost energy);
+	// once its attack is over the "finish him" prompt shows and the player's swipes land. A tap on
+	// the enemy's body finishes him and the fight ends with the player as the winner; the used
+	// scene goes.
+	void WinFight(StairDismount fight)
+	{
+		Assert.Equal(100, fight.enemyEnergyBar.valueCurrent);
+		for (int frame = 0; frame < 1500 && !GUI.Drawn.Any(l => l.Contains("FinishHim")); frame++)
+			PlayerLoop.RunFrame();
+		HostInput.Swipe(300, 320, 700, 320);
+		PlayerLoop.RunFrames(10);
+		Assert.Equal(50, fight.enemyEnergyBar.valueCurrent);
+		HostInput.Swipe(700, 320, 300, 320);
+		PlayerLoop.RunFrames(10);
+		Assert.Equal(0, fight.enemyEnergyBar.valueCurrent);
+		Vector3 onBody = fight.fightCamera.WorldToScreenPoint(fight.transform.Find("FightEnemySpine").position);
+		HostInput.Tap(onBody.x, Screen.height - onBody.y);
+		PlayerLoop.RunFrames(3);
+		Assert.True(fight.GetComponent<RagdollHelper>().ragdolled);
+		Assert.True(fights.playerIsFighting);
+		PlayerLoop.RunSeconds(6);
+		Assert.False(fights.playerIsFighting);
+		Assert.True(fight == null);
 	}
 
 	[Fact]
@@ -197,35 +221,41 @@ public class FightTests : EngineTest
 		Assert.Equal(new Vector3(-5000, -5000, -5000), level.player.transform.position);
 		float healthBeforeFight = playerHealth.health;
 
-		StairDismount fight = BroughtInFightScene();
-		GameObject scene = fight.gameObject;
+		StairDismount fight = BroughtInFightScene(new Vector3(0, 0, 1.5f));
 		Assert.Equal((int)healthBeforeFight - 20, fight.playerEnergyBar.valueCurrent);
-		Assert.Equal(100, fight.enemyEnergyBar.valueCurrent);
-
-		// The enemy guards, then attacks (the counter-attack windows the player misses cost energy);
-		// once its attack is over the "finish him" prompt shows and the player's swipes land.
-		for (int frame = 0; frame < 1500 && !GUI.Drawn.Any(l => l.Contains("FinishHim")); frame++)
-			PlayerLoop.RunFrame();
+		WinFight(fight);
 		Assert.True(fight.fightPlayerHealth < healthBeforeFight - 20);
-		HostInput.Swipe(300, 320, 700, 320);
-		PlayerLoop.RunFrames(10);
-		Assert.Equal(50, fight.enemyEnergyBar.valueCurrent);
-		HostInput.Swipe(700, 320, 300, 320);
-		PlayerLoop.RunFrames(10);
-		Assert.Equal(0, fight.enemyEnergyBar.valueCurrent);
-
-		// Finish him: a tap on the enemy's body ends the fight with the player as the winner.
-		Vector3 onBody = fight.fightCamera.WorldToScreenPoint(scene.transform.Find("FightEnemySpine").position);
-		HostInput.Tap(onBody.x, Screen.height - onBody.y);
-		PlayerLoop.RunFrames(3);
-		Assert.True(scene.GetComponent<RagdollHelper>().ragdolled);
-		Assert.True(fights.playerIsFighting);
-		PlayerLoop.RunSeconds(6);
-		Assert.False(fights.playerIsFighting);
 		Assert.Equal(DoneEnemyHealth.GuardHealthStatus.Dead, guardHealth.guardHealthStatus);
 		Assert.Equal(fight.fightPlayerHealth, playerHealth.health);
 		Assert.Equal(new Vector3(0, 0, 1.5f), level.player.transform.position);
 		Assert.True(level.player.GetComponent<CapsuleCollider>().enabled);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void FourFightsInARowEachStartFromAFreshFightScene()
+	{
+		// Three more guards stand 30 m apart, out of each other's sight; a player of a higher level
+		// has the health for four fights. Each round the player stands 1.5 m in front of the next guard.
+		LoadLevel(l =>
+		{
+			l.playerInfo.GetComponent<PlayerInformation>().StartingHealth = 300;
+			for (int i = 1; i < 4; i++)
+				LevelScene.Guard(new Vector3(30 * i, 0, 0), new Vector3(30 * i, 0, 0));
+		});
+		for (int round = 0; round < 4; round++)
+		{
+			Vector3 spot = new Vector3(30 * round, 0, 1.5f);
+			for (int frame = 0; frame < 300 && !fights.playerIsFighting; frame++)
+				PlayerLoop.RunFrame();
+			GameObject guard = fights.actualEnemyToFight;
+			Assert.Equal(new Vector3(30 * round, 0, 0), guard.transform.position);
+			WinFight(BroughtInFightScene(spot));
+			Assert.Equal(DoneEnemyHealth.GuardHealthStatus.Dead, guard.GetComponent<DoneEnemyHealth>().guardHealthStatus);
+			Assert.Equal(spot, level.player.transform.position);
+			Assert.NotNull(Camera.main);
+			level.player.transform.position = spot + new Vector3(30, 0, 0);
+		}
 		NoExceptions();
 	}
 
@@ -238,9 +268,7 @@ public class FightTests : EngineTest
 		playerHealth.cinematicCameraEndSource.AddComponent<CinematicShow>();
 		playerHealth.TakeDamage(85);
 		PlayerLoop.RunSeconds(1);
-		StairDismount fight = Get<List<GameObject>>(fights, "UnifiedFightScenePool")[0].GetComponent<StairDismount>();
 		Assert.False(fights.playerIsFighting);
-		Assert.Equal(0, fight.playerEnergyBar.valueCurrent);
 		Assert.True(playerHealth.playerDead);
 		Assert.True(level.guard.activeSelf);
 		Assert.Equal(100f, level.guard.GetComponent<DoneEnemyHealth>().health);
