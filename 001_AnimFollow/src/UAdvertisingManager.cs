@@ -50,8 +50,15 @@ public class UAdvertisingManager : MonoBehaviour
 	{
 		if (CheckAdvertisingAvailability())
 		{
+			AdColony.OnVideoFinished += DoubleEarningsAdWatched;
 			adColonyMain.PlayAVideo();
-			GameObject.FindGameObjectWithTag("GameController").GetComponent<EndLevelController>().GetEndLevelScreenManagerReference().AdWatchedForDoubleEarningCompleted();
 		}
+	}
+	
+	// Called when the double-earnings ad has been watched to the end.
+	void DoubleEarningsAdWatched (bool ad_was_shown)
+	{
+		AdColony.OnVideoFinished -= DoubleEarningsAdWatched;
+		GameObject.FindGameObjectWithTag("GameController").GetComponent<EndLevelController>().GetEndLevelScreenManagerReference().AdWatchedForDoubleEarningCompleted();
 	}
 }

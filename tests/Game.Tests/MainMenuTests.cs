@@ -338,6 +338,20 @@ public class MainMenuTests : EngineTest
 	}
 
 	[Fact]
+	public void AnAdWatchedForDiamondsPaysThemWhenItEnds()
+	{
+		BuildKept(diamonds: 2);
+		EnterMenu(BuildMenu);
+		AdColony.AddVideo(GameObject.FindGameObjectWithTag("UsefullScripts").GetComponent<AdColonyMain>().adColonyZoneID_Android, 1);
+		menu.EnterIAP();
+		Tap("IAP_WatchAdButton");
+		Assert.Equal(2, info.totalDiamonds);
+		PlayerLoop.RunSeconds(1);
+		Assert.Equal(3, info.totalDiamonds);
+		NoExceptions();
+	}
+
+	[Fact]
 	public void AChapterThenAMissionTabFillsTheMissionPanel()
 	{
 		BuildKept();
