@@ -24,6 +24,11 @@ public static class Program
 				HostInput.Tap(F(p[1]), F(p[2]));
 				PlayerLoop.RunFrames(2);
 				break;
+			case "hold":
+				HostInput.Hold(F(p[1]), F(p[2]), F(p[3]));
+				PlayerLoop.RunSeconds(F(p[3]));
+				PlayerLoop.RunFrames(2);
+				break;
 			case "swipe":
 				HostInput.Swipe(F(p[1]), F(p[2]), F(p[3]), F(p[4]));
 				PlayerLoop.RunFrames(8);

@@ -10,6 +10,7 @@ namespace UnityEngine
             public int id;
             public Vector2 pos, prev;
             public TouchPhase phase;
+            public int heldFrames;
             public readonly Queue<Vector2> steps = new Queue<Vector2>();
         }
 
@@ -48,6 +49,7 @@ namespace UnityEngine
             {
                 f.prev = f.pos;
                 if (f.steps.Count > 0) { f.pos = f.steps.Dequeue(); f.phase = TouchPhase.Moved; }
+                else if (f.heldFrames > 0) { f.heldFrames--; f.phase = TouchPhase.Stationary; }
                 else f.phase = TouchPhase.Ended;
             }
 
@@ -65,6 +67,11 @@ namespace UnityEngine
                     AddFinger(c.from);
                     guiClick = c.from;
                     busyFrames = 2;
+                    break;
+                case HostInput.Kind.Hold:
+                    int frames = Mathf.CeilToInt((float)(c.seconds / Time.FrameStep - 1e-4));
+                    AddFinger(c.from).heldFrames = frames;
+                    busyFrames = frames + 2;
                     break;
                 case HostInput.Kind.Swipe:
                     Finger f = AddFinger(c.from);

@@ -73,6 +73,21 @@ public class ItemSelectorTests : EngineTest
 		NoExceptions();
 	}
 
+	// The bars take touches: a held touch on the item button opens the selector, a tap on a slot picks its item.
+	[Fact]
+	public void HoldingTheItemBarOpensTheSelectorAndATapOnASlotPicksIt()
+	{
+		EnterLevel();
+		level.player.GetComponent<TouchLogic>().enabled = false; // the touches are not meant for the look and move controls
+		items.GetComponent<EnergyBarToolkit.EnergyBarRenderer>().screenPosition = new Vector2(0.9f, 0.8f);
+		HostInput.Hold(0.9f * Screen.width + 0.5f, 0.8f * Screen.height + 0.5f, 1);
+		PlayerLoop.RunSeconds(2);
+		HostInput.Tap(0.1f * Screen.width + 0.5f, 0.45f * Screen.height + 0.5f);
+		PlayerLoop.RunSeconds(1);
+		Assert.Equal(1, items.GetActualItemIDOnButton());
+		NoExceptions();
+	}
+
 	[Fact]
 	public void AnEmptySlotOrAHealthyPlayerUsesNothing()
 	{
