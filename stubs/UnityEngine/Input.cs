@@ -71,6 +71,7 @@ namespace UnityEngine
                 case HostInput.Kind.Hold:
                     int frames = Mathf.CeilToInt((float)(c.seconds / Time.FrameStep - 1e-4));
                     AddFinger(c.from).heldFrames = frames;
+                    guiClick = c.from;
                     busyFrames = frames + 2;
                     break;
                 case HostInput.Kind.Swipe:
