@@ -2,15 +2,16 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-// The start: plays the engine host's part. Builds the title scene's objects, loads it, runs the
-// player loop and reads one command a line from standard input.
+// The start: plays the engine host's part. Builds the splash scene's objects, loads it (its sign-in
+// opens the title scene), runs the player loop and reads one command a line from standard input.
 public static class Program
 {
 	public static int Main(string[] args)
 	{
 		PlayerLoop.EchoLog = true;
+		Application.RegisterScene("SplashScreen", SplashScene.Build);
 		Application.RegisterScene("TitleScreen", TitleScene.Build);
-		Application.LoadLevel("TitleScreen");
+		Application.LoadLevel("SplashScreen");
 		PlayerLoop.RunFrame();
 		string line;
 		while ((line = Console.ReadLine()) != null)

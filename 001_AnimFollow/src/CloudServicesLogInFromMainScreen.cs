@@ -142,9 +142,8 @@ public class CloudServicesLogInFromMainScreen : MonoBehaviour {
                                                          callback(status, saveGame);
                                                      }
 
-                                                     // Loading goes ahead after a selection only when
-                                                     // OnSaveGameSelected has a subscriber. Without one,
-                                                     // the picker ends with nothing loaded.
+                                                     // After a selection the splash loader is told
+                                                     // (OnSaveGameSelected) and the game loads.
                                                      if (OnSaveGameSelected != null && status == SelectUIStatus.SavedGameSelected) {
                                                          OnSaveGameSelected();
                                                          splashScreenLoading.NowCanLoadGame();

@@ -11,7 +11,14 @@ public class SplashScreenLoading : MonoBehaviour
 	
 	void Start ()
 	{
+		cloudServicesLogIn.OnSaveGameSelected = SaveGameSelected;
 		cloudServicesLogIn.LogInForCloudAuthentication();
+	}
+	
+	// A slot picked in the cloud saved-game picker; the sign-in then calls NowCanLoadGame.
+	void SaveGameSelected ()
+	{
+		Debug.Log("Cloud save slot selected");
 	}
 	
 	public void NowCanLoadGame ()

@@ -31,10 +31,8 @@ public class CloudTests : EngineTest
 		User.authenticated = signedIn;
 		if (signedIn)
 		{
-			GameObject splash = new GameObject("SplashScreenRetrievedInformation");
-			CloudServicesLogInFromMainScreen login = splash.AddComponent<CloudServicesLogInFromMainScreen>();
-			login.splashScreenLoading = splash.AddComponent<SplashScreenLoading>();
-			login.splashScreenLoading.cloudServicesLogIn = login;
+			Application.RegisterScene("SplashScreen", SplashScene.Build);
+			Application.LoadLevel("SplashScreen");
 		}
 		else
 			Application.LoadLevel("TitleScreen");

@@ -147,4 +147,18 @@ public class StartTests : EngineTest
 		Assert.Single(LevelSerializer.SavedGames[LevelSerializer.PlayerName]);
 		NoExceptions();
 	}
+
+	[Fact]
+	public void SignedInWithAnEmptyCloudTheSplashOpensTheTitleOnceANewSlotIsPicked()
+	{
+		((StandInLocalUser)Social.localUser).authenticated = true;
+		Application.RegisterScene("SplashScreen", SplashScene.Build);
+		Application.RegisterScene("TitleScreen", TitleScene.Build);
+		Application.LoadLevel("SplashScreen");
+		PlayerLoop.RunFrames(2);
+		((GooglePlayGames.BasicApi.SavedGame.MemorySavedGameClient)PlayGamesPlatform.Instance.SavedGame).ChooseNewSavedGame();
+		PlayerLoop.RunFrame();
+		Assert.Equal("TitleScreen", Application.loadedLevelName);
+		NoExceptions();
+	}
 }
