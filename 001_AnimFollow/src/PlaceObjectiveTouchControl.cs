@@ -54,6 +54,15 @@ public class PlaceObjectiveTouchControl : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// A hack zone's control ("TouchControl_HackZone") reaches its objective as the interaction
+	/// button does.
+	/// </summary>
+	public void HackZoneButtonPressed()
+	{
+		InteractButtonPressed();
+	}
+
+	/// <summary>
 	/// Open-world objective touched from near enough: it is picked and counts as reached.
 	/// </summary>
 	public void OW_PickObjective()

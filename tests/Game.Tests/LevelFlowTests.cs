@@ -93,7 +93,9 @@ public class LevelFlowTests : EngineTest
 		player.AddComponent<TakeControlOfGuardManager>();
 		player.AddComponent<HideEscapeController>();
 		player.AddComponent<PlayerDressChangementManager>().normalDressTextureList = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
-		LevelScene.SwipeControls(player, cam);
+		TouchLogic touch = LevelScene.SwipeControls(player, cam).touchLogic;
+		touch.TouchControlLayerMask = 1 << LevelScene.TouchControlLayer;
+		touch.isEndLevelCameraWorking = true;
 		player.AddComponent<AnimationControllerAndSync>();
 		player.AddComponent<FreeMovementMotor>();
 		player.AddComponent<ActionTimerManager>();
@@ -204,10 +206,77 @@ public class LevelFlowTests : EngineTest
 		PlayerLoop.RunFrames(2);
 	}
 
+	// A touch control 3 m in front of the player's camera, which stands at the origin looking along z.
+	static GameObject TouchControl(string name, GameObject parent = null)
+	{
+		GameObject control = Add(name, null, parent);
+		control.layer = LevelScene.TouchControlLayer;
+		control.transform.position = new Vector3(0, 0, 3);
+		control.AddComponent<BoxCollider>();
+		return control;
+	}
+
+	// A tap in the middle of the screen, on what stands straight ahead of the camera.
+	static void TapAhead()
+	{
+		HostInput.Tap(Screen.width / 2, Screen.height / 2);
+		PlayerLoop.RunFrames(2);
+	}
+
+	[Fact]
+	public void ChangeDressControlPutsTheDisguiseOn()
+	{
+		BuildLevel();
+		GameObject control = TouchControl("TouchControl_ChangeDress");
+		control.AddComponent<TouchControl_ChangeDress>().audioClip = new AudioClip();
+		TapAhead();
+		Assert.True(player.GetComponent<PlayerDressChangementManager>().playerHasChangedDress);
+		Assert.True(GameObject.Find("Cappello").GetComponent<MeshRenderer>().enabled);
+		Assert.False(control);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void UnlockControlUnlocksItsDoor()
+	{
+		BuildLevel();
+		GameObject trigger = Trigger("DoorTrigger", new Vector3(0, 0, 30));
+		DoorOpenerManager opener = trigger.AddComponent<DoorOpenerManager>();
+		opener.door = Add("Door", null, trigger).transform;
+		GameObject control = TouchControl("TouchControl_UnlockDoor", trigger);
+		control.AddComponent<TouchControl_UnlockDoor>();
+		TapAhead();
+		Assert.False(opener.doorLocked);
+		Assert.False(control);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void HackZoneControlComesOnWithItsObjectiveAndATapReachesIt()
+	{
+		BuildLevel();
+		objectives[1].name = "Hack_zone_1";
+		GameObject control = TouchControl("TouchControl_HackZone", objectives[1]);
+		control.AddComponent<MeshRenderer>();
+		control.AddComponent<PlaceObjectiveTouchControl>();
+		control.SetActive(false);
+		objectives[1].AddComponent<HackZone>().touchControl = control;
+		gameController.SendMessage("PartialObjectiveReached");
+		Assert.True(control.activeSelf);
+		TapAhead();
+		Assert.False(objectives[1].activeSelf);
+		Assert.True(exit.activeSelf);
+		NoExceptions();
+	}
+
 	[Fact]
 	public void ObjectivesOpenTheExitAndWalkingInWinsTheLevel()
 	{
 		BuildLevel();
+		GameObject back = Add("6e4 - RewardBackButtonBKG", null, endScreen.rewardScreen);
+		back.transform.position = new Vector3(0, 0, 5);
+		back.AddComponent<BoxCollider>();
+		back.AddComponent<RewardBackButton>();
 		Assert.True(objectives[0].activeSelf);
 		Assert.False(exit.activeSelf);
 
@@ -228,6 +297,10 @@ public class LevelFlowTests : EngineTest
 		Assert.True(endScreen.rewardScreen.activeSelf);
 		Assert.Equal("2000", endScreen.moneyRewardItemNumericText.text);
 		Assert.Equal(300 + 2000, playerInfo.GetComponent<PlayerInformation>().totalMoney);
+
+		// The popup's back button, in front of the end camera, goes on to the next skull's reward.
+		TapAhead();
+		Assert.Equal(300 + 2 * 2000, playerInfo.GetComponent<PlayerInformation>().totalMoney);
 		NoExceptions();
 	}
 
