@@ -1127,6 +1127,15 @@ public class DoneEnemyAI : MonoBehaviour
     }
 
 
+    // The brain-host chip's tap on this guard: the player sees through it and drives it until the
+    // release button's ExitBrainHost state gives the controls back.
+    void EnableBrainVisionOnThis()
+    {
+        player.GetComponent<AnimationControllerAndSync>().EnableEnemyBrainVision();
+        player.GetComponent<TakeControlOfGuardManager>().TakeControlOfGuard(this);
+    }
+
+
     //To reset kind @ and to resume play on main game manager
     public void ResetAllVariablesForBackFromBrainHost()
     {

@@ -17,6 +17,18 @@ public class TakeControlOfGuardManager : MonoBehaviour
 		locomotionModeButton = GameObject.Find("ButtonLocomotionMode").GetComponent<LocomotionModeButton>();
 	}
 
+	/// <summary>
+	/// The guard's own AI and agent stop while its animator takes the player's controls.
+	/// </summary>
+	public void TakeControlOfGuard(DoneEnemyAI _guardAI)
+	{
+		_guardAI.enabled = false;
+		_guardAI.nav.enabled = false;
+		actualControlledGuardAnimator = _guardAI.GetComponent<Animator>();
+		playerCannotBeDiscovered = true;
+		locomotionModeButton.SetLocomotionForGuardControl(actualControlledGuardAnimator);
+	}
+
 	public void ReturnToControlPlayer()
 	{
 		if (actualControlledGuardAnimator)
@@ -25,7 +37,11 @@ public class TakeControlOfGuardManager : MonoBehaviour
 			actualControlledGuardAnimator.SetFloat("Direction", 0);
 			DoneEnemyAI guardAI = actualControlledGuardAnimator.GetComponent<DoneEnemyAI>();
 			if (guardAI)
+			{
+				// Its Update switches the agent back on.
+				guardAI.enabled = true;
 				guardAI.ResetAllVariablesForBackFromBrainHost();
+			}
 		}
 		actualControlledGuardAnimator = null;
 		playerCannotBeDiscovered = false;

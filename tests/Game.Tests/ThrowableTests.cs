@@ -109,6 +109,7 @@ public class ThrowableTests : EngineTest
 		Shotgun shotgun = Add("GO_Shotgun").AddComponent<Shotgun>();
 		shotgun.inventoryDisplay = gun.inventoryDisplay;
 		shotgun.crosshairGUI = crosshair;
+		shotgun.GO_Weapons = gun.GO_Weapons;
 		ButtonSelectionManager selection = Selector("SelectWeaponButtonManager", ButtonSelectionManager.SelectionButtonKind.Weapon);
 		weaponButtons = selection.gameObject;
 		selection.otherManager = Selector("SelectItemButtonManager", ButtonSelectionManager.SelectionButtonKind.Item);
@@ -190,6 +191,37 @@ public class ThrowableTests : EngineTest
 		for (int i = 0; i < 50; i++, PlayerLoop.RunSeconds(0.1f))
 			closest = Mathf.Min(closest, Vector3.Distance(guard.transform.position, aimed));
 		Assert.True(closest < 1, "closest " + closest);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void TappingTheGuardWithTheBrainChipOnHandsItToThePlayer()
+	{
+		const int enemyLayer = 9;
+		ShaderManager chips = null;
+		PlayerVisibilityManager visibility = null;
+		(Resources.Load("LeftJoystick") as GameObject).AddComponent<Joystick>();
+		BuildLevel(() =>
+		{
+			chips = GameObject.Find("PlayerSphereCollider").AddComponent<ShaderManager>();
+			visibility = GameObject.FindGameObjectWithTag("GameController").AddComponent<PlayerVisibilityManager>();
+			guard.gameObject.layer = enemyLayer;
+			TouchLogic touch = player.GetComponent<TouchLogic>();
+			touch.OnlyEnemyLayerMask = 1 << enemyLayer;
+			touch.selectionDistanceForEnemyBrain = 30;
+		});
+		chips.BrainSelectionActivated();
+		Vector3 onGuard = Camera.main.WorldToScreenPoint(guard.transform.position + Vector3.up);
+		HostInput.Tap(onGuard.x, Screen.height - onGuard.y);
+		PlayerLoop.RunFrames(2);
+		TakeControlOfGuardManager host = player.GetComponent<TakeControlOfGuardManager>();
+		Animator guardAnimator = guard.GetComponent<Animator>();
+		Assert.Same(guardAnimator, host.actualControlledGuardAnimator);
+		Assert.True(host.playerCannotBeDiscovered);
+		Assert.False(guard.enabled);
+		Assert.Same(guardAnimator, GameObject.Find("ButtonLocomotionMode").GetComponent<LocomotionModeButton>().anim);
+		Assert.True(player.GetComponent<HideEscapeController>().playerIsHidden);
+		Assert.False(visibility.playerIsVisible);
 		NoExceptions();
 	}
 
