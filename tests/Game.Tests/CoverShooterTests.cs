@@ -32,6 +32,8 @@ public class CoverShooterTests : EngineTest
 		trigger = LevelScene.Obj("ShootingEnemies_ActivationTrigger_1");
 		trigger.transform.parent = GameObject.Find("Objective_1").transform;
 		trigger.transform.position = new Vector3(0, 0, 20);
+		trigger.AddComponent<BoxCollider>().isTrigger = true;
+		trigger.AddComponent<ShootingEnemies_ActivationTrigger>();
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject cover = LevelScene.Obj("PlayerCover_" + i);
@@ -73,10 +75,11 @@ public class CoverShooterTests : EngineTest
 		PlayerLoop.RunFrames(2);
 	}
 
-	// What the section's activation trigger does when the player walks in (its script is not in the code).
+	// The player walks into the section's activation trigger.
 	void StartSection()
 	{
-		gc.GetComponent<ShootingEnemy_Manager>().StartShootingEnemies(trigger);
+		player.transform.position = trigger.transform.position;
+		PlayerLoop.RunFrame();
 	}
 
 	[Fact]
@@ -101,6 +104,17 @@ public class CoverShooterTests : EngineTest
 
 		PlayerLoop.RunSeconds(6);
 		Assert.True(health.health < full, "the player was not shot");
+		NoExceptions();
+	}
+
+	[Fact]
+	public void WalkingIntoTheTriggerAgainDoesNotRestartTheSection()
+	{
+		BuildSection(1);
+		StartSection();
+		PlayerLoop.RunFrame();  // the section has taken the player out to his first cover
+		StartSection();
+		Assert.Single(gc.GetComponent<EndLevelController>().shootingEnemiesInLevel);
 		NoExceptions();
 	}
 
