@@ -44,6 +44,29 @@ public class ApplicationStateManager : MonoBehaviour
 		}
 	}
 	
+	// A gameplay scene starts with the equipment chosen on the main screen: the item counts, the
+	// weapon and item selectors, and the shoot and locomotion buttons back to walking.
+	void Start ()
+	{
+		if (Application.loadedLevelName != "TitleScreen" && Application.loadedLevelName != "MainScreen")
+		{
+			EquippedWeaponAndItems equipped = GameObject.FindGameObjectWithTag("Player").GetComponent<EquippedWeaponAndItems>();
+			// Chip, item 1 and item 2 (-1 for an empty slot), the order the item selector takes.
+			int[] itemsID = equipped.GetEquippedItemsID();
+			int[] itemNumbers = playerInformation.GetComponent<ItemInventoryContentSaveState>().ItemNumbers;
+			playerInformation.SendMessage("SetIdOfEquippedItem1", itemsID[1]);
+			playerInformation.SendMessage("SetIdOfEquippedItem2", itemsID[2]);
+			string[] countMessages = { "HowManyRemainingChip", "HowManyRemainingItem1", "HowManyRemainingItem2" };
+			for (int i = 0; i < itemsID.Length; i++)
+				playerInformation.SendMessage(countMessages[i], itemsID[i] != -1 ? itemNumbers[itemsID[i]] : 0);
+			
+			GameObject.Find("SelectWeaponButtonManager").GetComponent<ButtonSelectionManager>().InitializeWeaponsSelectionButtons(equipped.GetEquippedWeaponsID());
+			GameObject.Find("SelectItemButtonManager").GetComponent<ButtonSelectionManager>().InitializeItemsSelectionButtons(itemsID);
+			GameObject.Find("ButtonShootModeEnable").GetComponent<ShootModeButton>().ResetAtStartLevel();
+			GameObject.Find("ButtonLocomotionMode").GetComponent<LocomotionModeButton>().ResetAtStartLevel();
+		}
+	}
+	
 	public bool GetPauseState ()
 	{
 		return showOptionWindow;

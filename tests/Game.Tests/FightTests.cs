@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // A stealth level as the fight and the in-level selectors find it: the persistent profile and
-// equipment objects, the player, the GameController, the two selector buttons and one guard
-// standing on its only waypoint at the origin, looking along +z.
+// equipment objects, the player, his touch HUD, the GameController and one guard standing on its
+// only waypoint at the origin, looking along +z.
 class InLevel
 {
 	public GameObject playerInfo, player, gameController, guard, weaponButtons, itemButtons;
@@ -41,15 +41,18 @@ class InLevel
 		items.AddComponent<UO_Inventory>().UO_items = Enumerable.Range(0, 9).Select(i => new UO_ItemClass()).ToArray();
 		Add("EquipInventory", "EquipInventoryContentForSave").AddComponent<EquipmentInventoryContentSaveState>();
 		Add("CreateItemManager", "CreateItemManager").AddComponent<CreateItemManager>();
-		Add("GO_Weapons").AddComponent<WeaponGameObjectReference>();
-		Add("GO_GunM9").AddComponent<GunM9>().inventoryDisplay = inventory;
-		Add("GO_Shotgun").AddComponent<Shotgun>().inventoryDisplay = inventory;
+		GameObject weapons = Add("GO_Weapons");
+		weapons.AddComponent<WeaponGameObjectReference>();
+		foreach (GunM9 gun in new[] { Add("GO_GunM9").AddComponent<GunM9>(), Add("GO_Shotgun").AddComponent<Shotgun>() })
+		{
+			gun.inventoryDisplay = inventory;
+			gun.GO_Weapons = weapons;
+		}
 		foreach (string w in new[] { "Knife", "Brick", "DonaldDistraction", "FireAxe", "Gun9mm", "GunAmmo", "Pipe", "Plank", "ShotGun", "ShotgunAmmo" })
 			Add("PFB_Weapon_" + w);
 
 		GameObject cam = Add("PlayerCamera", "MainCamera");
 		cam.AddComponent<Camera>();
-		Add("ButtonLocomotionMode");
 		LevelScene.LevelObjects();
 
 		player = LevelScene.StealthPlayer(boosters);
@@ -64,22 +67,9 @@ class InLevel
 		player.AddComponent<ActionTimerManager>();
 		LevelScene.PlayerSphere(player).AddComponent<ShaderManager>();
 		Add("Radar").AddComponent<dfRadarMain>();
-		GameObject release = Add("ButtonReleaseAction");
-		release.AddComponent<GUITexture>().enabled = false;
-		release.AddComponent<ReleaseActionsManager>().enabled = false;
-
-		// The two selectors: weapons (9 mm gun equipped) and items, each the other's partner.
-		weaponButtons = Add("SelectWeaponButtonManager");
-		itemButtons = Add("SelectItemButtonManager");
-		ButtonSelectionManager weapons = Selector(weaponButtons, ButtonSelectionManager.SelectionButtonKind.Weapon);
-		ButtonSelectionManager itemSelector = Selector(itemButtons, ButtonSelectionManager.SelectionButtonKind.Item);
-		weapons.otherManager = itemSelector;
-		itemSelector.otherManager = weapons;
-		weapons.buttonWeaponShoot = Add("ButtonFire");
-		weapons.buttonWeaponReload = Add("ButtonReload");
-		weapons.buttonWeaponCrossHair = Add("CrossHair");
-		weapons.buttonWeaponDistractionThrow = Add("ButtonThrow");
-		typeof(ButtonSelectionManager).GetField("storedFireWeaponId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(weapons, 0);
+		ButtonSelectionManager selectors = LevelScene.Hud(player, cam);
+		weaponButtons = selectors.gameObject;
+		itemButtons = selectors.otherManager.gameObject;
 
 		gameController = LevelScene.GuardsGameController();
 		gameController.AddComponent<InGameTutorialManager>();
@@ -89,23 +79,6 @@ class InLevel
 		gameController.AddComponent<PlayerVisibilityManager>();
 
 		guard = LevelScene.Guard(Vector3.zero, Vector3.zero).gameObject;
-	}
-
-	ButtonSelectionManager Selector(GameObject go, ButtonSelectionManager.SelectionButtonKind kind)
-	{
-		go.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-		ButtonSelectionManager manager = go.AddComponent<ButtonSelectionManager>();
-		manager.buttonManagerKind = kind;
-		manager.textCounter = Add(go.name + "Counter", null, go).AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-		manager.textureList = Enumerable.Range(0, 9).Select(i => new Texture2D(1, 1) { name = kind + "Icon" + i }).ToArray();
-		manager.buttonSelectionEndPositions = new[] { new Vector2(0.1f, 0.6f), new Vector2(0.1f, 0.45f), new Vector2(0.1f, 0.3f) };
-		manager.buttonSelection = Enumerable.Range(0, 3).Select(i =>
-		{
-			GameObject slot = Add(go.name + "Slot" + i, null, go);
-			slot.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-			return slot.AddComponent<ButtonSelection>();
-		}).ToArray();
-		return manager;
 	}
 }
 

@@ -29,6 +29,8 @@ public class GuardTests : EngineTest
 		player.AddComponent<AnimationControllerAndSync>().enabled = false;
 
 		gameController = LevelScene.GuardsGameController();
+		// Its Start sets the touch HUD up from the player's equipment (J26), which is not built here.
+		gameController.GetComponent<ApplicationStateManager>().enabled = false;
 		sighting = gameController.GetComponent<DoneLastPlayerSighting>();
 		levelLogic = gameController.GetComponent<LevelLogicManager>();
 		sphere = LevelScene.PlayerSphere(player);

@@ -11,26 +11,21 @@ public class ItemSelectorTests : EngineTest
 	DonePlayerHealth health;
 
 	// A level entered with a small health pack (ID 0, two owned) in item slot 1 and a big one
-	// (ID 1, one owned) in slot 2, and the player down to 40 health. No code in the game sets the
-	// selector up (its caller, a level script, is missing): this does what that script would, with
-	// the item messages PlayerLevelManager receives and the selector's own set-up.
+	// (ID 1, one owned) in slot 2, as the main screen equipped them, and the player down to 40 health.
 	void EnterLevel()
 	{
 		level = InLevel.Load(l =>
 		{
 			playerLevel = l.playerInfo.GetComponent<PlayerLevelManager>();
 			playerLevel.levelDrivenMaxNumberOfItemSmall = playerLevel.levelDrivenMaxNumberOfItemBig = 3;
+			// The item page's answer to the main screen's RetrieveEquipmentID: no chip, then the two slots.
+			l.player.SendMessage("SetEquippedItemsID", new[] { -1, 0, 1 });
+			saved = l.playerInfo.GetComponent<ItemInventoryContentSaveState>();
+			inventory = GameObject.FindGameObjectWithTag("MenuInventory").GetComponent<UO_Inventory>();
+			saved.ItemNumbers[0] = inventory.UO_items[0].numberOfItem = 2;
+			saved.ItemNumbers[1] = inventory.UO_items[1].numberOfItem = 1;
 		});
 		items = level.itemButtons.GetComponent<ButtonSelectionManager>();
-		saved = level.playerInfo.GetComponent<ItemInventoryContentSaveState>();
-		inventory = GameObject.FindGameObjectWithTag("MenuInventory").GetComponent<UO_Inventory>();
-		saved.ItemNumbers[0] = inventory.UO_items[0].numberOfItem = 2;
-		saved.ItemNumbers[1] = inventory.UO_items[1].numberOfItem = 1;
-		level.playerInfo.SendMessage("SetIdOfEquippedItem1", (object)0);
-		level.playerInfo.SendMessage("HowManyRemainingItem1", 2);
-		level.playerInfo.SendMessage("SetIdOfEquippedItem2", 1);
-		level.playerInfo.SendMessage("HowManyRemainingItem2", 1);
-		items.InitializeItemsSelectionButtons(new[] { -1, 0, 1 });
 		health = level.player.GetComponent<DonePlayerHealth>();
 		health.TakeDamage(60);
 		PlayerLoop.RunFrames(2);

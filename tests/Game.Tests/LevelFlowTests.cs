@@ -28,6 +28,8 @@ public class LevelFlowTests : EngineTest
 		playerInfo.AddComponent<PartsNeddedSaveState>();
 		playerInfo.AddComponent<ChipLevelSaveState>().chipInformation = new[] { new ChipInformation(), new ChipInformation(), new ChipInformation() };
 		playerInfo.AddComponent<PlayerLevelManager>();
+		playerInfo.AddComponent<ItemInventoryContentSaveState>();
+		Add("ItemInventory", "MenuInventory");
 		playerInfo.AddComponent<MeleeWeaponResistanceSave>();
 		playerInfo.AddComponent<ListOfMissionsForSave>().missionList = new[] { new MissionClass() };
 		BoosterSaveState boosters = playerInfo.AddComponent<BoosterSaveState>();
@@ -46,7 +48,13 @@ public class LevelFlowTests : EngineTest
 		Add("EquipInventory", "EquipInventoryContentForSave").AddComponent<EquipmentInventoryContentSaveState>();
 		foreach (string w in new[] { "Knife", "Brick", "DonaldDistraction", "FireAxe", "Gun9mm", "GunAmmo", "Pipe", "Plank", "ShotGun", "ShotgunAmmo" })
 			Add("PFB_Weapon_" + w);
-		Add("GO_Shotgun").AddComponent<Shotgun>().inventoryDisplay = inventory;
+		GameObject weaponMeshes = Add("GO_Weapons");
+		weaponMeshes.AddComponent<WeaponGameObjectReference>();
+		foreach (GunM9 gun in new[] { Add("GO_GunM9").AddComponent<GunM9>(), Add("GO_Shotgun").AddComponent<Shotgun>() })
+		{
+			gun.inventoryDisplay = inventory;
+			gun.GO_Weapons = weaponMeshes;
+		}
 
 		GameObject cam = Make("PlayerCamera", "MainCamera");
 		cam.AddComponent<Camera>();
@@ -60,22 +68,6 @@ public class LevelFlowTests : EngineTest
 		Add("PlayerCameraOffset").AddComponent<HealthBloodOnSceen>();
 		foreach (string bar in new[] { "BarEnergy", "BarMentalHealth", "BarStrength" })
 			Add(bar).AddComponent<EnergyBar>();
-		Add("ButtonLocomotionMode");
-		GameObject release = Add("ButtonReleaseAction");
-		release.AddComponent<GUITexture>().enabled = false;
-		release.AddComponent<ReleaseActionsManager>().enabled = false;
-		Add("GO_Weapons").AddComponent<WeaponGameObjectReference>();
-		Add("GO_GunM9").AddComponent<GunM9>().inventoryDisplay = inventory;
-		GameObject weaponButtons = Add("SelectWeaponButtonManager");
-		EnergyBarToolkit.EnergyBarRenderer weaponButton = weaponButtons.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-		ButtonSelectionManager weapons = weaponButtons.AddComponent<ButtonSelectionManager>();
-		weapons.textCounter = weaponButton;
-		weapons.buttonWeaponShoot = Add("ButtonFire");
-		weapons.buttonWeaponReload = Add("ButtonReload");
-		weapons.buttonWeaponCrossHair = Add("CrossHair");
-		weapons.textureList = new[] { new Texture2D(1, 1) };
-		Set(weapons, "storedFireWeaponId", 0); // the 9 mm gun equipped
-		Add("SelectItemButtonManager").AddComponent<ButtonSelectionManager>();
 		Add("Player_Controller");
 		Add("Cappello").AddComponent<MeshRenderer>();
 		SkinnedMeshRenderer skin = Add("PlayerMesh", "PlayerMesh_Hidden").AddComponent<SkinnedMeshRenderer>();
@@ -102,6 +94,7 @@ public class LevelFlowTests : EngineTest
 		health.boosterSaveState = boosters;
 		health.deathClip = new AudioClip();
 		player.transform.position = new Vector3(100, 0, 0);
+		LevelScene.Hud(player, cam);
 
 		GameObject sphere = Add("PlayerSphereCollider", null, player);
 		sphere.AddComponent<SphereCollider>().radius = 15;

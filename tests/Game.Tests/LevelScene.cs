@@ -83,7 +83,8 @@ public static class LevelScene
 		Obj("CoverFinder", "HELPER_CoverFinder");
 		gc.AddComponent<ClimaticManager>();
 		gc.AddComponent<InGameUpperBarManager>();
-		gc.AddComponent<ApplicationStateManager>();
+		// Its Start sets the touch HUD up from the player's equipment (J26): these levels only name the HUD objects.
+		gc.AddComponent<ApplicationStateManager>().enabled = false;
 		Obj("EndLevelPoint");
 		if (!sniper) Obj("Radar").AddComponent<dfRadarMain>();
 		return gc;
@@ -179,6 +180,60 @@ public static class LevelScene
 		gameController.AddComponent<DoneHashIDs>();
 		gameController.AddComponent<LevelLogicManager_JS>();
 		return gameController;
+	}
+
+	// The persistent touch HUD that a level's start sets up from the player's equipment (the 9 mm gun
+	// and no items, as the main screen left them): the crosshair, the shoot-mode, fire, reload,
+	// locomotion and release buttons, and the weapon and item selectors, each the other's partner.
+	public static ButtonSelectionManager Hud(GameObject player, GameObject cam)
+	{
+		EquippedWeaponAndItems equipped = player.AddComponent<EquippedWeaponAndItems>();
+		equipped.equippedFireWeapon = 1;
+		equipped.equippedMeleeWeapon = equipped.equippedDistractionWeapon = equipped.equippedItem1 = equipped.equippedItem2 = equipped.equippedChip = -1;
+		CrosshairGUI crosshair = Obj("Crosshair").AddComponent<CrosshairGUI>();
+		ShootModeButton shootMode = Button<ShootModeButton>("ButtonShootModeEnable", new Rect(100, 100, 64, 64));
+		shootMode.textureVector = Textures("ShootMode", 3);
+		shootMode.crosshairGUI = crosshair;
+		shootMode.fireButton = Button<FireButton>("ButtonFire", new Rect(100, 180, 64, 64));
+		Button<ReloadButton>("ButtonReload", new Rect(200, 180, 64, 64)).fireButton = shootMode.fireButton;
+		LocomotionModeButton locomotion = Button<LocomotionModeButton>("ButtonLocomotionMode", new Rect(100, 20, 64, 64));
+		locomotion.textureVector = Textures("Locomotion", 2);
+		locomotion.strengthController = player.GetComponent<StrengthController>();
+		locomotion.zoomCamera = cam.AddComponent<ZoomCamera>();
+		Button<ReleaseActionsManager>("ButtonReleaseAction", new Rect(200, 20, 64, 64)).buttonTextureList = Textures("Release", 3);
+
+		ButtonSelectionManager weapons = Selector("SelectWeaponButtonManager", ButtonSelectionManager.SelectionButtonKind.Weapon);
+		weapons.otherManager = Selector("SelectItemButtonManager", ButtonSelectionManager.SelectionButtonKind.Item);
+		weapons.otherManager.otherManager = weapons;
+		weapons.buttonWeaponShoot = shootMode.fireButton.gameObject;
+		weapons.buttonWeaponReload = GameObject.Find("ButtonReload");
+		weapons.buttonWeaponCrossHair = crosshair.gameObject;
+		weapons.buttonWeaponDistractionThrow = Obj("ButtonThrow");
+		weapons.shootModeButton = shootMode.gameObject;
+		locomotion.weaponButtonManager = shootMode.weaponButtonManager = weapons.gameObject;
+		return weapons;
+	}
+
+	static T Button<T>(string name, Rect inset) where T : Component { return TitleScene.HudButton(name, null, inset).AddComponent<T>(); }
+
+	static Texture2D[] Textures(string name, int count) { return Enumerable.Range(0, count).Select(i => new Texture2D(1, 1) { name = name + i }).ToArray(); }
+
+	static ButtonSelectionManager Selector(string name, ButtonSelectionManager.SelectionButtonKind kind)
+	{
+		GameObject go = Obj(name);
+		go.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		ButtonSelectionManager manager = go.AddComponent<ButtonSelectionManager>();
+		manager.buttonManagerKind = kind;
+		manager.textCounter = Obj(name + "Counter", null, go).AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		manager.textureList = Textures(kind + "Icon", 12);
+		manager.buttonSelectionEndPositions = new[] { new Vector2(0.1f, 0.6f), new Vector2(0.1f, 0.45f), new Vector2(0.1f, 0.3f) };
+		manager.buttonSelection = Enumerable.Range(0, 3).Select(i =>
+		{
+			GameObject slot = Obj(name + "Slot" + i, null, go);
+			slot.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+			return slot.AddComponent<ButtonSelection>();
+		}).ToArray();
+		return manager;
 	}
 
 	// A guard patrolling the given waypoints, with the ragdoll body the player's gun hits.

@@ -5,7 +5,7 @@ using Xunit;
 // The tutorial level's player, its camera, touch buttons, weapons and equipment page, and the GameController.
 public class PlayerControlTests : EngineTest
 {
-	GameObject player, playerInfo, cam, equipment, gameController, weaponButtons;
+	GameObject player, playerInfo, cam, equipment, gameController;
 	SwipeRotation swipe;
 	Rigidbody body;
 	Animator anim;
@@ -41,7 +41,14 @@ public class PlayerControlTests : EngineTest
 		playerInfo.AddComponent<PlayerInformation>();
 		playerInfo.AddComponent<MeleeWeaponResistanceSave>();
 		playerInfo.AddComponent<ChipLevelSaveState>().chipInformation = new[] { new ChipInformation(), new ChipInformation(), new ChipInformation() };
-		Make("UsefullScripts", "UsefullScripts").AddComponent<GlobalAspectRatioGuiManager_C>();
+		playerInfo.AddComponent<ItemInventoryContentSaveState>();
+		Add("ItemInventory", "MenuInventory");
+		playerInfo.AddComponent<PlayerLevelManager>();
+		BoosterSaveState boosters = playerInfo.AddComponent<BoosterSaveState>();
+		GameObject usefull = Make("UsefullScripts", "UsefullScripts");
+		usefull.AddComponent<GlobalAspectRatioGuiManager_C>();
+		usefull.AddComponent<SaveGameController>();
+		usefull.AddComponent<GetWWWTimeCS>();
 		equipment = Add("EquipmentPage", "MenuEquipmentPage");
 		equipment.AddComponent<Inventory>();
 		equipment.AddComponent<InventoryDisplay>();
@@ -56,38 +63,11 @@ public class PlayerControlTests : EngineTest
 
 		cam = Make("PlayerCamera", "MainCamera");
 		cam.AddComponent<Camera>();
-		ZoomCamera zoom = cam.AddComponent<ZoomCamera>();
-		CrosshairGUI crosshair = Add("Crosshair").AddComponent<CrosshairGUI>();
-
-		ShootModeButton shootMode = Button<ShootModeButton>("ButtonShootModeEnable", new Rect(100, 100, 64, 64));
-		shootMode.textureVector = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
-		shootMode.crosshairGUI = crosshair;
-		shootMode.fireButton = Button<FireButton>("ButtonFire", new Rect(100, 180, 64, 64));
-		Button<ReloadButton>("ButtonReload", new Rect(200, 180, 64, 64)).fireButton = shootMode.fireButton;
-		locomotion = Button<LocomotionModeButton>("ButtonLocomotionMode", new Rect(100, 20, 64, 64));
-		locomotion.textureVector = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
-		locomotion.zoomCamera = zoom;
-		Button<ReleaseActionsManager>("ButtonReleaseAction", new Rect(200, 20, 64, 64));
 		Add("GO_Weapons").AddComponent<WeaponGameObjectReference>();
 		gun = Add("GO_GunM9").AddComponent<GunM9>();
 		gun.inventoryDisplay = equipment.GetComponent<InventoryDisplay>();
-		gun.crosshairGUI = crosshair;
 		Shotgun shotgun = Add("GO_Shotgun").AddComponent<Shotgun>();
 		shotgun.inventoryDisplay = gun.inventoryDisplay;
-		shotgun.crosshairGUI = crosshair;
-		weaponButtons = Add("SelectWeaponButtonManager");
-		weaponButtons.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-		ButtonSelectionManager selection = weaponButtons.AddComponent<ButtonSelectionManager>();
-		selection.textureList = Enumerable.Range(0, 12).Select(i => new Texture2D(1, 1)).ToArray();
-		selection.textCounter = Add("WeaponCounter", null, weaponButtons).AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-		selection.buttonWeaponShoot = shootMode.fireButton.gameObject;
-		selection.buttonWeaponReload = GameObject.Find("ButtonReload");
-		selection.buttonWeaponCrossHair = crosshair.gameObject;
-		selection.shootModeButton = shootMode.gameObject;
-		selection.buttonWeaponDistractionThrow = Add("ButtonThrow");
-		selection.buttonSelection = new[] { "WeaponSlot1", "WeaponSlot2" }.Select(n => Add(n, null, weaponButtons)).Select(go => { go.AddComponent<EnergyBarToolkit.EnergyBarRenderer>(); return go.AddComponent<ButtonSelection>(); }).ToArray();
-		selection.buttonSelectionEndPositions = new Vector2[2];
-		locomotion.weaponButtonManager = shootMode.weaponButtonManager = weaponButtons;
 		Add("Player_Controller");
 
 		player = Make("Player", "Player");
@@ -98,9 +78,14 @@ public class PlayerControlTests : EngineTest
 		player.AddComponent<ActualMissionData>();
 		player.AddComponent<TakeControlOfGuardManager>();
 		swipe = DrivingControls(player, cam);
-		locomotion.strengthController = player.AddComponent<StrengthController>();
+		DonePlayerHealth health = player.AddComponent<DonePlayerHealth>();
+		health.strengthController = player.AddComponent<StrengthController>();
+		health.boosterSaveState = boosters;
+		LevelScene.Hud(player, cam);
+		locomotion = GameObject.Find("ButtonLocomotionMode").GetComponent<LocomotionModeButton>();
+		gun.crosshairGUI = shotgun.crosshairGUI = GameObject.Find("Crosshair").GetComponent<CrosshairGUI>();
 		gun.anim = anim;
-		gun.GO_Weapons = GameObject.Find("GO_Weapons");
+		gun.GO_Weapons = shotgun.GO_Weapons = GameObject.Find("GO_Weapons");
 		gun.shootEffect_GO = Add("ShootEffect", null, gun.gameObject);
 		gun.layerMaskInspector = ~0;
 
@@ -116,6 +101,7 @@ public class PlayerControlTests : EngineTest
 
 		gameController = Make("GameController", "GameController");
 		gameController.AddComponent<LevelLogicManager_JS>();
+		gameController.AddComponent<ApplicationStateManager>();
 		// The guards' shared sighting state; its alarm, music and sphere control (J29) are not run here.
 		gameController.AddComponent<DoneLastPlayerSighting>().enabled = false;
 		BloodManager blood = gameController.AddComponent<BloodManager>();
@@ -188,8 +174,6 @@ public class PlayerControlTests : EngineTest
 		GameObject body = Add("Body", "Enemy_Gun_Collider", guard);
 		body.AddComponent<BoxCollider>().size = new Vector3(2, 4, 2);
 		guard.transform.position = cam.transform.position + cam.transform.forward * 10;
-		// The level's GUI hands the selector the equipped fire weapon (id 1) and no throwables.
-		weaponButtons.GetComponent<ButtonSelectionManager>().InitializeWeaponsSelectionButtons(new[] { 1, -1, -1 });
 		PlayerLoop.RunSeconds(3);
 		Assert.Equal(gun.bulletsPerClip, gun.bulletsLeft);
 		Assert.Equal(ammo.stack, gun.clips);

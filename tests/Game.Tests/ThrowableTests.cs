@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static PlayerControlTests;  // Button
 
 // The tutorial level's player with his weapon selector, fire and throw buttons, a brick equipped as
 // throwable, and one guard patrolling beyond where the brick lands.
@@ -10,19 +9,6 @@ public class ThrowableTests : EngineTest
 	GameObject player, equipment, weaponButtons, aimingPoint;
 	Item brick;
 	DoneEnemyAI guard;
-
-	static ButtonSelectionManager Selector(string name, ButtonSelectionManager.SelectionButtonKind kind)
-	{
-		GameObject go = Add(name);
-		go.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-		ButtonSelectionManager manager = go.AddComponent<ButtonSelectionManager>();
-		manager.buttonManagerKind = kind;
-		manager.textureList = Enumerable.Range(0, 12).Select(i => new Texture2D(1, 1)).ToArray();
-		manager.textCounter = Add(name + "Counter", null, go).AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-		manager.buttonSelection = Enumerable.Range(0, 3).Select(i => Add(name + "Slot" + i, null, go)).Select(slot => { slot.AddComponent<EnergyBarToolkit.EnergyBarRenderer>(); return slot.AddComponent<ButtonSelection>(); }).ToArray();
-		manager.buttonSelectionEndPositions = new Vector2[3];
-		return manager;
-	}
 
 	// A thrown object as its prefab is made: body, collider switched on after the throw, the noise
 	// sphere that collects the guards around it.
@@ -49,6 +35,9 @@ public class ThrowableTests : EngineTest
 		resistance.meleeWeaponStunTimeFloat[3] = 15;
 		BoosterSaveState boosters = info.AddComponent<BoosterSaveState>();
 		info.AddComponent<ChipLevelSaveState>().chipInformation = new[] { new ChipInformation(), new ChipInformation(), new ChipInformation() };
+		info.AddComponent<ItemInventoryContentSaveState>();
+		Add("ItemInventory", "MenuInventory");
+		info.AddComponent<PlayerLevelManager>();
 		GameObject usefull = Make("UsefullScripts", "UsefullScripts");
 		usefull.AddComponent<GlobalAspectRatioGuiManager_C>();
 		usefull.AddComponent<SaveGameController>();
@@ -77,20 +66,31 @@ public class ThrowableTests : EngineTest
 		GameObject cam = Make("PlayerCamera", "MainCamera");
 		cam.transform.position = new Vector3(0.8f, 2.5f, -2);
 		Camera camera = cam.AddComponent<Camera>();
-		ZoomCamera zoom = cam.AddComponent<ZoomCamera>();
-		CrosshairGUI crosshair = Add("Crosshair").AddComponent<CrosshairGUI>();
-		ShootModeButton shootMode = Button<ShootModeButton>("ButtonShootModeEnable", new Rect(100, 100, 64, 64));
-		shootMode.textureVector = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
-		shootMode.crosshairGUI = crosshair;
-		FireButton fire = shootMode.fireButton = Button<FireButton>("ButtonFire", new Rect(100, 180, 64, 64));
-		Button<ReloadButton>("ButtonReload", new Rect(200, 180, 64, 64)).fireButton = fire;
-		LocomotionModeButton locomotion = Button<LocomotionModeButton>("ButtonLocomotionMode", new Rect(100, 20, 64, 64));
-		locomotion.textureVector = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1) };
-		locomotion.zoomCamera = zoom;
-		Button<ReleaseActionsManager>("ButtonReleaseAction", new Rect(200, 20, 64, 64));
 		aimingPoint = Add("AimingPoint");
 		aimingPoint.AddComponent<MeshRenderer>();
-		GameObject throwButton = Add("ButtonThrow");
+		Add("GO_Weapons").AddComponent<WeaponGameObjectReference>();
+		GunM9 gun = Add("GO_GunM9").AddComponent<GunM9>();
+		gun.inventoryDisplay = equipment.GetComponent<InventoryDisplay>();
+		gun.GO_Weapons = GameObject.Find("GO_Weapons");
+		gun.shootEffect_GO = Add("ShootEffect", null, gun.gameObject);
+		Shotgun shotgun = Add("GO_Shotgun").AddComponent<Shotgun>();
+		shotgun.inventoryDisplay = gun.inventoryDisplay;
+		shotgun.GO_Weapons = gun.GO_Weapons;
+
+		player = LevelScene.StealthPlayer(boosters);
+		Animator anim = player.GetComponent<Animator>();
+		anim.SetInteger("LocomotionModeSelector", 2);
+		PlayerControlTests.DrivingControls(player, cam);
+		gun.anim = anim;
+		ButtonSelectionManager selection = LevelScene.Hud(player, cam);
+		// The equipment the main screen handed over: the gun, and the brick as throwable.
+		player.GetComponent<EquippedWeaponAndItems>().equippedMeleeWeapon = 3;
+		weaponButtons = selection.gameObject;
+		GameObject throwButton = selection.buttonWeaponDistractionThrow;
+		ShootModeButton shootMode = selection.shootModeButton.GetComponent<ShootModeButton>();
+		LocomotionModeButton locomotion = GameObject.Find("ButtonLocomotionMode").GetComponent<LocomotionModeButton>();
+		FireButton fire = shootMode.fireButton;
+		gun.crosshairGUI = shotgun.crosshairGUI = shootMode.crosshairGUI;
 		ThrowMeleeButton throwMelee = throwButton.AddComponent<ThrowMeleeButton>();
 		throwMelee.playerCamera = camera;
 		throwMelee.throwLayerMask = ~0;
@@ -100,32 +100,6 @@ public class ThrowableTests : EngineTest
 		DistractionAttackButton distraction = throwMelee.distractionAttackButton = throwButton.AddComponent<DistractionAttackButton>();
 		distraction.aimingPoint = aimingPoint;
 		fire.throwManager = shootMode.distractionAttackButton = locomotion.distractionAttackButton = distraction;
-		Add("GO_Weapons").AddComponent<WeaponGameObjectReference>();
-		GunM9 gun = Add("GO_GunM9").AddComponent<GunM9>();
-		gun.inventoryDisplay = equipment.GetComponent<InventoryDisplay>();
-		gun.crosshairGUI = crosshair;
-		gun.GO_Weapons = GameObject.Find("GO_Weapons");
-		gun.shootEffect_GO = Add("ShootEffect", null, gun.gameObject);
-		Shotgun shotgun = Add("GO_Shotgun").AddComponent<Shotgun>();
-		shotgun.inventoryDisplay = gun.inventoryDisplay;
-		shotgun.crosshairGUI = crosshair;
-		ButtonSelectionManager selection = Selector("SelectWeaponButtonManager", ButtonSelectionManager.SelectionButtonKind.Weapon);
-		weaponButtons = selection.gameObject;
-		selection.otherManager = Selector("SelectItemButtonManager", ButtonSelectionManager.SelectionButtonKind.Item);
-		selection.otherManager.otherManager = selection;
-		selection.buttonWeaponShoot = fire.gameObject;
-		selection.buttonWeaponReload = GameObject.Find("ButtonReload");
-		selection.buttonWeaponCrossHair = crosshair.gameObject;
-		selection.shootModeButton = shootMode.gameObject;
-		selection.buttonWeaponDistractionThrow = throwButton;
-		locomotion.weaponButtonManager = shootMode.weaponButtonManager = weaponButtons;
-
-		player = LevelScene.StealthPlayer(boosters);
-		Animator anim = player.GetComponent<Animator>();
-		anim.SetInteger("LocomotionModeSelector", 2);
-		PlayerControlTests.DrivingControls(player, cam);
-		locomotion.strengthController = player.GetComponent<StrengthController>();
-		gun.anim = anim;
 		ThrowEquippedWeaponManager thrower = player.AddComponent<ThrowEquippedWeaponManager>();
 		thrower.brickID = 3; thrower.plankID = 4; thrower.pipeID = 5; thrower.fireAxeID = 6; thrower.explosiveDistractionID = 7;
 		thrower.throwPoint = Add("ThrowPoint", null, player).transform;
@@ -144,15 +118,14 @@ public class ThrowableTests : EngineTest
 		guard.GetComponent<DoneEnemyShooting>().shootingLayerMask = 0;  // its shots hit nothing: the player is not under fire here
 	}
 
-	void BuildLevel(System.Action more = null, int[] selectorIDs = null)
+	void BuildLevel(System.Action more = null)
 	{
 		Application.RegisterScene("FirstLevel_Tutorial_Final", () => { BuildScene(); more?.Invoke(); });
 		Application.LoadLevel("FirstLevel_Tutorial_Final");
 		PlayerLoop.RunFrames(2);
-		// What the level's start does: the saved equipment is put on, the selector gets the gun and
-		// the brick, and the player's option turns auto-fire off.
+		// What the title's load does (the saved equipment is put on) and the player's option that
+		// turns auto-fire off.
 		equipment.GetComponent<Character>().UseItem(brick, 1, true);
-		weaponButtons.GetComponent<ButtonSelectionManager>().InitializeWeaponsSelectionButtons(selectorIDs ?? new[] { 1, 3, -1 });
 		GameObject.Find("ButtonFire").SendMessage("AutoFireOption", false);
 		PlayerLoop.RunFrame();
 	}
@@ -209,7 +182,8 @@ public class ThrowableTests : EngineTest
 			EquipmentInventoryContentSaveState save = GameObject.Find("EquipInventory").GetComponent<EquipmentInventoryContentSaveState>();
 			save.InventoryContentID = new[] { 1, 3, 7 };
 			save.distraction7Number = 1;
-		}, new[] { 1, 3, 7 });
+			player.GetComponent<EquippedWeaponAndItems>().equippedDistractionWeapon = 7;
+		});
 		Character character = equipment.GetComponent<Character>();
 		CharacterEquipmentCheck check = equipment.GetComponent<CharacterEquipmentCheck>();
 		character.UseItem(bomb, 2, true);
