@@ -65,16 +65,19 @@ public class LevelLogicManager_JS : MonoBehaviour
 	void ManageGuiForHidedPlayer(bool _enabled)
 	{
 		SetGUIState(_enabled ? GUIManagerState.Hidden : BaseState());
+		SetReleaseButton(_enabled, ReleaseActionsManager.ReleaseActionState.Unhide);
 	}
 
 	void ManageGuiForDragBody(bool _enabled)
 	{
 		SetGUIState(_enabled ? GUIManagerState.DragBody : BaseState());
+		SetReleaseButton(_enabled, ReleaseActionsManager.ReleaseActionState.DropDraggedBody);
 	}
 
 	void ManageGuiForEnemyBrainVision(bool _enabled)
 	{
 		SetGUIState(_enabled ? GUIManagerState.BrainVision : BaseState());
+		SetReleaseButton(_enabled, ReleaseActionsManager.ReleaseActionState.ExitBrainHost);
 	}
 
 	void ManageGuiForShootingEnemies(bool _enabled)
@@ -112,6 +115,21 @@ public class LevelLogicManager_JS : MonoBehaviour
 	{
 		yield return new WaitForSeconds(noAmmoAdviceTime);
 		noAmmoAdvice.SetActive(false);
+	}
+
+	// The release button leaves the hide place, drops the dragged body or exits the guard's brain;
+	// it is shown with that action while the state lasts.
+	private void SetReleaseButton(bool _enabled, ReleaseActionsManager.ReleaseActionState _releaseActionState)
+	{
+		ReleaseActionsManager releaseActionsManager = GameObject.Find("ButtonReleaseAction").GetComponent<ReleaseActionsManager>();
+		if (_enabled)
+		{
+			releaseActionsManager.SetReleaseActionButton(_releaseActionState);
+		}
+		else
+		{
+			releaseActionsManager.DisableButton();
+		}
 	}
 
 	private GUIManagerState BaseState()
