@@ -40,6 +40,7 @@ public class ShaderManager : MonoBehaviour
 		player.GetComponent<DonePlayerHealth>().shaderManager_ABS = this;
 		player.GetComponent<AnimationControllerAndSync>().SetPlayerSphereCollider(this);
 		GameObject.Find("GO_GunM9").GetComponent<GunM9>().SetPlayerSphereCollider(gameObject);
+		GameObject.Find("GO_Shotgun").GetComponent<Shotgun>().SetPlayerSphereCollider(gameObject);
 		endLevelController = GameObject.FindGameObjectWithTag("GameController").GetComponent<EndLevelController>();
 		chipLevelSaveState = GameObject.FindGameObjectWithTag("PlayerInformation").GetComponent<ChipLevelSaveState>();
 	}

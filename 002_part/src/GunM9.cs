@@ -288,10 +288,10 @@ public class GunM9 : MonoBehaviour
 
 						{
 
-							// The item with ID_Weapon 8 holds the clip count; only a stack that
+							// The weapon's ammo item holds the clip count; only a stack that
 							// differs from clips is synced, and the loop stops after the first
 							// such item.
-							if(((inventoryDisplay.UpdatedList[t].GetComponent(typeof(Item))) as Item).ID_Weapon == 8 && clips != ((inventoryDisplay.UpdatedList[t].GetComponent(typeof(Item))) as Item).stack)
+							if(((inventoryDisplay.UpdatedList[t].GetComponent(typeof(Item))) as Item).ID_Weapon == AmmoItemID() && clips != ((inventoryDisplay.UpdatedList[t].GetComponent(typeof(Item))) as Item).stack)
 
 							{
 
@@ -315,13 +315,7 @@ public class GunM9 : MonoBehaviour
 
 
 
-										inventoryContentForSave.actualGunClips = clips;
-
-										inventoryContentForSave.gunBulletsLeft = bulletsLeft;
-
-										inventoryContentForSave.gunTotalBullets = totalBullets;
-
-										inventoryContentForSave.gunUsedBullets = usedBullets;
+										SaveAmmo();
 
 
 
@@ -870,7 +864,7 @@ public class GunM9 : MonoBehaviour
 
 				    		{
 
-					        		gameController.SendMessage("NoRemainingAmmo", 1);
+					        		gameController.SendMessage("NoRemainingAmmo", WeaponID());
 
 									if(shootEffect_GO)
 
@@ -1313,11 +1307,7 @@ public class GunM9 : MonoBehaviour
 
 
 
-			inventoryContentForSave.gunBulletsLeft = bulletsLeft;
-
-			inventoryContentForSave.gunTotalBullets = totalBullets;
-
-			inventoryContentForSave.gunUsedBullets = usedBullets;
+			SaveAmmo();
 
 
 
@@ -1336,9 +1326,7 @@ public class GunM9 : MonoBehaviour
 
 
 
-					inventoryContentForSave.gunClips = clips;
-
-				    inventoryContentForSave.gunUsedBullets = usedBullets;
+					SaveAmmo();
 
 
 
@@ -1350,22 +1338,17 @@ public class GunM9 : MonoBehaviour
 
 					{
 
-							// The loop has no break, so every inventory item with ID_Weapon 8
-							// loses one from its stack, and the save state keeps the last one's
-							// stack.
+							// The loop has no break, so every inventory item with the ammo ID
+							// loses one from its stack.
 							for (var i = 0; i < inventoryDisplay.UpdatedList.Length; ++i)
 
 							{
 
-								if(((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).ID_Weapon == 8)
+								if(((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).ID_Weapon == AmmoItemID())
 
 								{
 
 										((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).stack = ((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).stack - 1;
-
-
-
-										inventoryContentForSave.actualGunClips = ((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).stack;
 
 								}
 
@@ -1425,7 +1408,7 @@ public class GunM9 : MonoBehaviour
 
 								bulletsLeft = bulletsPerClip;
 
-								inventoryContentForSave.gunBulletsLeft = bulletsLeft;
+								SaveAmmo();
 
 								reloading = false;
 
@@ -1437,7 +1420,7 @@ public class GunM9 : MonoBehaviour
 
 								bulletsLeft = totalBullets;
 
-								inventoryContentForSave.gunBulletsLeft = bulletsLeft;
+								SaveAmmo();
 
 								reloading = false;
 
@@ -1474,7 +1457,7 @@ public class GunM9 : MonoBehaviour
 
 										bulletsLeft = bulletsPerClip;
 
-										inventoryContentForSave.gunBulletsLeft = bulletsLeft;
+										SaveAmmo();
 
 										reloading = false;
 
@@ -1486,7 +1469,7 @@ public class GunM9 : MonoBehaviour
 
 										bulletsLeft = totalBullets;
 
-										inventoryContentForSave.gunBulletsLeft = bulletsLeft;
+										SaveAmmo();
 
 										reloading = false;
 
@@ -1519,12 +1502,12 @@ public class GunM9 : MonoBehaviour
 
 
 						// The counter shows the reserve as totalBullets minus the loaded rounds;
-						// entry 2 = 1 names this gun to the counter.
+						// entry 2 names this weapon to the counter.
 						actualGunInformation[1] = totalBullets-bulletsLeft;
 
 
 
-						actualGunInformation[2] = 1; // = 1 gun 
+						actualGunInformation[2] = WeaponID();
 
 
 
@@ -1560,7 +1543,7 @@ public class GunM9 : MonoBehaviour
 
 
 
-						noWeaponInformation[2] = 1; // = 1 gun 
+						noWeaponInformation[2] = WeaponID();
 
 
 
@@ -1579,6 +1562,46 @@ public class GunM9 : MonoBehaviour
 		{
 
 				return bulletsLeft;
+
+		}
+
+
+
+		// The 9 mm gun is weapon 1 and its clips are the inventory item 8; the shotgun has its own.
+		protected virtual int WeaponID()
+
+		{
+
+				return 1;
+
+		}
+
+
+
+		protected virtual int AmmoItemID()
+
+		{
+
+				return 8;
+
+		}
+
+
+
+		// Keeps this weapon's ammo counters in the equipment save.
+		protected virtual void SaveAmmo()
+
+		{
+
+				inventoryContentForSave.actualGunClips = clips;
+
+				inventoryContentForSave.gunClips = clips;
+
+				inventoryContentForSave.gunBulletsLeft = bulletsLeft;
+
+				inventoryContentForSave.gunTotalBullets = totalBullets;
+
+				inventoryContentForSave.gunUsedBullets = usedBullets;
 
 		}
 
