@@ -315,7 +315,13 @@ public class GunM9 : MonoBehaviour
 
 
 
-										SaveAmmo();
+										SavedActualClips() = clips;
+
+										SavedBulletsLeft() = bulletsLeft;
+
+										SavedTotalBullets() = totalBullets;
+
+										SavedUsedBullets() = usedBullets;
 
 
 
@@ -1307,7 +1313,11 @@ public class GunM9 : MonoBehaviour
 
 
 
-			SaveAmmo();
+			SavedBulletsLeft() = bulletsLeft;
+
+			SavedTotalBullets() = totalBullets;
+
+			SavedUsedBullets() = usedBullets;
 
 
 
@@ -1326,7 +1336,9 @@ public class GunM9 : MonoBehaviour
 
 
 
-					SaveAmmo();
+					SavedClips() = clips;
+
+				    SavedUsedBullets() = usedBullets;
 
 
 
@@ -1339,7 +1351,8 @@ public class GunM9 : MonoBehaviour
 					{
 
 							// The loop has no break, so every inventory item with the ammo ID
-							// loses one from its stack.
+							// loses one from its stack, and the save state keeps the last one's
+							// stack.
 							for (var i = 0; i < inventoryDisplay.UpdatedList.Length; ++i)
 
 							{
@@ -1349,6 +1362,10 @@ public class GunM9 : MonoBehaviour
 								{
 
 										((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).stack = ((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).stack - 1;
+
+
+
+										SavedActualClips() = ((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).stack;
 
 								}
 
@@ -1408,7 +1425,7 @@ public class GunM9 : MonoBehaviour
 
 								bulletsLeft = bulletsPerClip;
 
-								SaveAmmo();
+								SavedBulletsLeft() = bulletsLeft;
 
 								reloading = false;
 
@@ -1420,7 +1437,7 @@ public class GunM9 : MonoBehaviour
 
 								bulletsLeft = totalBullets;
 
-								SaveAmmo();
+								SavedBulletsLeft() = bulletsLeft;
 
 								reloading = false;
 
@@ -1457,7 +1474,7 @@ public class GunM9 : MonoBehaviour
 
 										bulletsLeft = bulletsPerClip;
 
-										SaveAmmo();
+										SavedBulletsLeft() = bulletsLeft;
 
 										reloading = false;
 
@@ -1469,7 +1486,7 @@ public class GunM9 : MonoBehaviour
 
 										bulletsLeft = totalBullets;
 
-										SaveAmmo();
+										SavedBulletsLeft() = bulletsLeft;
 
 										reloading = false;
 
@@ -1567,43 +1584,21 @@ public class GunM9 : MonoBehaviour
 
 
 
-		// The 9 mm gun is weapon 1 and its clips are the inventory item 8; the shotgun has its own.
-		protected virtual int WeaponID()
+		// The 9 mm gun is weapon 1, its clips are the inventory item 8 and its counters are the
+		// gun fields of the equipment save; the shotgun has its own.
+		protected virtual int WeaponID() { return 1; }
 
-		{
+		protected virtual int AmmoItemID() { return 8; }
 
-				return 1;
+		protected virtual ref int SavedActualClips() { return ref inventoryContentForSave.actualGunClips; }
 
-		}
+		protected virtual ref int SavedClips() { return ref inventoryContentForSave.gunClips; }
 
+		protected virtual ref int SavedBulletsLeft() { return ref inventoryContentForSave.gunBulletsLeft; }
 
+		protected virtual ref int SavedTotalBullets() { return ref inventoryContentForSave.gunTotalBullets; }
 
-		protected virtual int AmmoItemID()
-
-		{
-
-				return 8;
-
-		}
-
-
-
-		// Keeps this weapon's ammo counters in the equipment save.
-		protected virtual void SaveAmmo()
-
-		{
-
-				inventoryContentForSave.actualGunClips = clips;
-
-				inventoryContentForSave.gunClips = clips;
-
-				inventoryContentForSave.gunBulletsLeft = bulletsLeft;
-
-				inventoryContentForSave.gunTotalBullets = totalBullets;
-
-				inventoryContentForSave.gunUsedBullets = usedBullets;
-
-		}
+		protected virtual ref int SavedUsedBullets() { return ref inventoryContentForSave.gunUsedBullets; }
 
 
 

@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player's shotgun on "GO_Shotgun": the same fire weapon as GunM9 (aim, fire, reload, stats
-/// per upgrade level), as weapon 2 with the shotgun ammo (item 9) and its own save counters, and
-/// with its own reload entry for the reload button.
+/// per upgrade level), as weapon 2 with the shotgun ammo (item 9) and the shotgun fields of the
+/// equipment save, and with its own reload entry for the reload button.
 /// </summary>
 [System.Serializable]
 public class Shotgun : GunM9
@@ -13,22 +13,17 @@ public class Shotgun : GunM9
 		ManualReloadGun();
 	}
 
-	protected override int WeaponID()
-	{
-		return 2;
-	}
+	protected override int WeaponID() { return 2; }
 
-	protected override int AmmoItemID()
-	{
-		return 9;
-	}
+	protected override int AmmoItemID() { return 9; }
 
-	protected override void SaveAmmo()
-	{
-		inventoryContentForSave.actualShotgunClips = clips;
-		inventoryContentForSave.shotgunClips = clips;
-		inventoryContentForSave.shotgunBulletsLeft = bulletsLeft;
-		inventoryContentForSave.shotgunTotalBullets = totalBullets;
-		inventoryContentForSave.shotgunUsedBullets = usedBullets;
-	}
+	protected override ref int SavedActualClips() { return ref inventoryContentForSave.actualShotgunClips; }
+
+	protected override ref int SavedClips() { return ref inventoryContentForSave.shotgunClips; }
+
+	protected override ref int SavedBulletsLeft() { return ref inventoryContentForSave.shotgunBulletsLeft; }
+
+	protected override ref int SavedTotalBullets() { return ref inventoryContentForSave.shotgunTotalBullets; }
+
+	protected override ref int SavedUsedBullets() { return ref inventoryContentForSave.shotgunUsedBullets; }
 }

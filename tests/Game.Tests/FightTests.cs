@@ -37,17 +37,13 @@ class InLevel
 		GameObject equipment = Add("EquipmentPage", "MenuEquipmentPage");
 		equipment.AddComponent<CharacterEquipmentCheck>();
 		InventoryDisplay inventory = equipment.AddComponent<InventoryDisplay>();
+		equipment.AddComponent<Character>();
 		GameObject items = Add("ItemInventory", "MenuInventory");
 		items.AddComponent<UO_Inventory>().UO_items = Enumerable.Range(0, 9).Select(i => new UO_ItemClass()).ToArray();
 		Add("EquipInventory", "EquipInventoryContentForSave").AddComponent<EquipmentInventoryContentSaveState>();
 		Add("CreateItemManager", "CreateItemManager").AddComponent<CreateItemManager>();
 		GameObject weapons = Add("GO_Weapons");
 		weapons.AddComponent<WeaponGameObjectReference>();
-		foreach (GunM9 gun in new[] { Add("GO_GunM9").AddComponent<GunM9>(), Add("GO_Shotgun").AddComponent<Shotgun>() })
-		{
-			gun.inventoryDisplay = inventory;
-			gun.GO_Weapons = weapons;
-		}
 		foreach (string w in new[] { "Knife", "Brick", "DonaldDistraction", "FireAxe", "Gun9mm", "GunAmmo", "Pipe", "Plank", "ShotGun", "ShotgunAmmo" })
 			Add("PFB_Weapon_" + w);
 
@@ -62,6 +58,13 @@ class InLevel
 		mission.openWorldPossibleItemsTextureList.Add(new Texture2D(1, 1));
 		mission.openWorldPossibleItemsNameList.Add("Item");
 		player.AddComponent<FreeMovementMotor>();
+		foreach (GunM9 gun in new[] { Add("GO_GunM9").AddComponent<GunM9>(), Add("GO_Shotgun").AddComponent<Shotgun>() })
+		{
+			gun.inventoryDisplay = inventory;
+			gun.GO_Weapons = weapons;
+			gun.anim = player.GetComponent<Animator>();
+			gun.shootEffect_GO = Add("ShootEffect", null, gun.gameObject);
+		}
 		LevelScene.SwipeControls(player, cam);
 		player.AddComponent<AnimationControllerAndSync>();
 		player.AddComponent<ActionTimerManager>();

@@ -183,14 +183,16 @@ public static class LevelScene
 	}
 
 	// The persistent touch HUD that a level's start sets up from the player's equipment (the 9 mm gun
-	// and no items, as the main screen left them): the crosshair, the shoot-mode, fire, reload,
-	// locomotion and release buttons, and the weapon and item selectors, each the other's partner.
+	// and no items, as the main screen left them): the crosshair the guns aim through, the
+	// shoot-mode, fire, reload, locomotion and release buttons, and the weapon and item selectors,
+	// each the other's partner.
 	public static ButtonSelectionManager Hud(GameObject player, GameObject cam)
 	{
 		EquippedWeaponAndItems equipped = player.AddComponent<EquippedWeaponAndItems>();
 		equipped.equippedFireWeapon = 1;
 		equipped.equippedMeleeWeapon = equipped.equippedDistractionWeapon = equipped.equippedItem1 = equipped.equippedItem2 = equipped.equippedChip = -1;
 		CrosshairGUI crosshair = Obj("Crosshair").AddComponent<CrosshairGUI>();
+		GameObject.Find("GO_GunM9").GetComponent<GunM9>().crosshairGUI = GameObject.Find("GO_Shotgun").GetComponent<Shotgun>().crosshairGUI = crosshair;
 		ShootModeButton shootMode = Button<ShootModeButton>("ButtonShootModeEnable", new Rect(100, 100, 64, 64));
 		shootMode.textureVector = Textures("ShootMode", 3);
 		shootMode.crosshairGUI = crosshair;

@@ -83,7 +83,6 @@ public class PlayerControlTests : EngineTest
 		health.boosterSaveState = boosters;
 		LevelScene.Hud(player, cam);
 		locomotion = GameObject.Find("ButtonLocomotionMode").GetComponent<LocomotionModeButton>();
-		gun.crosshairGUI = shotgun.crosshairGUI = GameObject.Find("Crosshair").GetComponent<CrosshairGUI>();
 		gun.anim = anim;
 		gun.GO_Weapons = shotgun.GO_Weapons = GameObject.Find("GO_Weapons");
 		gun.shootEffect_GO = Add("ShootEffect", null, gun.gameObject);

@@ -90,7 +90,6 @@ public class ThrowableTests : EngineTest
 		ShootModeButton shootMode = selection.shootModeButton.GetComponent<ShootModeButton>();
 		LocomotionModeButton locomotion = GameObject.Find("ButtonLocomotionMode").GetComponent<LocomotionModeButton>();
 		FireButton fire = shootMode.fireButton;
-		gun.crosshairGUI = shotgun.crosshairGUI = shootMode.crosshairGUI;
 		ThrowMeleeButton throwMelee = throwButton.AddComponent<ThrowMeleeButton>();
 		throwMelee.playerCamera = camera;
 		throwMelee.throwLayerMask = ~0;
