@@ -13,8 +13,6 @@ public class PlayerControlTests : EngineTest
 	GunM9 gun;
 	Item gunItem, ammo;
 
-	internal static T Button<T>(string name, Rect inset) where T : Component { return TitleScene.HudButton(name, null, inset).AddComponent<T>(); }
-
 	// What drives the player: swipes turning him and his camera at once, taps, his animation and moves.
 	internal static SwipeRotation DrivingControls(GameObject player, GameObject cam)
 	{
