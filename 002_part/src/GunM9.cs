@@ -288,10 +288,10 @@ public class GunM9 : MonoBehaviour
 
 						{
 
-							// The item with ID_Weapon 8 holds the clip count; only a stack that
+							// The weapon's ammo item holds the clip count; only a stack that
 							// differs from clips is synced, and the loop stops after the first
 							// such item.
-							if(((inventoryDisplay.UpdatedList[t].GetComponent(typeof(Item))) as Item).ID_Weapon == 8 && clips != ((inventoryDisplay.UpdatedList[t].GetComponent(typeof(Item))) as Item).stack)
+							if(((inventoryDisplay.UpdatedList[t].GetComponent(typeof(Item))) as Item).ID_Weapon == AmmoItemID() && clips != ((inventoryDisplay.UpdatedList[t].GetComponent(typeof(Item))) as Item).stack)
 
 							{
 
@@ -315,13 +315,13 @@ public class GunM9 : MonoBehaviour
 
 
 
-										inventoryContentForSave.actualGunClips = clips;
+										SavedActualClips() = clips;
 
-										inventoryContentForSave.gunBulletsLeft = bulletsLeft;
+										SavedBulletsLeft() = bulletsLeft;
 
-										inventoryContentForSave.gunTotalBullets = totalBullets;
+										SavedTotalBullets() = totalBullets;
 
-										inventoryContentForSave.gunUsedBullets = usedBullets;
+										SavedUsedBullets() = usedBullets;
 
 
 
@@ -870,7 +870,7 @@ public class GunM9 : MonoBehaviour
 
 				    		{
 
-					        		gameController.SendMessage("NoRemainingAmmo", 1);
+					        		gameController.SendMessage("NoRemainingAmmo", WeaponID());
 
 									if(shootEffect_GO)
 
@@ -1313,11 +1313,11 @@ public class GunM9 : MonoBehaviour
 
 
 
-			inventoryContentForSave.gunBulletsLeft = bulletsLeft;
+			SavedBulletsLeft() = bulletsLeft;
 
-			inventoryContentForSave.gunTotalBullets = totalBullets;
+			SavedTotalBullets() = totalBullets;
 
-			inventoryContentForSave.gunUsedBullets = usedBullets;
+			SavedUsedBullets() = usedBullets;
 
 
 
@@ -1336,9 +1336,9 @@ public class GunM9 : MonoBehaviour
 
 
 
-					inventoryContentForSave.gunClips = clips;
+					SavedClips() = clips;
 
-				    inventoryContentForSave.gunUsedBullets = usedBullets;
+				    SavedUsedBullets() = usedBullets;
 
 
 
@@ -1350,14 +1350,14 @@ public class GunM9 : MonoBehaviour
 
 					{
 
-							// The loop has no break, so every inventory item with ID_Weapon 8
+							// The loop has no break, so every inventory item with the ammo ID
 							// loses one from its stack, and the save state keeps the last one's
 							// stack.
 							for (var i = 0; i < inventoryDisplay.UpdatedList.Length; ++i)
 
 							{
 
-								if(((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).ID_Weapon == 8)
+								if(((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).ID_Weapon == AmmoItemID())
 
 								{
 
@@ -1365,7 +1365,7 @@ public class GunM9 : MonoBehaviour
 
 
 
-										inventoryContentForSave.actualGunClips = ((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).stack;
+										SavedActualClips() = ((inventoryDisplay.UpdatedList[i].GetComponent(typeof(Item))) as Item).stack;
 
 								}
 
@@ -1425,7 +1425,7 @@ public class GunM9 : MonoBehaviour
 
 								bulletsLeft = bulletsPerClip;
 
-								inventoryContentForSave.gunBulletsLeft = bulletsLeft;
+								SavedBulletsLeft() = bulletsLeft;
 
 								reloading = false;
 
@@ -1437,7 +1437,7 @@ public class GunM9 : MonoBehaviour
 
 								bulletsLeft = totalBullets;
 
-								inventoryContentForSave.gunBulletsLeft = bulletsLeft;
+								SavedBulletsLeft() = bulletsLeft;
 
 								reloading = false;
 
@@ -1474,7 +1474,7 @@ public class GunM9 : MonoBehaviour
 
 										bulletsLeft = bulletsPerClip;
 
-										inventoryContentForSave.gunBulletsLeft = bulletsLeft;
+										SavedBulletsLeft() = bulletsLeft;
 
 										reloading = false;
 
@@ -1486,7 +1486,7 @@ public class GunM9 : MonoBehaviour
 
 										bulletsLeft = totalBullets;
 
-										inventoryContentForSave.gunBulletsLeft = bulletsLeft;
+										SavedBulletsLeft() = bulletsLeft;
 
 										reloading = false;
 
@@ -1519,12 +1519,12 @@ public class GunM9 : MonoBehaviour
 
 
 						// The counter shows the reserve as totalBullets minus the loaded rounds;
-						// entry 2 = 1 names this gun to the counter.
+						// entry 2 names this weapon to the counter.
 						actualGunInformation[1] = totalBullets-bulletsLeft;
 
 
 
-						actualGunInformation[2] = 1; // = 1 gun 
+						actualGunInformation[2] = WeaponID();
 
 
 
@@ -1560,7 +1560,7 @@ public class GunM9 : MonoBehaviour
 
 
 
-						noWeaponInformation[2] = 1; // = 1 gun 
+						noWeaponInformation[2] = WeaponID();
 
 
 
@@ -1581,6 +1581,24 @@ public class GunM9 : MonoBehaviour
 				return bulletsLeft;
 
 		}
+
+
+
+		// The 9 mm gun is weapon 1, its clips are the inventory item 8 and its counters are the
+		// gun fields of the equipment save; the shotgun has its own.
+		protected virtual int WeaponID() { return 1; }
+
+		protected virtual int AmmoItemID() { return 8; }
+
+		protected virtual ref int SavedActualClips() { return ref inventoryContentForSave.actualGunClips; }
+
+		protected virtual ref int SavedClips() { return ref inventoryContentForSave.gunClips; }
+
+		protected virtual ref int SavedBulletsLeft() { return ref inventoryContentForSave.gunBulletsLeft; }
+
+		protected virtual ref int SavedTotalBullets() { return ref inventoryContentForSave.gunTotalBullets; }
+
+		protected virtual ref int SavedUsedBullets() { return ref inventoryContentForSave.gunUsedBullets; }
 
 
 
