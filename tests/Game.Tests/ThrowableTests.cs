@@ -192,6 +192,16 @@ public class ThrowableTests : EngineTest
 		Assert.Same(guardAnimator, GameObject.Find("ButtonLocomotionMode").GetComponent<LocomotionModeButton>().anim);
 		Assert.True(player.GetComponent<HideEscapeController>().playerIsHidden);
 		Assert.False(visibility.playerIsVisible);
+
+		// The release button, in its brain-host state, gives the player back his controls.
+		ReleaseActionsManager release = GameObject.Find("ButtonReleaseAction").GetComponent<ReleaseActionsManager>();
+		Assert.Equal(ReleaseActionsManager.ReleaseActionState.ExitBrainHost, release.releaseActionState);
+		HostInput.Tap(790, 590);
+		PlayerLoop.RunFrames(2);
+		Assert.Null(host.actualControlledGuardAnimator);
+		Assert.False(host.playerCannotBeDiscovered);
+		Assert.True(guard.enabled);
+		Assert.False(release.GetComponent<GUITexture>().enabled);
 		NoExceptions();
 	}
 
