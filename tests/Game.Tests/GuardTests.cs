@@ -17,8 +17,9 @@ public class GuardTests : EngineTest
 		info.AddComponent<PlayerInformation>();
 		BoosterSaveState boosters = info.AddComponent<BoosterSaveState>();
 		Make("UsefullScripts", "UsefullScripts").AddComponent<SaveGameController>();
-		Make("MainCamera", "MainCamera").AddComponent<Camera>();
-		Make("ButtonLocomotionMode");
+		GameObject cam = Make("MainCamera", "MainCamera");
+		cam.AddComponent<Camera>();
+		LevelScene.Equipment(info);
 		LevelScene.LevelObjects();
 
 		player = LevelScene.StealthPlayer(boosters);
@@ -27,10 +28,9 @@ public class GuardTests : EngineTest
 		swipe.enabled = false;
 		player.AddComponent<TouchLogic>().enabled = false;
 		player.AddComponent<AnimationControllerAndSync>().enabled = false;
+		LevelScene.Hud(player, cam);
 
 		gameController = LevelScene.GuardsGameController();
-		// Its Start sets the touch HUD up from the player's equipment (J26), which is not built here.
-		gameController.GetComponent<ApplicationStateManager>().enabled = false;
 		sighting = gameController.GetComponent<DoneLastPlayerSighting>();
 		levelLogic = gameController.GetComponent<LevelLogicManager>();
 		sphere = LevelScene.PlayerSphere(player);

@@ -14,9 +14,8 @@ public static class LevelScene
 		GameObject info = Obj("PlayerInformation", "PlayerInformation");
 		info.AddComponent<PlayerInformation>();
 		BoosterSaveState boosters = info.AddComponent<BoosterSaveState>();
-		GameObject usefull = Obj("UsefullScripts", "UsefullScripts");
-		usefull.AddComponent<GlobalAspectRatioGuiManager_C>();
-		usefull.AddComponent<SaveGameController>();
+		Obj("UsefullScripts", "UsefullScripts").AddComponent<SaveGameController>();
+		Equipment(info);
 
 		GameObject player = Obj("Player", "Player");
 		player.AddComponent<Animator>();
@@ -54,13 +53,13 @@ public static class LevelScene
 		touch.TouchControlLayerMask = 1 << TouchControlLayer;
 		swipe.touchLogic = touch;
 		Obj("Player_Controller");
-		foreach (string name in new[] { "ButtonShootModeEnable", "ButtonLocomotionMode", "ButtonReleaseAction", "GO_Weapons", "SelectWeaponButtonManager",
-			"LevelEndedScene", "LevelEndedButton", "CinematicCamera", "LevelEndedCamera", "BackGround", "PlayerSphereCollider" })
+		foreach (string name in new[] { "LevelEndedScene", "LevelEndedButton", "CinematicCamera", "LevelEndedCamera", "BackGround", "PlayerSphereCollider" })
 			Obj(name);
 		GameObject.Find("CinematicCamera").AddComponent<Camera>();
 		GameObject.Find("LevelEndedCamera").AddComponent<Camera>();
 		GameObject.Find("BackGround").AddComponent<MeshRenderer>();
 		GameObject.Find("PlayerSphereCollider").AddComponent<SphereCollider>();
+		Hud(player, camera);
 		foreach (string bar in new[] { "BarEnergy", "BarMentalHealth", "BarStrength", "LivesBar" })
 			Obj(bar).AddComponent<EnergyBar>();
 
@@ -83,8 +82,7 @@ public static class LevelScene
 		Obj("CoverFinder", "HELPER_CoverFinder");
 		gc.AddComponent<ClimaticManager>();
 		gc.AddComponent<InGameUpperBarManager>();
-		// Its Start sets the touch HUD up from the player's equipment (J26): these levels only name the HUD objects.
-		gc.AddComponent<ApplicationStateManager>().enabled = false;
+		gc.AddComponent<ApplicationStateManager>();
 		Obj("EndLevelPoint");
 		if (!sniper) Obj("Radar").AddComponent<dfRadarMain>();
 		return gc;
@@ -124,6 +122,33 @@ public static class LevelScene
 		player.AddComponent<ActualMissionData>();
 		player.AddComponent<TakeControlOfGuardManager>();
 		return player;
+	}
+
+	// The persistent profile and equipment that the touch HUD and the guns read: the screen scaling,
+	// the level, melee and item saves, the equipment page and its save, the weapon pick-ups and the two guns.
+	public static void Equipment(GameObject info)
+	{
+		GameObject usefull = GameObject.FindGameObjectWithTag("UsefullScripts");
+		usefull.AddComponent<GlobalAspectRatioGuiManager_C>();
+		usefull.AddComponent<GetWWWTimeCS>();
+		info.AddComponent<PlayerLevelManager>();
+		info.AddComponent<MeleeWeaponResistanceSave>();
+		info.AddComponent<ItemInventoryContentSaveState>();
+		Obj("ItemInventory", "MenuInventory");
+		GameObject equipment = Obj("MenuEquipmentPage", "MenuEquipmentPage");
+		equipment.AddComponent<CharacterEquipmentCheck>();
+		equipment.AddComponent<Character>();
+		InventoryDisplay inventory = equipment.AddComponent<InventoryDisplay>();
+		Obj("EquipInventoryContentForSave", "EquipInventoryContentForSave").AddComponent<EquipmentInventoryContentSaveState>();
+		foreach (string w in new[] { "Knife", "Brick", "DonaldDistraction", "FireAxe", "Gun9mm", "GunAmmo", "Pipe", "Plank", "ShotGun", "ShotgunAmmo" })
+			Obj("PFB_Weapon_" + w);
+		GameObject weapons = Obj("GO_Weapons");
+		weapons.AddComponent<WeaponGameObjectReference>();
+		foreach (GunM9 gun in new[] { Obj("GO_GunM9").AddComponent<GunM9>(), Obj("GO_Shotgun").AddComponent<Shotgun>() })
+		{
+			gun.inventoryDisplay = inventory;
+			gun.GO_Weapons = weapons;
+		}
 	}
 
 	// The player's look controls: SwipeRotation turning the camera pivot, TouchLogic reading taps through the camera.

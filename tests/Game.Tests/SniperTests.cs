@@ -26,18 +26,6 @@ public class SniperTests : EngineTest
 		SkinnedMeshRenderer mesh = LevelScene.Obj("PlayerMesh", "PlayerMesh_Hidden").AddComponent<SkinnedMeshRenderer>();
 		mesh.materials = System.Linq.Enumerable.Range(0, 10).Select(i => new Material(Shader.Find("Diffuse"))).ToArray();
 		LevelScene.Obj("Cappello").AddComponent<MeshRenderer>();
-		LevelScene.Obj("MenuEquipmentPage", "MenuEquipmentPage").AddComponent<CharacterEquipmentCheck>();
-		LevelScene.Obj("EquipInventoryContentForSave", "EquipInventoryContentForSave");
-		GameObject.Find("GO_Weapons").AddComponent<WeaponGameObjectReference>();
-		ButtonSelectionManager weapons = GameObject.Find("SelectWeaponButtonManager").AddComponent<ButtonSelectionManager>();
-		GameObject.Find("SelectWeaponButtonManager").AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-		// The gun the player brought from the equipment screen.
-		weapons.textureList = new[] { new Texture2D(1, 1) };
-		weapons.buttonWeaponShoot = LevelScene.Obj("ButtonFire");
-		weapons.buttonWeaponReload = LevelScene.Obj("ButtonReload");
-		weapons.buttonWeaponCrossHair = LevelScene.Obj("CrossHair");
-		weapons.textCounter = LevelScene.Obj("AmmoText").AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-		Set(weapons, "storedFireWeaponId", 0);
 		GameObject.Find("BarEnergy").AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
 		foreach (string bar in new[] { "SniperButtonFire", "SniperButtonAim", "PauseButton", "SniperAmmoCounter" })
 			LevelScene.Obj(bar).AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
