@@ -29,10 +29,6 @@ public class LevelFlowTests : EngineTest
 		playerInfo.AddComponent<PlayerInformation>();
 		playerInfo.AddComponent<PartsNeddedSaveState>();
 		playerInfo.AddComponent<ChipLevelSaveState>().chipInformation = new[] { new ChipInformation(), new ChipInformation(), new ChipInformation() };
-		playerInfo.AddComponent<PlayerLevelManager>();
-		playerInfo.AddComponent<ItemInventoryContentSaveState>();
-		Add("ItemInventory", "MenuInventory");
-		playerInfo.AddComponent<MeleeWeaponResistanceSave>();
 		playerInfo.AddComponent<ListOfMissionsForSave>().missionList = new[] { new MissionClass() };
 		BoosterSaveState boosters = playerInfo.AddComponent<BoosterSaveState>();
 
@@ -42,21 +38,7 @@ public class LevelFlowTests : EngineTest
 		usefull.AddComponent<AdColonyMain>();
 		usefull.AddComponent<AdColonyManager>();
 		usefull.AddComponent<DoActionsToEarnMoneyManager>();
-		usefull.AddComponent<GlobalAspectRatioGuiManager_C>();
-		usefull.AddComponent<GetWWWTimeCS>();
-		GameObject equipment = Add("EquipmentPage", "MenuEquipmentPage");
-		equipment.AddComponent<CharacterEquipmentCheck>();
-		InventoryDisplay inventory = equipment.AddComponent<InventoryDisplay>();
-		Add("EquipInventory", "EquipInventoryContentForSave").AddComponent<EquipmentInventoryContentSaveState>();
-		foreach (string w in new[] { "Knife", "Brick", "DonaldDistraction", "FireAxe", "Gun9mm", "GunAmmo", "Pipe", "Plank", "ShotGun", "ShotgunAmmo" })
-			Add("PFB_Weapon_" + w);
-		GameObject weaponMeshes = Add("GO_Weapons");
-		weaponMeshes.AddComponent<WeaponGameObjectReference>();
-		foreach (GunM9 gun in new[] { Add("GO_GunM9").AddComponent<GunM9>(), Add("GO_Shotgun").AddComponent<Shotgun>() })
-		{
-			gun.inventoryDisplay = inventory;
-			gun.GO_Weapons = weaponMeshes;
-		}
+		LevelScene.Equipment(playerInfo);
 
 		GameObject cam = Make("PlayerCamera", "MainCamera");
 		cam.AddComponent<Camera>();
