@@ -19,14 +19,13 @@ public class MadnessOpenWorldTests : EngineTest
 		Level l = new Level();
 		GameObject info = Make("PlayerInformation", "PlayerInformation");
 		info.AddComponent<PlayerInformation>();
-		Make("UsefullScripts", "UsefullScripts").AddComponent<GlobalAspectRatioGuiManager_C>();
+		Make("UsefullScripts", "UsefullScripts");
 		Make("LevelEndedScene").AddComponent<EndLevelScreenManager>().enabled = false;
 		Make("LevelEndedCamera").AddComponent<Camera>();
 		Make("CinematicCamera").AddComponent<Camera>();
 		Make("BackGround").AddComponent<MeshRenderer>();
 		Make("PlayerSphereCollider");
 		Make("LevelEndedButton").AddComponent<Animation>();
-		Make("ButtonLocomotionMode");
 		Make("CoverFinder", "HELPER_CoverFinder");
 		Make("Player_Controller");
 		l.camera = Make("PlayerCamera", "MainCamera").AddComponent<Camera>();
@@ -39,17 +38,7 @@ public class MadnessOpenWorldTests : EngineTest
 		for (int i = 0; i < slots.Length; i++)
 			slots[i] = new Material(Shader.Find("Mobile/Diffuse"));
 		mesh.sharedMaterials = slots;
-		Make("GO_Weapons").AddComponent<WeaponGameObjectReference>();
-		Make("MenuEquipmentPage", "MenuEquipmentPage").AddComponent<CharacterEquipmentCheck>();
-		GameObject buttons = Make("SelectWeaponButtonManager");
-		buttons.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-		ButtonSelectionManager selection = buttons.AddComponent<ButtonSelectionManager>();
-		selection.textureList = new Texture2D[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
-		selection.textCounter = Make("AmmoCounter").AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
-		selection.buttonWeaponShoot = Make("ButtonShoot");
-		selection.buttonWeaponReload = Make("ButtonReload");
-		selection.buttonWeaponCrossHair = Make("CrossHair");
-		Set(selection, "storedFireWeaponId", 1); // the pistol, as the level start equips it
+		LevelScene.Equipment(info);
 		Make("Radar").AddComponent<dfRadarMain>();
 		l.endLevelPoint = Make("EndLevelPoint");
 
@@ -79,6 +68,7 @@ public class MadnessOpenWorldTests : EngineTest
 		l.health = l.player.AddComponent<DonePlayerHealth>();
 		l.health.strengthController = l.player.AddComponent<StrengthController>();
 		l.health.boosterSaveState = info.AddComponent<BoosterSaveState>();
+		LevelScene.Hud(l.player, l.camera.gameObject);
 
 		l.gameController = Make("GameController", "GameController");
 		l.gameController.AddComponent<ClimaticManager>();
@@ -96,6 +86,7 @@ public class MadnessOpenWorldTests : EngineTest
 		l.logic.levelObjectiveList = new LevelObjective[] {
 			new LevelObjective { levelObjective = l.objective, ENG_levelObjectiveText = "Find the case" },
 			new LevelObjective { levelObjective = Make("Objective_Exit"), ENG_levelObjectiveText = "Reach the exit" } };
+		l.gameController.AddComponent<ApplicationStateManager>();
 		return l;
 	}
 
