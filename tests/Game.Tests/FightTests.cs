@@ -24,27 +24,13 @@ class InLevel
 	{
 		playerInfo = Add("PlayerInformation", "PlayerInformation");
 		playerInfo.AddComponent<PlayerInformation>();
-		playerInfo.AddComponent<PlayerLevelManager>();
-		playerInfo.AddComponent<MeleeWeaponResistanceSave>();
 		playerInfo.AddComponent<ChipLevelSaveState>().chipInformation = new[] { new ChipInformation(), new ChipInformation(), new ChipInformation() };
-		playerInfo.AddComponent<ItemInventoryContentSaveState>().ItemNumbers = new int[9];
 		BoosterSaveState boosters = playerInfo.AddComponent<BoosterSaveState>();
-		GameObject usefull = Add("UsefullScripts", "UsefullScripts");
-		usefull.AddComponent<SaveGameController>();
-		usefull.AddComponent<GlobalAspectRatioGuiManager_C>();
-		usefull.AddComponent<GetWWWTimeCS>();
-		GameObject equipment = Add("EquipmentPage", "MenuEquipmentPage");
-		equipment.AddComponent<CharacterEquipmentCheck>();
-		InventoryDisplay inventory = equipment.AddComponent<InventoryDisplay>();
-		equipment.AddComponent<Character>();
-		GameObject items = Add("ItemInventory", "MenuInventory");
-		items.AddComponent<UO_Inventory>().UO_items = Enumerable.Range(0, 9).Select(i => new UO_ItemClass()).ToArray();
-		Add("EquipInventory", "EquipInventoryContentForSave").AddComponent<EquipmentInventoryContentSaveState>();
+		Add("UsefullScripts", "UsefullScripts").AddComponent<SaveGameController>();
+		LevelScene.Equipment(playerInfo);
+		playerInfo.GetComponent<ItemInventoryContentSaveState>().ItemNumbers = new int[9];
+		GameObject.FindGameObjectWithTag("MenuInventory").AddComponent<UO_Inventory>().UO_items = Enumerable.Range(0, 9).Select(i => new UO_ItemClass()).ToArray();
 		Add("CreateItemManager", "CreateItemManager").AddComponent<CreateItemManager>();
-		GameObject weapons = Add("GO_Weapons");
-		weapons.AddComponent<WeaponGameObjectReference>();
-		foreach (string w in new[] { "Knife", "Brick", "DonaldDistraction", "FireAxe", "Gun9mm", "GunAmmo", "Pipe", "Plank", "ShotGun", "ShotgunAmmo" })
-			Add("PFB_Weapon_" + w);
 
 		GameObject cam = Add("PlayerCamera", "MainCamera");
 		cam.AddComponent<Camera>();
@@ -57,10 +43,8 @@ class InLevel
 		mission.openWorldPossibleItemsTextureList.Add(new Texture2D(1, 1));
 		mission.openWorldPossibleItemsNameList.Add("Item");
 		player.AddComponent<FreeMovementMotor>();
-		foreach (GunM9 gun in new[] { Add("GO_GunM9").AddComponent<GunM9>(), Add("GO_Shotgun").AddComponent<Shotgun>() })
+		foreach (GunM9 gun in Object.FindObjectsOfType<GunM9>())
 		{
-			gun.inventoryDisplay = inventory;
-			gun.GO_Weapons = weapons;
 			gun.anim = player.GetComponent<Animator>();
 			gun.shootEffect_GO = Add("ShootEffect", null, gun.gameObject);
 		}

@@ -26,7 +26,7 @@ public class ShotgunTests : EngineTest
 			shotgun = GameObject.Find("GO_Shotgun").GetComponent<Shotgun>();
 			shotgun.layerMaskInspector = ~(1 << 9);
 		});
-		EquipmentInventoryContentSaveState saved = GameObject.Find("EquipInventory").GetComponent<EquipmentInventoryContentSaveState>();
+		EquipmentInventoryContentSaveState saved = GameObject.Find("EquipInventoryContentForSave").GetComponent<EquipmentInventoryContentSaveState>();
 		DoneEnemyHealth health = level.guard.GetComponent<DoneEnemyHealth>();
 		PlayerLoop.RunSeconds(3);
 		Assert.Equal(2, shotgun.clips);
