@@ -49,7 +49,8 @@ public class ApplicationStateManager : MonoBehaviour
 	}
 	
 	// A gameplay scene starts with the equipment chosen on the main screen: the item counts, the
-	// weapon and item selectors, and the shoot and locomotion buttons back to walking.
+	// weapon and item selectors, and the shoot and locomotion buttons back to walking; the mission
+	// timer counts from zero until the level's end stops it.
 	void Start ()
 	{
 		if (Application.loadedLevelName != "TitleScreen" && Application.loadedLevelName != "MainScreen")
@@ -68,6 +69,9 @@ public class ApplicationStateManager : MonoBehaviour
 			GameObject.Find("SelectItemButtonManager").GetComponent<ButtonSelectionManager>().InitializeItemsSelectionButtons(itemsID);
 			GameObject.Find("ButtonShootModeEnable").GetComponent<ShootModeButton>().ResetAtStartLevel();
 			GameObject.Find("ButtonLocomotionMode").GetComponent<LocomotionModeButton>().ResetAtStartLevel();
+			ActualMissionData actualMissionData = equipped.GetComponent<ActualMissionData>();
+			actualMissionData.ResetLevelTimer();
+			actualMissionData.enableTimer = true;
 		}
 	}
 	

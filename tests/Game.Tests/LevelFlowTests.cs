@@ -302,15 +302,17 @@ public class LevelFlowTests : EngineTest
 		mail.mailPort = server.Port;
 		endLevel.sendTestEmail_Data = true;
 		logic.totalKilledEnemies = 2;
-		player.GetComponent<ActualMissionData>().missionTimer = 75;
 
+		// 75 s of play counted from the level's start; the timer stops at the exit.
+		PlayerLoop.RunSeconds(75);
 		gameController.SendMessage("PartialObjectiveReached");
 		gameController.SendMessage("PartialObjectiveReached");
-		Walk(exit.transform.position, 1);
+		Walk(exit.transform.position, 6);
 		// The body comes quoted-printable: "=" ends a line that goes on, "=0A" is a line break.
 		string body = File.ReadAllText(Directory.GetFiles(folder).Single()).Replace("=\r\n", "").Replace("=0A", "\n");
-		Assert.Contains("Subject: WIN - ID 0 LEVEL NAME  TIME TO COMPLETE 75", body);
+		Assert.Contains("Subject: WIN - ID 0 LEVEL NAME  TIME TO COMPLETE 75.", body);
 		Assert.Contains("Timer in Minutes: 1:15", body);
+		Assert.EndsWith(" 1:15", endScreen.winObjectToShowList[4].GetComponent<TextMesh>().text);
 		Assert.Contains("Killed enemies: 2 / 0", body);
 		Assert.Contains("TOTAL: 6200", body);
 		NoExceptions();
