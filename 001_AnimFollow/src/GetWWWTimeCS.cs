@@ -29,6 +29,7 @@ public class GetWWWTimeCS : MonoBehaviour
 
 	private List<GameObject> registeredObjects = new List<GameObject>();
 	private DateTime lastDeviceTime = DateTime.MinValue;
+	private TimeSpan internetTimeOffset;
 	private bool checkDone;
 
 	void Awake()
@@ -59,13 +60,13 @@ public class GetWWWTimeCS : MonoBehaviour
 	public void GetInternetTimeForMobile(GameObject _requester)
 	{
 		internetTimeRequested = true;
-		// Once a check has found no connection, the requester is answered at once (its device-clock
-		// branch), so its timers never count against a reply still on its way; a new check runs
-		// for the others.
-		if (checkDone && !lastRetrievedAcces)
+		// Once a check is done, the requester is answered at once (the last internet time plus the
+		// time since it was read, or without a connection its device-clock branch), so its timers
+		// never count against a reply still on its way; a new check runs for the others.
+		if (checkDone)
 		{
-			internetTimeRetrieved = false;
-			_requester.SendMessage("SetActualInternetTime", new DateTime());
+			internetTimeRetrieved = lastRetrievedAcces;
+			_requester.SendMessage("SetActualInternetTime", lastRetrievedAcces ? DateTime.UtcNow + internetTimeOffset : new DateTime());
 			CheckInternetTimeNow();
 			return;
 		}
@@ -104,6 +105,7 @@ public class GetWWWTimeCS : MonoBehaviour
 			lastRetrievedAcces = true;
 			timeCheatingDetected = Math.Abs((deviceTime - internetTime).TotalSeconds) > maxClockDifferenceSeconds;
 			timeIsValidated = !timeCheatingDetected;
+			internetTimeOffset = internetTime - deviceTime;
 		}
 		else
 		{

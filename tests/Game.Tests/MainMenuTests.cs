@@ -419,6 +419,31 @@ public class MainMenuTests : EngineTest
 	}
 
 	[Fact]
+	public void OnlineEachMissionSpendsALifeAndRunsTheLifeTimer()
+	{
+		using Servers.TimePageServer page = new Servers.TimePageServer();
+		BuildKept();
+		GameObject.FindGameObjectWithTag("UsefullScripts").GetComponent<GetWWWTimeCS>().internetTimeUrl = page.Url;
+		EnterMenu(BuildMenu);
+		PlayerLevelManager levels = info.GetComponent<PlayerLevelManager>();
+
+		for (int lives = 4; lives >= 3; lives--)
+		{
+			Tap("Chapter_Selector_#1");
+			Tap("7 - StoryGo_Button");
+			Tap("3b - ConfirmMission_StartMission");
+			PlayerLoop.RunSeconds(1);
+			Assert.Equal("RedirectionScreen", Application.loadedLevelName);
+			Assert.Equal(lives, info.actualNumberOfLives);
+			Assert.True(levels.lifeTimer_Started);
+			Assert.True(levels.life.RemainingTime.TotalSeconds > 1700);
+			Application.LoadLevel("MainScreen");
+			PlayerLoop.RunFrames(2);
+		}
+		NoExceptions();
+	}
+
+	[Fact]
 	public void WithNoLivesTheStartButtonOpensTheLifeScreen()
 	{
 		BuildKept(lives: 0);
