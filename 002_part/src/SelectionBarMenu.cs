@@ -238,5 +238,66 @@ public class SelectionBarMenu : MonoBehaviour
 		
 	}
 	
+	public  virtual void  OnGUI (){
+		
+		if(menuBarIsVisible && !disableButtons){
+			
+			GUI.skin = menuSkin;
+			
+			GUI.DrawTexture(backButtonRectangle, backButtonTexture);
+			if(GUI.Button(backButtonRectangle, backText)){
+				NotificationCenter.DefaultCenter().PostNotification(this, "CloseMenu");
+				NotificationCenter.DefaultCenter().PostNotification(this, "ShowInventory", false);
+			}
+			
+			GUI.DrawTexture(storeButtonRectangle, storeButtonTexture);
+			if(GUI.Button(storeButtonRectangle, storeText)){
+				SelectButton(1);
+				NotificationCenter.DefaultCenter().PostNotification(this, "ShowStore", true);
+			}
+			
+			GUI.DrawTexture(inventoryButtonRectangle, inventoryButtonTexture);
+			if(GUI.Button(inventoryButtonRectangle, inventoryText)){
+				SelectButton(2);
+				NotificationCenter.DefaultCenter().PostNotification(this, "ShowInventory", true);
+			}
+			
+			GUI.DrawTexture(equipmentButtonRectangle, equipmentButtonTexture);
+			if(GUI.Button(equipmentButtonRectangle, equipmentText)){
+				SelectButton(3);
+				NotificationCenter.DefaultCenter().PostNotification(this, "ShowEquipment", true);
+			}
+			
+			GUI.DrawTexture(mapButtonRectangle, mapButtonTexture);
+			if(GUI.Button(mapButtonRectangle, mapText)){
+				SelectButton(4);
+				NotificationCenter.DefaultCenter().PostNotification(this, "ShowMap", true);
+			}
+			
+			GUI.DrawTexture(menuButtonRectangle, menuButtonTexture);
+			if(GUI.Button(menuButtonRectangle, menuText)){
+				SelectButton(5);
+				NotificationCenter.DefaultCenter().PostNotification(this, "ShowPauseMenu", true);
+			}
+		}
+	}
+	
+	
+	// Only the selected button, 1 to 5 from STORE to MENU, takes its ON texture.
+	public  virtual void  SelectButton ( int button  ){
+		
+		storeBackgroundEnabled = button == 1;
+		inventoryBackgroundEnabled = button == 2;
+		equipmentBackgroundEnabled = button == 3;
+		mapBackgroundEnabled = button == 4;
+		menukBackgroundEnabled = button == 5;
+		
+		storeButtonTexture = storeBackgroundEnabled ? storeButtonTextureON : storeButtonTextureOFF;
+		inventoryButtonTexture = inventoryBackgroundEnabled ? inventoryButtonTextureON : inventoryButtonTextureOFF;
+		equipmentButtonTexture = equipmentBackgroundEnabled ? equipmentButtonTextureON : equipmentButtonTextureOFF;
+		mapButtonTexture = mapBackgroundEnabled ? mapButtonTextureON : mapButtonTextureOFF;
+		menuButtonTexture = menukBackgroundEnabled ? menuButtonTextureON : menuButtonTextureOFF;
+	}
+	
 	public	virtual void  Main (){}
 }

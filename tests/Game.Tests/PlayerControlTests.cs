@@ -220,4 +220,37 @@ public class PlayerControlTests : EngineTest
 		Assert.True(Get<bool>(plank, "drawInventoryFullWrites"));
 		NoExceptions();
 	}
+
+	[Fact]
+	public void InventoryButtonOpensTheMenuBarAndBackClosesItSoItemsCanBePickedAgain()
+	{
+		// BACK sits on the left half, where a touch also brings up the movement stick.
+		(Resources.Load("LeftJoystick") as GameObject).AddComponent<Joystick>();
+		BuildLevel();
+		UO_Inventory items = GameObject.FindGameObjectWithTag("MenuInventory").AddComponent<UO_Inventory>();
+		items.UO_items = new[] { new UO_ItemClass { ID = 0 } };
+		playerInfo.GetComponent<ItemInventoryContentSaveState>().ItemNumbers = new int[1];
+		TitleScene.HudButton("InventoryButton", null, new Rect(100, 300, 64, 64)).AddComponent<InventoryButton>();
+		GameObject menu = Add("MenuSelectionBar");
+		SelectionBarMenu bar = menu.AddComponent<SelectionBarMenu>();
+		bar.inventoryButtonTextureON = new Texture2D(1, 1) { name = "InventoryON" };
+		menu.AddComponent<WindowsMenuManager>();
+		UO_Item medikit = Add("Medikit").AddComponent<UO_Item>();
+		medikit.item = new UO_ItemClass { ID = 0 };
+		PlayerLoop.RunFrame();
+
+		HostInput.Tap(890, 270);
+		PlayerLoop.RunFrames(2);
+		Assert.Contains("Button [0,0,160,80] \"BACK\"", GUI.Drawn);
+		Assert.Contains("DrawTexture [320,0,160,80] InventoryON", GUI.Drawn);
+		medikit.SendMessage("OnTouchBegan3D");
+		Assert.Equal(0, items.UO_items[0].numberOfItem);
+
+		HostInput.Tap(80, 40);
+		PlayerLoop.RunFrames(2);
+		Assert.DoesNotContain(GUI.Drawn, l => l.Contains("\"BACK\""));
+		medikit.SendMessage("OnTouchBegan3D");
+		Assert.Equal(1, items.UO_items[0].numberOfItem);
+		NoExceptions();
+	}
 }
