@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// runs the three brain chips (ChipLevelSaveState.chipInformation 0, 1, 2): wall vision (guards
 /// drawn with wallVisionShader), brain selection (guards and cameras can be touched) and the
 /// guards' field of view lines. Each chip works for its effectDuration and is then recharging for
-/// waitTimeToRecharge.
+/// waitTimeToRecharge; each use spends one of the level's chips (PlayerLevelManager).
 /// </summary>
 public class ShaderManager : MonoBehaviour
 {
@@ -23,6 +23,7 @@ public class ShaderManager : MonoBehaviour
 	private TouchLogic touchLogic;
 	private EndLevelController endLevelController;
 	private ChipLevelSaveState chipLevelSaveState;
+	private PlayerLevelManager playerLevelManager;
 	private bool[] chipEffectActive = new bool[3];
 	private Dictionary<Material, Shader> originalShaders = new Dictionary<Material, Shader>();
 
@@ -43,6 +44,7 @@ public class ShaderManager : MonoBehaviour
 		GameObject.Find("GO_Shotgun").GetComponent<Shotgun>().SetPlayerSphereCollider(gameObject);
 		endLevelController = GameObject.FindGameObjectWithTag("GameController").GetComponent<EndLevelController>();
 		chipLevelSaveState = GameObject.FindGameObjectWithTag("PlayerInformation").GetComponent<ChipLevelSaveState>();
+		playerLevelManager = chipLevelSaveState.GetComponent<PlayerLevelManager>();
 	}
 
 	void Update()
@@ -106,12 +108,13 @@ public class ShaderManager : MonoBehaviour
 		}
 	}
 
-	// A chip still working or recharging cannot be used again.
+	// A chip still working or recharging cannot be used again, nor any once the level's chips are spent.
 	void ActivateChip(int _chip)
 	{
 		ChipInformation chip = chipLevelSaveState.chipInformation[_chip];
-		if (chip.isUsingNow)
+		if (chip.isUsingNow || playerLevelManager.maxNumberOfChip - playerLevelManager.usedChipInThisLevel <= 0)
 			return;
+		playerLevelManager.ButtonChipPressed();
 		chip.isUsingNow = true;
 		chip.timerToRecharge = 0;
 		SetChipEffect(_chip, true);

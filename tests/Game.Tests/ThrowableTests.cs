@@ -179,6 +179,12 @@ public class ThrowableTests : EngineTest
 			TouchLogic touch = player.GetComponent<TouchLogic>();
 			touch.OnlyEnemyLayerMask = 1 << enemyLayer;
 			touch.selectionDistanceForEnemyBrain = 30;
+			// The brain chip (ID 7) equipped, one owned.
+			GameObject info = GameObject.Find("PlayerInformation");
+			info.GetComponent<PlayerLevelManager>().levelDrivenMaxNumberOfChip = 1;
+			info.GetComponent<ItemInventoryContentSaveState>().ItemNumbers = new int[9];
+			info.GetComponent<ItemInventoryContentSaveState>().ItemNumbers[7] = 1;
+			player.SendMessage("SetEquippedItemsID", new[] { 7, -1, -1 });
 		});
 		chips.BrainSelectionActivated();
 		Vector3 onGuard = Camera.main.WorldToScreenPoint(guard.transform.position + Vector3.up);
