@@ -76,6 +76,11 @@ public class SniperRifle : MonoBehaviour {
 			}
 		}
 
+		// The equipped kind spent, the next shots are normal bullets.
+		if(bulletsCount[equippedBullet] <= 0){
+			equippedBullet = 0;
+		}
+
 		SendMessage("RefreshSniperBulletsCount", bulletsCount);
 		ShowRemainingBullets();
 	}
