@@ -106,4 +106,35 @@ public class ItemSelectorTests : EngineTest
 		Assert.Equal(2, saved.ItemNumbers[0]);
 		NoExceptions();
 	}
+
+	// The brain chip (ID 7), one owned, alone on the item button: it works once, and after its
+	// recharge the level has no chip left for it.
+	[Fact]
+	public void AChipIsSpentWhenItStartsAndRefusedOnceNoneRemains()
+	{
+		level = InLevel.Load(l =>
+		{
+			l.playerInfo.GetComponent<PlayerLevelManager>().levelDrivenMaxNumberOfChip = 3;
+			l.playerInfo.GetComponent<ItemInventoryContentSaveState>().ItemNumbers[7] = 1;
+			l.player.SendMessage("SetEquippedItemsID", new[] { 7, -1, -1 });
+		});
+		items = level.itemButtons.GetComponent<ButtonSelectionManager>();
+		TouchLogic touch = level.player.GetComponent<TouchLogic>();
+		ChipInformation chip = level.playerInfo.GetComponent<ChipLevelSaveState>().chipInformation[1];
+		chip.effectDuration = chip.waitTimeToRecharge = 1;
+		Assert.Equal(1, Counter);
+		level.itemButtons.SendMessage("ButtonClicked");
+		PlayerLoop.RunFrames(2);
+		Assert.True(touch.enableSelectionOfEnemyBrain);
+		Assert.Equal(0, Counter);
+
+		PlayerLoop.RunSeconds(3);
+		Assert.False(touch.enableSelectionOfEnemyBrain);
+		Assert.False(chip.isUsingNow);
+		level.itemButtons.SendMessage("ButtonClicked");
+		PlayerLoop.RunFrames(2);
+		Assert.False(touch.enableSelectionOfEnemyBrain);
+		Assert.Equal(1, level.playerInfo.GetComponent<PlayerLevelManager>().usedChipInThisLevel);
+		NoExceptions();
+	}
 }

@@ -280,8 +280,30 @@ public class SniperTests : EngineTest
 		ShootAt(GameObject.Find("SniperEnemy_0_0"));
 		Assert.Equal(0f, GameObject.Find("SniperEnemy_0_1").GetComponent<SniperEnemy_AI>().health);
 		Assert.Equal(0, info.sniperExplosiveBulletsCount);
-		// The horde is over and the spent kind is taken off on the checkpoint screen.
+		// The spent kind is taken off.
 		Assert.Equal(0, rifle.equippedBullet);
+		NoExceptions();
+	}
+
+	// The perforating bullet bought and equipped is spent on the first enemy; the rifle goes on with
+	// normal bullets and the horde ends.
+	[Fact]
+	public void TheRifleGoesBackToNormalBulletsWhenTheEquippedKindRunsOut()
+	{
+		BuildSniperLevel();
+		info.totalDiamonds = 5;
+		TapButton(2);
+		TapButton(4);
+		Assert.Equal(1, rifle.equippedBullet);
+		TapButton(0);
+
+		ShootAt(GameObject.Find("SniperEnemy_0_0"));
+		Assert.Equal(0, info.sniperPerforatingBulletsCount);
+		Assert.Equal(0, rifle.equippedBullet);
+		ShootAt(GameObject.Find("SniperEnemy_0_1"));
+		Assert.Equal(0f, GameObject.Find("SniperEnemy_0_1").GetComponent<SniperEnemy_AI>().health);
+		Assert.Equal(9999, info.sniperNormalBulletsCount);
+		Assert.True(GameObject.FindGameObjectWithTag("Player").GetComponent<TouchLogic>().sniperCheckPointControlEnabled);
 		NoExceptions();
 	}
 }
