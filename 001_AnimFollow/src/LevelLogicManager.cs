@@ -390,6 +390,7 @@ public class LevelLogicManager : MonoBehaviour
 		// The inventory is taken from the scene object found by name, not from the spawned prefab,
 		// so that object must exist by then.
 		touchLogic.SetOW_Inventory(FPS_Player.GetComponent<OW_InventorySystem>());
+		pointAndRunObject.GetComponentInChildren<OW_ActionButton>().SetTouchLogic(touchLogic);
 		
 		touchPlayerMeshRenderer = FPS_Player.GetComponentInChildren<SkinnedMeshRenderer>();
 	
