@@ -219,8 +219,8 @@ public class GenerateMadnessHouse : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Keeps only the player's room and its immediate neighbours in the chain active, and rebuilds
-	/// the enemy spawn list from those rooms alone.
+	/// Keeps only the player's room and its immediate neighbours in the chain active, rebuilds
+	/// the enemy spawn list from those rooms alone and sends patients to it.
 	/// </summary>
 	public void PlayerIsInThisRoom(int _playerRoom)
 	{
@@ -245,6 +245,7 @@ public class GenerateMadnessHouse : MonoBehaviour {
 				}
 			}
 		}
+		GetComponent<MadnessHouseTripController>().SpawnPatients();
 	}
 	
 	/// <summary>

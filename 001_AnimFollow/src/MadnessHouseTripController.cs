@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// On the "MadnessEffectManager" object: each time a madness patient reaches the player, the
 /// player's mental health drops by MadnessEffectManager.scaryFaceMentalHealthDecresement. While
-/// the player is in the madness house his room is tracked, and on entering patients come to the
-/// spawn points of his room.
+/// the player is in the madness house his room is tracked, and on entering and at each change of
+/// room patients come to the spawn points of his room and the rooms beside it.
 /// </summary>
 public class MadnessHouseTripController : MonoBehaviour {
 
@@ -28,6 +28,10 @@ public class MadnessHouseTripController : MonoBehaviour {
 
 	public void StartTrip () {
 		checkRoomsCollision.EnableCheckOfRooms();
+		SpawnPatients();
+	}
+
+	public void SpawnPatients () {
 		foreach (Transform spawnPoint in generateMadnessHouse.enemySpawnPointList)
 			Instantiate(madnessPatient, spawnPoint.position, spawnPoint.rotation);
 	}
