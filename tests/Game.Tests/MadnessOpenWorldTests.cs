@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -160,6 +161,7 @@ public class MadnessOpenWorldTests : EngineTest
 	{
 		BuildLevel(false);
 		GenerateMadnessHouse house = House(Make("MadnessEffectManager"));
+		house.gameObject.AddComponent<MadnessHouseTripController>().madnessPatient = Resources.Load("MadnessHouseResources/MadnessPatient") as GameObject;
 		PlayerLoop.RunFrame();
 
 		Assert.Equal(5, house.generatedRoomList.Count);
@@ -284,6 +286,21 @@ public class MadnessOpenWorldTests : EngineTest
 		NoExceptions();
 	}
 
+	[Fact]
+	public void WalkingIntoTheNextRoomOfTheMadnessHouseBringsPatientsToItAndTheRoomsBesideIt()
+	{
+		Level level = BuildLevel(false);
+		EnterMadnessHouse(level);
+		// The patients met on entering fade away after their wait.
+		PlayerLoop.RunSeconds(12);
+		Assert.Empty(Object.FindObjectsOfType<MadnessHouseEnemyManager>());
+
+		level.player.transform.position = new Vector3(103, 0, 13);
+		PlayerLoop.RunSeconds(0.3f);
+		Assert.Equal(new[] { 0f, 10f, 20f }, Object.FindObjectsOfType<MadnessHouseEnemyManager>().Select(p => p.transform.position.z).OrderBy(z => z));
+		NoExceptions();
+	}
+
 	// ShowScaryFace draws its effect with Random.Range(0, 5); this seed draws 1, the hands from the ground.
 	const int SeedForHands = 2;
 
@@ -291,16 +308,7 @@ public class MadnessOpenWorldTests : EngineTest
 	public void OpenWorldObjectiveIsPickedAfterThePlayerWalksToATouchedDestinationAndTurnsRedWhenTooFar()
 	{
 		Level level = BuildLevel(true);
-		// The touch player prefab: its camera and the touch-controlled body with the open-world inventory.
-		GameObject touchPlayer = Resources.Load("OW_TouchLevel/OW_TouchPlayer") as GameObject;
-		GameObject body = new GameObject("Daniel_Rigged_TouchControlled");
-		body.transform.parent = touchPlayer.transform;
-		body.AddComponent<OW_InventorySystem>();
-		body.AddComponent<NavMeshAgent>();
-		GameObject eye = new GameObject("TouchCamera");
-		eye.transform.parent = touchPlayer.transform;
-		eye.transform.localPosition = new Vector3(0, 1, 0);
-		eye.AddComponent<Camera>();
+		TouchPlayer();
 		GameObject marker = Make("OpenWolrdObjectToPick_TouchControl");
 		marker.transform.parent = level.objective.transform;
 		marker.transform.position = new Vector3(0, 1, 8);
@@ -330,6 +338,89 @@ public class MadnessOpenWorldTests : EngineTest
 		Assert.True(level.logic.openWorldObjectIsPicked);
 		Assert.False(marker);
 		Assert.True(level.endLevelPoint.activeSelf);
+		NoExceptions();
+	}
+
+	// The touch player prefab: its camera, the touch-controlled body with the open-world inventory and
+	// the action button in the upper right corner.
+	static OW_InventorySystem TouchPlayer()
+	{
+		GameObject touchPlayer = Resources.Load("OW_TouchLevel/OW_TouchPlayer") as GameObject;
+		GameObject body = new GameObject("Daniel_Rigged_TouchControlled");
+		body.transform.parent = touchPlayer.transform;
+		body.AddComponent<NavMeshAgent>();
+		GameObject eye = new GameObject("TouchCamera");
+		eye.transform.parent = touchPlayer.transform;
+		eye.transform.localPosition = new Vector3(0, 1, 0);
+		eye.AddComponent<Camera>();
+		GameObject button = new GameObject("OW_ActionButton");
+		button.transform.parent = touchPlayer.transform;
+		EnergyBarToolkit.EnergyBarRenderer renderer = button.AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		renderer.screenPosition = new Vector2(0.85f, 0.05f);
+		OW_ActionButton action = button.AddComponent<OW_ActionButton>();
+		action.buttonTextureList = new[] { new Texture2D(64, 64), new Texture2D(64, 64) };
+		renderer.textureBar = action.buttonTextureList[0];
+		return body.AddComponent<OW_InventorySystem>();
+	}
+
+	[Fact]
+	public void OpenWorldBrickPickedAndThrownWithTheActionButtonDistractsTheGuardNearWhereItLands()
+	{
+		Level level = BuildLevel(true);
+		OW_InventorySystem inventory = TouchPlayer();
+		inventory.brickObject = ThrowableTests.ThrowablePrefab("ThrowedBrick", "throwBrickHitGround");
+		inventory.throwPoint = new GameObject("ThrowPoint").transform;
+		inventory.throwPoint.parent = inventory.transform;
+		inventory.throwPoint.localPosition = new Vector3(0.3f, 1.6f, 0.3f);
+		UsefullResources sounds = GameObject.FindWithTag("UsefullScripts").AddComponent<UsefullResources>();
+		sounds.throwBrickHitGround = sounds.enemyHitted = new AudioClip();
+		GameObject ground = Make("Ground");
+		ground.transform.position = new Vector3(0, -0.5f, 0);
+		ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+		// A brick lying ahead with its touch control above it.
+		GameObject brick = Make("Brick");
+		brick.transform.position = new Vector3(1, 0, 5);
+		GameObject pick = Make("OW_ThrowToPick_1_TouchControl");
+		pick.AddComponent<BoxCollider>();
+		pick.AddComponent<OW_TouchControl_Positioner>().ow_DistractionManager = brick;
+		// A guard on its only waypoint, looking away from the player, and what guards look up.
+		DoneLastPlayerSighting sighting = level.gameController.AddComponent<DoneLastPlayerSighting>();
+		sighting.panicAudio = level.gameController.AddComponent<AudioSource>();
+		sighting.shootingModeAudio = level.gameController.AddComponent<AudioSource>();
+		level.gameController.AddComponent<OnScreenArrowPositionHelper>();
+		Make("PlayerHeadForEnemies").transform.parent = level.player.transform;
+		DoneEnemyAI guard = LevelScene.Guard(new Vector3(2, 0, 14), new Vector3(2, 0, 14));
+		PlayerLoop.RunSeconds(0.5f);
+		Camera touchCamera = GameObject.Find("TouchCamera").GetComponent<Camera>();
+		inventory = GameObject.Find("Daniel_Rigged_TouchControlled").GetComponent<OW_InventorySystem>();
+
+		Vector3 onScreen = touchCamera.WorldToScreenPoint(pick.transform.position);
+		HostInput.Tap(onScreen.x, Screen.height - onScreen.y);
+		PlayerLoop.RunFrames(3);
+		Assert.False(brick);
+		Assert.Equal(inventory.brick_ID, inventory.GetEquippedID());
+
+		EnergyBarToolkit.EnergyBarRenderer button = GameObject.Find("OW_ActionButton").GetComponent<EnergyBarToolkit.EnergyBarRenderer>();
+		HostInput.Tap(0.85f * Screen.width + 32, 0.05f * Screen.height + 32);
+		PlayerLoop.RunFrames(3);
+		Assert.True(level.player.GetComponent<TouchLogic>().GetOwActionButtonStatus());
+		Assert.Same(button.GetComponent<OW_ActionButton>().buttonTextureList[1], button.textureBar);
+
+		Vector3 spot = new Vector3(0, 0, 12);
+		onScreen = touchCamera.WorldToScreenPoint(spot);
+		HostInput.Tap(onScreen.x, Screen.height - onScreen.y);
+		PlayerLoop.RunFrames(3);
+		GameObject thrown = GameObject.Find("ThrowedBrick(Clone)");
+		Assert.True(thrown.GetComponent<Rigidbody>().velocity.z > 1, "velocity " + thrown.GetComponent<Rigidbody>().velocity);
+
+		// Its flight: over the spot, then down on the ground.
+		thrown.transform.position = spot + Vector3.up * 3;
+		PlayerLoop.RunFrames(3);
+		Assert.Equal(DoneEnemyAI.EnemyActions.patrol, guard.actualEnemyAction);
+		thrown.transform.position = spot + Vector3.up * 0.2f;
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(DoneEnemyAI.EnemyActions.search, guard.actualEnemyAction);
+		Assert.True(Vector3.Distance(guard.enemySight.personalLastSighting, spot) < 0.5f, "checks " + guard.enemySight.personalLastSighting);
 		NoExceptions();
 	}
 

@@ -11,7 +11,7 @@ public class ThrowableTests : EngineTest
 
 	// A thrown object as its prefab is made: body, collider switched on after the throw, the noise
 	// sphere that collects the guards around it.
-	static GameObject ThrowablePrefab(string name, string hitSound, bool exploding = false)
+	internal static GameObject ThrowablePrefab(string name, string hitSound, bool exploding = false)
 	{
 		GameObject prefab = Resources.Load("Throwables/" + name) as GameObject;
 		prefab.AddComponent<Rigidbody>();
