@@ -146,10 +146,7 @@ public class MadnessEffectManager : MonoBehaviour {
 	}
 
 	public void EnablePlayerReturnToNormalGameBecauseKilled (){
-		spokenAudioController.PlayerMadnessFakeKill(0);
-		playerIsInMadnessHouse = false;
-		player.transform.position = playerPositionBeforeMadnessHouse;
-		madnessHouseTripController.EndTrip();
+		EnablePlayerReturnToNormalGame();
 	}
 
 	public void EnableFogEffect (){
