@@ -936,6 +936,12 @@ public class CreateItemManager : MonoBehaviour
             internetTime = _internetTime;
             CheckInternetConnection = _internetTime;
             NoInternetConnection = false;
+            if (convertOfflineTimerToInternetTimer)
+            {
+                ConvertTimerFromOfflineToInternet(_internetTime);
+                playerLivesManager.ConvertTimerFromOfflineToInternet(_internetTime);
+                playerLivesManager.GetComponent<PlayerLevelManager>().ConvertTimerFromOfflineToInternet(_internetTime);
+            }
             getWWWTimeCS.internetTimeRetrieved = false;
             getWWWTimeCS.internetTimeRequested = false;
             checkedAndNoConnectionAvailable = false;

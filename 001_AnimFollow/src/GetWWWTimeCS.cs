@@ -29,7 +29,9 @@ public class GetWWWTimeCS : MonoBehaviour
 
 	private List<GameObject> registeredObjects = new List<GameObject>();
 	private DateTime lastDeviceTime = DateTime.MinValue;
-	private TimeSpan internetTimeOffset;
+	private DateTime lastInternetTime;
+	// Unlike the device clock, a change of the device's date does not move it.
+	private System.Diagnostics.Stopwatch sinceInternetTime = new System.Diagnostics.Stopwatch();
 	private bool checkDone;
 
 	void Awake()
@@ -66,7 +68,7 @@ public class GetWWWTimeCS : MonoBehaviour
 		if (checkDone)
 		{
 			internetTimeRetrieved = lastRetrievedAcces;
-			_requester.SendMessage("SetActualInternetTime", lastRetrievedAcces ? DateTime.UtcNow + internetTimeOffset : new DateTime());
+			_requester.SendMessage("SetActualInternetTime", lastRetrievedAcces ? lastInternetTime + sinceInternetTime.Elapsed : new DateTime());
 			CheckInternetTimeNow();
 			return;
 		}
@@ -105,7 +107,8 @@ public class GetWWWTimeCS : MonoBehaviour
 			lastRetrievedAcces = true;
 			timeCheatingDetected = Math.Abs((deviceTime - internetTime).TotalSeconds) > maxClockDifferenceSeconds;
 			timeIsValidated = !timeCheatingDetected;
-			internetTimeOffset = internetTime - deviceTime;
+			lastInternetTime = internetTime;
+			sinceInternetTime.Restart();
 		}
 		else
 		{

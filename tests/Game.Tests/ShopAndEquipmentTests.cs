@@ -57,6 +57,10 @@ public class ShopAndEquipmentTests : EngineTest
 		w.playerInformation = w.info.AddComponent<PlayerInformation>();
 		w.levels = w.info.AddComponent<PlayerLevelManager>();
 		w.levels.upgradePlayerValues = Many<UpgradePlayerClass>(4);
+		GameObject livesBar = Make("LivesBar");
+		livesBar.AddComponent<EnergyBar>();
+		livesBar.AddComponent<EnergyBarToolkit.EnergyBarRepeatRenderer>();
+		w.info.AddComponent<PlayerLivesManager>();
 		w.info.AddComponent<PurchasedWeaponSave>().PurchasedWeapon[1] = gunBought ? 1 : 0;
 		w.info.AddComponent<PartsNeddedSaveState>();
 		BoosterSaveState boosters = w.info.AddComponent<BoosterSaveState>();
@@ -261,6 +265,32 @@ public class ShopAndEquipmentTests : EngineTest
 		Assert.False(w.desk.createSlot_Item[0].isBusy);
 		Assert.Equal(1, GameObject.Find("ItemPosition_01").transform.childCount);
 		Assert.True(w.time.CheckIfInternetConnectionIsAvailable());
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ASavedSlotStartedOfflineMovesToInternetTimeAtTheFirstAnswer()
+	{
+		using Servers.TimePageServer page = new Servers.TimePageServer();
+		World w = null;
+		CreateSlotClass slot = null;
+		Application.RegisterScene("MainScreen", () =>
+		{
+			w = Build(false, page.Url);
+			slot = w.desk.createSlot_Item[0];
+			slot.isBusy = slot.isTimeSetted = true;
+			slot.ItemID = 0;
+			slot.BuildWaitingTime = 600;
+			slot.offlineTimer = 150;
+			slot.StartTime = DateTime.UtcNow.AddDays(-1);
+			slot.FinishTime = slot.StartTime.AddSeconds(600);
+		});
+		Application.LoadLevel("MainScreen");
+		PlayerLoop.RunSeconds(1);
+
+		Assert.True(slot.isInternetTime);
+		Assert.InRange((slot.FinishTime - DateTime.UtcNow).TotalSeconds, 447, 451);
+		Assert.True(slot.isBusy);
 		NoExceptions();
 	}
 
