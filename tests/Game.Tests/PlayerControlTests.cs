@@ -61,6 +61,7 @@ public class PlayerControlTests : EngineTest
 
 		cam = Make("PlayerCamera", "MainCamera");
 		cam.AddComponent<Camera>();
+		cam.AddComponent<Touch3DDispatcher>();
 		Add("GO_Weapons").AddComponent<WeaponGameObjectReference>();
 		gun = Add("GO_GunM9").AddComponent<GunM9>();
 		gun.inventoryDisplay = equipment.GetComponent<InventoryDisplay>();
@@ -193,28 +194,43 @@ public class PlayerControlTests : EngineTest
 		NoExceptions();
 	}
 
+	// An object lying in front of the level camera (right of centre: a touch on the left half brings
+	// up the movement stick), and a finger put down on it.
+	static GameObject Lying(string name, float x)
+	{
+		GameObject item = Add(name);
+		item.transform.position = new Vector3(x, 0, 1.2f);
+		item.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+		return item;
+	}
+
+	void TapOn(Component item)
+	{
+		Vector3 p = cam.GetComponent<Camera>().WorldToScreenPoint(item.transform.position);
+		HostInput.Tap(p.x, Screen.height - p.y);
+		PlayerLoop.RunFrames(2);
+	}
+
 	[Fact]
 	public void TouchedItemGoesIntoTheInventoryUntilItIsFull()
 	{
 		BuildLevel();
 		Inventory inventory = equipment.GetComponent<Inventory>();
 		inventory.MaxContent = 2;
-		Item pipe = Make("PFB_Weapon_Pipe").AddComponent<Item>();
+		Item pipe = Lying("PFB_Weapon_Pipe", 0.2f).AddComponent<Item>();
 		pipe.ID_Weapon = 5;
-		Item plank = Make("PFB_Weapon_Plank").AddComponent<Item>();
+		Item plank = Lying("PFB_Weapon_Plank", 0.7f).AddComponent<Item>();
 		plank.ID_Weapon = 6;
 		PlayerLoop.RunFrame();
 
-		pipe.SendMessage("OnTouchBegan3D");
-		PlayerLoop.RunFrame();
+		TapOn(pipe);
 		// (xunit compares Transforms as collections of children, so membership is checked by reference)
 		Assert.True(inventory.Contents.Contains(pipe.transform));
 		Assert.True(equipment.GetComponent<InventoryDisplay>().UpdatedList.Contains(pipe.transform));
 		Assert.Contains(5, GameObject.Find("EquipInventory").GetComponent<EquipmentInventoryContentSaveState>().InventoryContentID);
 		Assert.False(pipe.gameObject.activeSelf);
 
-		plank.SendMessage("OnTouchBegan3D");
-		PlayerLoop.RunFrame();
+		TapOn(plank);
 		Assert.False(inventory.Contents.Contains(plank.transform));
 		Assert.True(plank.gameObject.activeSelf);
 		Assert.True(Get<bool>(plank, "drawInventoryFullWrites"));
@@ -235,7 +251,7 @@ public class PlayerControlTests : EngineTest
 		SelectionBarMenu bar = menu.AddComponent<SelectionBarMenu>();
 		bar.inventoryButtonTextureON = new Texture2D(1, 1) { name = "InventoryON" };
 		menu.AddComponent<WindowsMenuManager>();
-		UO_Item medikit = Add("Medikit").AddComponent<UO_Item>();
+		UO_Item medikit = Lying("Medikit", 0.2f).AddComponent<UO_Item>();
 		medikit.item = new UO_ItemClass { ID = 0 };
 		PlayerLoop.RunFrame();
 
@@ -243,14 +259,31 @@ public class PlayerControlTests : EngineTest
 		PlayerLoop.RunFrames(2);
 		Assert.Contains("Button [0,0,160,80] \"BACK\"", GUI.Drawn);
 		Assert.Contains("DrawTexture [320,0,160,80] InventoryON", GUI.Drawn);
-		medikit.SendMessage("OnTouchBegan3D");
+		TapOn(medikit);
 		Assert.Equal(0, items.UO_items[0].numberOfItem);
 
 		HostInput.Tap(80, 40);
 		PlayerLoop.RunFrames(2);
 		Assert.DoesNotContain(GUI.Drawn, l => l.Contains("\"BACK\""));
-		medikit.SendMessage("OnTouchBegan3D");
+		TapOn(medikit);
 		Assert.Equal(1, items.UO_items[0].numberOfItem);
+		NoExceptions();
+	}
+
+	[Fact]
+	public void ATappedKeyLandsInItsInventory()
+	{
+		BuildLevel();
+		NUSO_Inventory keys = GameObject.FindGameObjectWithTag("MenuInventory").AddComponent<NUSO_Inventory>();
+		keys.NUSO_items = new NUSO_ItemClass[6];
+		for (int i = 0; i < 6; i++) keys.NUSO_items[i] = new NUSO_ItemClass { itemTipology = (NUSO_Tipology)i, maxNumber = 1 };
+		NUSO_Item key = Lying("Key", 0.5f).AddComponent<NUSO_Item>();
+		key.item = new NUSO_ItemClass { itemTipology = NUSO_Tipology.key };
+		PlayerLoop.RunFrame();
+
+		TapOn(key);
+		Assert.Equal(1, keys.NUSO_items[0].numberOfItem);
+		Assert.True(key == null);
 		NoExceptions();
 	}
 }
