@@ -443,9 +443,9 @@ public class ActualMissionData : MonoBehaviour {
 
 			openWorldObjectKind = 0;
 
-			// Unity's int Random.Range excludes the max, so Count-1 never picks the last item;
+			// Unity's int Random.Range excludes the max, so Count lets every item be picked;
 			// with one item it always picks index 0, and an empty list throws.
-			int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleItemsList.Count-1);
+			int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleItemsList.Count);
 
 			openWorldObjectID = openWorldPossibleItemsList[sliceNumber_02];
 
@@ -491,7 +491,7 @@ public class ActualMissionData : MonoBehaviour {
 			
 			openWorldObjectKind = 0;
 
-			int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleItemsList.Count-1);
+			int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleItemsList.Count);
 
 			openWorldObjectID = openWorldPossibleItemsList[sliceNumber_02];
 
@@ -549,7 +549,7 @@ public class ActualMissionData : MonoBehaviour {
 			
 			openWorldObjectKind = 0;
 			
-			int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleItemsList.Count-1);
+			int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleItemsList.Count);
 			
 			openWorldObjectID = openWorldPossibleItemsList[sliceNumber_02];
 			
@@ -566,7 +566,7 @@ public class ActualMissionData : MonoBehaviour {
 				
 				// The pick indexes PartsNedeedOfWeapons by weapon id, so every id in the list must
 				// be a valid index there.
-				int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleWeaponsList.Count-1);
+				int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleWeaponsList.Count);
 
 				// A weapon part is offered only while fewer parts are owned than needed.
 				if(partsNeededSaveState.PartsNedeedOfWeapons[openWorldPossibleWeaponsList[sliceNumber_02]] > partsNeededSaveState.PartsOfWeapons[openWorldPossibleWeaponsList[sliceNumber_02]])
@@ -584,12 +584,12 @@ public class ActualMissionData : MonoBehaviour {
 					bool weaponFounded = false;
 
 					// Falls back to scanning every weapon still short of parts; the last match
-					// wins, and the inner loop stops before the final list entry.
+					// wins.
 					for(int i = 0; i < partsNeededSaveState.PartsNedeedOfWeapons.Length; i++)
 					{
 						if(partsNeededSaveState.PartsOfWeapons[i] < partsNeededSaveState.PartsNedeedOfWeapons[i])
 						{
-							for(int y = 0; y < openWorldPossibleWeaponsList.Count-1; y++)
+							for(int y = 0; y < openWorldPossibleWeaponsList.Count; y++)
 							{
 								if(openWorldPossibleWeaponsList[y] == i)
 								{
@@ -636,7 +636,7 @@ public class ActualMissionData : MonoBehaviour {
 							
 							openWorldObjectKind = 0;
 							
-							sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleItemsList.Count-1);
+							sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleItemsList.Count);
 							
 							openWorldObjectID = openWorldPossibleItemsList[sliceNumber_02];
 							
@@ -715,7 +715,7 @@ public class ActualMissionData : MonoBehaviour {
 			
 			// Same rule as the weapon branch of CreateNewObjectForReward: keep the picked weapon
 			// if it still needs parts, else scan for one.
-			int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleWeaponsList.Count-1);
+			int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleWeaponsList.Count);
 			
 			if(partsNeededSaveState.PartsNedeedOfWeapons[openWorldPossibleWeaponsList[sliceNumber_02]] > partsNeededSaveState.PartsOfWeapons[openWorldPossibleWeaponsList[sliceNumber_02]])
 			{
@@ -735,7 +735,7 @@ public class ActualMissionData : MonoBehaviour {
 				{
 					if(partsNeededSaveState.PartsOfWeapons[i] < partsNeededSaveState.PartsNedeedOfWeapons[i])
 					{
-						for(int y = 0; y < openWorldPossibleWeaponsList.Count-1; y++)
+						for(int y = 0; y < openWorldPossibleWeaponsList.Count; y++)
 						{
 							if(openWorldPossibleWeaponsList[y] == i)
 							{
@@ -804,7 +804,7 @@ public class ActualMissionData : MonoBehaviour {
 
 		openWorldObjectKind = 0;
 		
-		int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleItemsList.Count-1);
+		int sliceNumber_02 = UnityEngine.Random.Range(0, openWorldPossibleItemsList.Count);
 		
 		openWorldObjectID = openWorldPossibleItemsList[sliceNumber_02];
 		
