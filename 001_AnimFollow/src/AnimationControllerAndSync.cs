@@ -354,9 +354,8 @@ public class AnimationControllerAndSync : MonoBehaviour {
 		swipeRotationReference.ResetTouch();
 		this.SendMessage("DisableMovementMotor");
 		playerAnimator.SetBool("KillStunnedWithKnife",true);
-		// Places the player one unit behind the body along the body's forward, expressed in its
-		// local space.
-		player.transform.position = _enemyHealth.ragdollBody.position - _enemyHealth.ragdollBody.InverseTransformDirection(_enemyHealth.ragdollBody.forward);
+		// Places the player one unit behind the body along the body's forward, in world space.
+		player.transform.position = _enemyHealth.ragdollBody.position - _enemyHealth.ragdollBody.forward;
 		player.transform.LookAt(_enemyHealth.ragdollHead.position);
 		// Keeps only yaw so LookAt toward the head does not tilt the player.
 		player.transform.eulerAngles = new Vector3(0f,player.transform.eulerAngles.y,0f);
