@@ -29,8 +29,7 @@ public class BezierPath_CinematicCameraManager : MonoBehaviour
 	private BezierPath bezierPath;
 	
 	/// <summary>
-	/// Never reset between cinematics, so a new one resumes from wherever the last left off on the
-	/// curve.
+	/// Reset to the start of the curve each time a new path cinematic begins.
 	/// </summary>
 	private float t;
 	
@@ -57,6 +56,8 @@ public class BezierPath_CinematicCameraManager : MonoBehaviour
 	public void StartNewCinematic (Transform _cinematicStartPoint, Transform[] _cinematicWaypoints, Transform _cinematicLookAt)
 	{		
 
+		StopAllCoroutines ();
+
 		// Must run before the camera moves so input during the cutscene cannot drive the player.
 		player.SendMessage ("DisableMovementMotor");                                                            //Disable player movement
 		touchLogic.ResetTouch ();                                                                                               //Reset player movement
@@ -66,7 +67,7 @@ public class BezierPath_CinematicCameraManager : MonoBehaviour
 		SendMessage ("DisableAllGUIForCinematic");
 		
 		//HANDLE BETTER CINEMATICS
-		if (_cinematicWaypoints.Length > 1) {
+		if (_cinematicWaypoints.Length > 3) {
 
 			//We have SOME waypoints!
 			if (_cinematicStartPoint == null) {
@@ -85,15 +86,19 @@ public class BezierPath_CinematicCameraManager : MonoBehaviour
 			
 			cinematicCamera_TargetLookAt = _cinematicLookAt;
 			cinematicCamera_TargetPositionList = _cinematicWaypoints;
-			// The path always reads the first four waypoints, so more than one waypoint is not
-			// enough; fewer than four throws IndexOutOfRangeException.
+			// The path reads the first four waypoints, so fewer than four take the still shot
+			// below.
 			bezierPath = new BezierPath (cinematicCamera_TargetPositionList [0].position, cinematicCamera_TargetPositionList [1].position, cinematicCamera_TargetPositionList [2].position, cinematicCamera_TargetPositionList [3].position);
+			t = 0;
 			EnableCinematicCamera ();
 				
 		} else {
 			
-			//We apparently don't have ANY waypoints :0
-			cinematicCamera.transform.position = _cinematicStartPoint.position;
+			//We apparently don't have enough waypoints for a path :0
+			cinematicCameraEnabled = false;
+			cinematicCamera.enabled = true;
+			StartCoroutine (LerpToPosition ());
+			cinematicCamera.transform.position = _cinematicStartPoint != null ? _cinematicStartPoint.position : playerCamera.transform.position;
 			cinematicCamera.transform.LookAt (_cinematicLookAt);	
 			
 		}
@@ -152,7 +157,7 @@ public class BezierPath_CinematicCameraManager : MonoBehaviour
 	{
 		yield return null;
 		// The loop ends only when cinematicCameraEnabled goes false, and StopCinematicNow clears
-		// it first, so the wait and the call below are reached only from that route.
+		// it first; a still shot without a path starts with it already false and skips the loop.
 		while (cinematicCameraEnabled) {
 
 			yield return null;
