@@ -60,6 +60,7 @@ public class ButtonSelection : MonoBehaviour {
 
 		public void ShowThisButtonMoving (bool _show)
 		{
+				StopAllCoroutines ();
 				xDone = false;
 				yDone = false;
 				if (_show) {
