@@ -262,6 +262,7 @@ public class CinematicCameraManager : MonoBehaviour {
 
 		postProcessingOtherCameraManager.CameraIsWorking(true);
 
+		StopAllCoroutines();
 		StartCoroutine(CinematicCameraLookAt());
 		StartCoroutine(LerpToPosition(positionLerpSpeed));
 
@@ -306,7 +307,7 @@ public class CinematicCameraManager : MonoBehaviour {
 
 		int indexPath = 0;
 
-		while(indexPath < cinematicCamera_TargetPositionList.Length){
+		while(!noPathCamera && indexPath < cinematicCamera_TargetPositionList.Length){
 
 			yield return null;
 

@@ -355,6 +355,16 @@ public class LevelFlowTests : EngineTest
 		Assert.False(swipe.disableJoystickMovement);
 		Assert.True(fireButton.activeSelf);
 		Assert.True(Get<bool>(player.GetComponent<FreeMovementMotor>(), "movementMotorEnabled"));
+
+		// A later trigger with no waypoints holds a fixed shot at its start point.
+		CinematicShow still = Trigger("StillTrigger", new Vector3(0, 0, 90)).AddComponent<CinematicShow>();
+		still.startPoint = Make("StillStart").transform;
+		still.startPoint.position = new Vector3(0, 5, 70);
+		still.targetLookAt = show.targetLookAt;
+		PlayerLoop.RunFrames(2);
+		Walk(new Vector3(0, 0, 90), 1);
+		Assert.True(cinematic.enabled);
+		Assert.Equal(new Vector3(0, 5, 70), cinematic.transform.position);
 		NoExceptions();
 	}
 
