@@ -70,6 +70,10 @@ public class CinematicShow : MonoBehaviour {
 			//CAMERA 
 			if(targetLookAt){
 
+				if(!cinematicCameraManager){
+					Initialze();
+				}
+
 				cinematicCameraManager.StartNewCinematic(startPoint, waypointsList,targetLookAt);
 
 			}
