@@ -661,6 +661,10 @@ public class CloudSavedGamesManager : MonoBehaviour {
 						saveGameSerializedByteArray =  loadedData;
 						AutomaticLoadFromSplash_DeserializeGameObjectTreeFromByteArray(openedGame.TotalTimePlayed);	
 					}
+					else
+					{
+						titleScreen.SetLoginCycleComplete(true);
+					}
 				});
 			}
 		});

@@ -41,9 +41,9 @@ public class CloudTests : EngineTest
 	}
 
 	// A cloud slot written on another device with the profile tree as it is now.
-	internal static void PutCloudSlot(string name, TimeSpan played)
+	internal static void PutCloudSlot(string name, TimeSpan played, byte[] data = null)
 	{
-		byte[] data = LevelSerializer.SaveObjectTree(InfoObject);
+		data = data ?? LevelSerializer.SaveObjectTree(InfoObject);
 		bool wasSignedIn = User.authenticated;
 		User.authenticated = true;
 		Cloud.OpenWithAutomaticConflictResolution(name, DataSource.ReadNetworkOnly, ConflictResolutionStrategy.UseLongestPlaytime, (status, slot) =>

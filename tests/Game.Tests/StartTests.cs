@@ -149,6 +149,18 @@ public class StartTests : EngineTest
 	}
 
 	[Fact]
+	public void AnAcceptedCloudSaveThatHoldsNoDataStillEndsTheTitlesSignIn()
+	{
+		StartProgram();
+		CloudTests.PutCloudSlot("Slot0", TimeSpan.FromHours(3), new byte[0]);
+		CloudTests.StartProgram(true);
+		Assert.True(MessageBoxManager.Answer(MessageBoxResult.Yes));
+		PlayerLoop.RunFrame();
+		Assert.True(Title.logInCycleCompelted);
+		NoExceptions();
+	}
+
+	[Fact]
 	public void SignedInWithAnEmptyCloudTheSplashOpensTheTitleOnceANewSlotIsPicked()
 	{
 		((StandInLocalUser)Social.localUser).authenticated = true;
