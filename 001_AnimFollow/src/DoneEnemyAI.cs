@@ -992,9 +992,8 @@ public class DoneEnemyAI : MonoBehaviour
     /// </summary>
     public void StopEnemyFromMoving(bool _stop)
     {
-        // Calling stop twice in a row overwrites the saved speeds with zeros, after which a
-        // restore would bring back zero speeds.
-        if (_stop)
+        // Calling stop twice in a row keeps the speeds saved by the first call.
+        if (_stop && !restoreSpeedsSaved)
         {
             restoreSpeeds = new float[8];
 
@@ -1021,7 +1020,7 @@ public class DoneEnemyAI : MonoBehaviour
 
             restoreSpeedsSaved = true;
         }
-        else
+        else if (!_stop)
         {
             // A restore without a prior stop does nothing, so calling it twice or out of order
             // leaves speeds untouched.
