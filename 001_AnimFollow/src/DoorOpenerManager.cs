@@ -29,18 +29,18 @@ public class DoorOpenerManager : MonoBehaviour {
 	void Update () {
 		if(open)
         {
-            // Comparing Vector3 values is approximate, so the Slerp stops once it is close enough;
-            // Slerp on Euler angles can take a long path when an angle wraps past 360.
-            if(door.localEulerAngles != openRot)
+            // Comparing Quaternion values is approximate, so the Slerp stops once it is close enough;
+            // slerping rotations takes the short path even when an angle wraps past 360.
+            if(door.localRotation != Quaternion.Euler(openRot))
             {
-                door.localEulerAngles = Vector3.Slerp(door.localEulerAngles, openRot, Time.deltaTime * smooth);
+                door.localRotation = Quaternion.Slerp(door.localRotation, Quaternion.Euler(openRot), Time.deltaTime * smooth);
             }
         }
         else
         {
-            if(door.localEulerAngles != defaultRot)
+            if(door.localRotation != Quaternion.Euler(defaultRot))
             {
-                door.localEulerAngles = Vector3.Slerp(door.localEulerAngles, defaultRot, Time.deltaTime * smooth);
+                door.localRotation = Quaternion.Slerp(door.localRotation, Quaternion.Euler(defaultRot), Time.deltaTime * smooth);
             }    
         }
 	}
