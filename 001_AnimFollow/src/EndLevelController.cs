@@ -455,7 +455,8 @@ public class EndLevelController : MonoBehaviour
         {
             if (enemiesAI [i].guardID == _guardID)
             {
-                _removedIndex = i;
+                if (_removedIndex == -1)
+                    _removedIndex = i;
                 deadGuardInLevel.Add(enemiesInLevel[i]);
                 enemiesInLevel.RemoveAt(i);
                 enemiesAI.RemoveAt(i);
@@ -463,11 +464,14 @@ public class EndLevelController : MonoBehaviour
             }
 
             // Drops destroyed entries while searching; the next entry then shifts into index i and
-            // this pass skips over it.
+            // is checked on the next pass.
             if (enemiesInLevel[i] == null)
             {
+                if (_removedIndex == -1)
+                    _removedIndex = i;
                 enemiesInLevel.RemoveAt(i);
                 enemiesAI.RemoveAt(i);
+                i--;
             }
 
         }
