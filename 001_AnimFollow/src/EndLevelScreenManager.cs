@@ -341,7 +341,7 @@ public class EndLevelScreenManager : MonoBehaviour
                         (levelLogicManager.headShottedEnemies * 10) + 
                         (levelLogicManager.totalStunnedEnemies * 20) - 
                         (doneLastPlayerSighting.discoveredTimes * 30)) * 2 > 0){
-                        playerInformation.totalMoney += ((levelLogicManager.pickedMoney + 
+                        playerInformation.totalMoney += ((_missionCompleteMoneyReward + levelLogicManager.pickedMoney + 
                             (levelLogicManager.headShottedEnemies * 10) + 
                             (levelLogicManager.totalStunnedEnemies * 20) - 
                             (doneLastPlayerSighting.discoveredTimes * 30)) * 2);
@@ -363,7 +363,7 @@ public class EndLevelScreenManager : MonoBehaviour
                         (levelLogicManager.headShottedEnemies * 10) + 
                         (levelLogicManager.totalStunnedEnemies * 20) - 
                         (doneLastPlayerSighting.discoveredTimes * 30)) > 0){
-                        playerInformation.totalMoney += (levelLogicManager.pickedMoney + 
+                        playerInformation.totalMoney += (_missionCompleteMoneyReward + levelLogicManager.pickedMoney + 
                             (levelLogicManager.headShottedEnemies * 10) + 
                             (levelLogicManager.totalStunnedEnemies * 20) - 
                             (doneLastPlayerSighting.discoveredTimes * 30));
@@ -1049,14 +1049,14 @@ public class EndLevelScreenManager : MonoBehaviour
                     (levelLogicManager.headShottedEnemies * 20) + 
                     (levelLogicManager.totalKilledEnemies * 70) +
                     (levelLogicManager.totalStunnedEnemies * 30) - 
-                    (doneLastPlayerSighting.discoveredTimes * 40));
+                    (doneLastPlayerSighting.discoveredTimes * 40)) * (donePlayerHealth.moneyBoosterIsActive ? 2 : 1);
                 sniperWinTextMesh[2].text = chachedWinMoneyStringForMoneyUpdates + "\n" + 
                     ((actualMissionData.missionMoney + 
                     levelLogicManager.pickedMoney + 
                     (levelLogicManager.headShottedEnemies * 20) + 
                     (levelLogicManager.totalKilledEnemies * 70) +
                     (levelLogicManager.totalStunnedEnemies * 30) - 
-                    (doneLastPlayerSighting.discoveredTimes * 40)) * 2).ToString();
+                    (doneLastPlayerSighting.discoveredTimes * 40)) * (donePlayerHealth.moneyBoosterIsActive ? 4 : 2)).ToString();
             }else{
                 sniperWinTextMesh[2].text = totalEarnedString + "\n" +0;
             }

@@ -274,19 +274,19 @@ public class LevelFlowTests : EngineTest
 		Assert.Equal("Money\n" + (1000 + 3 * 2000 + 300), moneyLine.text);
 		Assert.True(endScreen.rewardScreen.activeSelf);
 		Assert.Equal("2000", endScreen.moneyRewardItemNumericText.text);
-		Assert.Equal(300 + 2000, playerInfo.GetComponent<PlayerInformation>().totalMoney);
+		Assert.Equal(1000 + 300 + 2000, playerInfo.GetComponent<PlayerInformation>().totalMoney);
 
 		// The popup's back button, in front of the end camera, goes on to the next skull's reward.
 		TapAhead();
-		Assert.Equal(300 + 2 * 2000, playerInfo.GetComponent<PlayerInformation>().totalMoney);
+		Assert.Equal(1000 + 300 + 2 * 2000, playerInfo.GetComponent<PlayerInformation>().totalMoney);
 
 		// An ad for double earnings pays the level's money again once it has been watched
 		endScreen.watchADForDoubleEarningsButton_GO = Add("Button_WatchAdForDoubleEarnings");
 		AdColony.AddVideo(GameObject.FindGameObjectWithTag("UsefullScripts").GetComponent<AdColonyMain>().adColonyZoneID_Android, 1);
 		gameController.GetComponent<ApplicationStateManager>().WatchAdForDoubleEarnings();
-		Assert.Equal(300 + 2 * 2000, playerInfo.GetComponent<PlayerInformation>().totalMoney);
+		Assert.Equal(1000 + 300 + 2 * 2000, playerInfo.GetComponent<PlayerInformation>().totalMoney);
 		PlayerLoop.RunSeconds(1);
-		Assert.Equal(300 + 2 * 2000 + 7300, playerInfo.GetComponent<PlayerInformation>().totalMoney);
+		Assert.Equal(1000 + 300 + 2 * 2000 + 7300, playerInfo.GetComponent<PlayerInformation>().totalMoney);
 		NoExceptions();
 	}
 
