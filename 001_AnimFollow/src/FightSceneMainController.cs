@@ -39,6 +39,8 @@ public class FightSceneMainController : MonoBehaviour {
 	
 	public float minIntervalTimeForNextFight 		= 5;
 	
+	private bool waitingForNextFight				= false;
+	
 	public Vector2 slowTimeCounterAttackRanges 		= new Vector2(0.3f, 0.8f);
 	
 	public Vector2 normalTimeCounterAttackRanges 	= new Vector2(0.15f, 0.3f);
@@ -137,6 +139,7 @@ public class FightSceneMainController : MonoBehaviour {
 			&& !playerDressChangementManager.playerHasChangedDress  
 			&& !takeControlOfGuardManager.playerCannotBeDiscovered
 			&& !playerIsFighting 
+			&& !waitingForNextFight
 			&& doneLastPlayerSighting.numberOfEnemyesAllerted>0 ) {
 				
 			
@@ -285,6 +288,9 @@ public class FightSceneMainController : MonoBehaviour {
 			donePlayerHealth.TakeDamage(playerDamageValue, null);
 			
 			float enemyDamageValue = actualDoneEnemyHealth.health - _enemyRemainingHealth; 
+			actualDoneEnemyHealth.ApplyDamage((int)enemyDamageValue);
+			
+			StartCoroutine(WaitBetweenFights());
 
 		}
 
@@ -295,9 +301,11 @@ public class FightSceneMainController : MonoBehaviour {
 	
 	IEnumerator WaitBetweenFights(){
 		
+		waitingForNextFight = true;
+		
 		yield return new WaitForSeconds(minIntervalTimeForNextFight);
 		
-		playerIsFighting = false;
+		waitingForNextFight = false;
 	}
 	
 	

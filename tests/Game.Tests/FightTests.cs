@@ -193,6 +193,34 @@ public class FightTests : EngineTest
 	}
 
 	[Fact]
+	public void ARoundThatRunsOutEndsInADrawThatHurtsTheGuardAndPausesTheFights()
+	{
+		LoadLevel();
+		DoneEnemyHealth guardHealth = level.guard.GetComponent<DoneEnemyHealth>();
+		PlayerLoop.RunSeconds(1);
+		StairDismount fight = BroughtInFightScene(new Vector3(0, 0, 1.5f));
+		for (int frame = 0; frame < 1500 && !GUI.Drawn.Any(l => l.Contains("FinishHim")); frame++)
+			PlayerLoop.RunFrame();
+		HostInput.Swipe(300, 320, 700, 320);
+		PlayerLoop.RunFrames(10);
+		Assert.Equal(50, fight.enemyEnergyBar.valueCurrent);
+
+		// The round runs out; the next swipe starts finish-him as a draw, and a tap on the body ends it.
+		PlayerLoop.RunSeconds(fights.fightRoundMaxTime);
+		HostInput.Swipe(700, 320, 300, 320);
+		PlayerLoop.RunFrames(10);
+		Vector3 onBody = fight.fightCamera.WorldToScreenPoint(fight.transform.Find("FightEnemySpine").position);
+		HostInput.Tap(onBody.x, Screen.height - onBody.y);
+		for (int frame = 0; frame < 300 && fights.playerIsFighting; frame++)
+			PlayerLoop.RunFrame();
+		Assert.False(fights.playerIsFighting);
+		Assert.Equal(50, guardHealth.health);
+		PlayerLoop.RunSeconds(1);
+		Assert.False(fights.playerIsFighting);
+		NoExceptions();
+	}
+
+	[Fact]
 	public void FourFightsInARowEachStartFromAFreshFightScene()
 	{
 		// Three more guards stand 30 m apart, out of each other's sight; a player of a higher level
