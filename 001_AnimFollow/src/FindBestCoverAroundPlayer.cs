@@ -49,7 +49,7 @@ public class FindBestCoverAroundPlayer : MonoBehaviour
 			_transform.position = new Vector3(_transform.position.x, targetTransform.position.y + offsetY, _transform.position.z);
 			if(rotate)
 			{
-				_transform.RotateAround(targetTransform.position, Vector3.up, orbitDegreesPerSec * Time.deltaTime);
+				_transform.RotateAround(targetTransform.position, Vector3.up, orbitDegreesPerSec * waitTimeForCoverValidation);
 			}
 			yield return new WaitForSeconds(waitTimeForCoverValidation);
 			Vector3 direction = targetTransform.position - _transform.position;
@@ -104,7 +104,7 @@ public class FindBestCoverAroundPlayer : MonoBehaviour
 		if(!shouldSpawn)
 		{
 			GameObject newCover = Instantiate(objectToInstantiateAtPosition, _hit.point, Quaternion.identity) as GameObject;
-			newCover.transform.LookAt(_hit.normal);
+			newCover.transform.LookAt(_hit.point - _hit.normal);
 			// Moves the new marker one unit back along its forward axis after LookAt.
 			newCover.transform.localPosition -= newCover.transform.forward;
 			coverPointList.Add(newCover);
