@@ -148,7 +148,7 @@ public class FindBestCoverAroundTarget : MonoBehaviour
 			}
 
 			guardSlaveDestinationPointList[indexToModify].coverPoint.position = _hit.point;
-			guardSlaveDestinationPointList[indexToModify].coverPoint.LookAt(_hit.normal);
+			guardSlaveDestinationPointList[indexToModify].coverPoint.LookAt(_hit.point + _hit.normal);
 			// Pushes the point one unit along its forward axis after LookAt.
 			guardSlaveDestinationPointList[indexToModify].coverPoint.localPosition += guardSlaveDestinationPointList[indexToModify].coverPoint.forward;
 			guardSlaveDestinationPointList[indexToModify].availableDestination = true;
@@ -209,6 +209,7 @@ public class FindBestCoverAroundTarget : MonoBehaviour
 		if(findingCover)
 		{
 			findingCover = false;
+			StopAllCoroutines();
 			availableDestinationPoint = guardSlaveDestinationPointList.Count;
 			for(int i = 0; i < guardSlaveDestinationPointList.Count; i++)
 			{
