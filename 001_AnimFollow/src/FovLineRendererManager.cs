@@ -19,7 +19,7 @@ public class FovLineRendererManager : MonoBehaviour {
     {
         // The renderer needs at least two positions.
         fovLineRenderer.SetPosition(0, father.transform.position);
-        // Uses the world forward axis, so the line doesn't turn with father's rotation.
-        fovLineRenderer.SetPosition(1, father.transform.position + (Vector3.forward * 2));
+        // Uses father's forward axis, so the line turns with father's rotation.
+        fovLineRenderer.SetPosition(1, father.transform.position + (father.transform.forward * 2));
    }
 }
