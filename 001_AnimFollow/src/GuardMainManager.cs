@@ -75,9 +75,9 @@ public class GuardMainManager : MonoBehaviour
 				else
 				{
 					//если защитника пока нет, назначаем этого гардена защитником
-					if(defendingGuard == false)
+					if(defendingGuard == false && actualGuardDefendPoint != null)
 					{
-						// Unlike the branch above, this one does not check that a defend point has
+						// Like the branch above, this one checks that a defend point has
 						// been set.
 						findBestCoverAroundTarget.guardDefendantDestinationPoint.transform.position = actualGuardDefendPoint.transform.position;
 						_enemyAI.SetGuardBehaviour(DoneEnemyAI.GuardBeahviourMode.Defefendant, findBestCoverAroundTarget.guardDefendantDestinationPoint.transform);
