@@ -57,7 +57,7 @@ public class LightManager : MonoBehaviour {
 									levelLightList[i].enabled = false;
 								}
 							}else{
-								if (levelLightList[i].enabled == false) {
+								if (levelLightList[i].enabled == false || levelLightList[i].intensity != levelLightIntensityList[i]) {
 									// Intensity is restored from the saved list before re-enabling
 									// because the fade below lowers it.
 									levelLightList[i].intensity = levelLightIntensityList[i];
@@ -76,7 +76,7 @@ public class LightManager : MonoBehaviour {
 									}
 								}
 							}else{
-								if (levelLightList[i].enabled == false) {
+								if (levelLightList[i].enabled == false || levelLightList[i].intensity != levelLightIntensityList[i]) {
 									levelLightList[i].intensity = levelLightIntensityList[i];
 									levelLightList[i].enabled = true;
 								}
