@@ -126,9 +126,8 @@ public class OW_ShowTouchedMission : MonoBehaviour {
 	}
 	
 	void MoveIndicatorOnThisMission(){
-		// TransformPoint is applied to a position that is already in world space, so the indicator
-		// only lands on the object when its transform has no offset, rotation or scale.
-		Vector3 wordPosition = transform.TransformPoint(transform.position);
+		// transform.position is already in world space, so it is used as it is.
+		Vector3 wordPosition = transform.position;
 		// Pulls the indicator 0.12 units toward negative z so it is drawn in front of the mission.
 		selectedMissionIndicator.transform.position = new Vector3(wordPosition.x, wordPosition.y, wordPosition.z - 0.12f);
 	}
