@@ -562,7 +562,7 @@ public class PlayerLevelManager : MonoBehaviour
             //check se strength a pieno o meno
             else if (this.idOfEquippedItem2 == 4 || this.idOfEquippedItem2 == 5)
             {
-                if (donePlayerHealth.mentalHealth > 90)
+                if (donePlayerHealth.mentalHealth >= 5)
                 {
                     return;
                 }
