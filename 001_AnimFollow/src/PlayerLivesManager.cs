@@ -379,6 +379,8 @@ public class PlayerLivesManager : MonoBehaviour
             // Lives are full, so no regeneration timer should run.
             playerLevelManager.lifeMissing = false;
             playerLevelManager.lifeTimer_Started = false;
+            oldStartingTime = new System.DateTime();
+            oldStartingTimeAssigned = false;
         }
     }
     #endregion
