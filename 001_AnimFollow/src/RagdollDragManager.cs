@@ -20,13 +20,16 @@ public class RagdollDragManager : MonoBehaviour
 				}
 			}
 		}
+		if (Input.GetMouseButtonUp(0)) {
+			OnMouseUp();
+		}
 	} // END UPDATE
 	
 	
 	void OnMouseUp()
 	{
 		// Removes the drag component from the last object picked.
-		if(draggedObject.GetComponent<DragRigidbody>())
+		if(draggedObject != null && draggedObject.GetComponent<DragRigidbody>())
 		{
 			Destroy(draggedObject.GetComponent<DragRigidbody>());
 		}

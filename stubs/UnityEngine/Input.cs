@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static int busyFrames;
         static Vector3 mousePos;
+        static bool mouseUp;
 
         // Pointer state for GUI, in top-left (OnGUI) pixels.
         internal static Vector2? guiClick;
@@ -35,6 +36,8 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return mousePos; } }
 
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+
+        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
@@ -127,6 +130,7 @@ namespace UnityEngine
                 guiPointer = pointer.pos;
             }
             if (anyDown && !guiHeld) keysDown.Add(KeyCode.Mouse0);
+            mouseUp = guiHeld && !anyDown;
             guiHeld = anyDown;
         }
 
@@ -148,6 +152,7 @@ namespace UnityEngine
             guiClick = null;
             guiPress = null;
             guiHeld = false;
+            mouseUp = false;
             guiPointer = Vector2.zero;
         }
     }
