@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays a footstep clip whenever a downward-facing ray from this foot finds the hit object's pivot
+/// Plays a footstep clip whenever a downward-facing ray from this foot finds the hit point
 /// close enough.
 /// </summary>
 public class RaycastFotsteps : MonoBehaviour {
@@ -14,6 +14,7 @@ public class RaycastFotsteps : MonoBehaviour {
 	public float distanceToGround;
 	public float distanceForFootOnGround = 0.1f;
 	public float volume = 0.01f;
+	private bool _footOnGround;
 	// Use this for initialization
 	void Start () {
 		_transform = transform;
@@ -24,13 +25,17 @@ public class RaycastFotsteps : MonoBehaviour {
 		hit = new RaycastHit();
 		if (Physics.Raycast(_transform.position, - _transform.forward, out hit, distance, layerMask))
 		{
-			// Measures to the hit collider's transform position, not hit.point, so the result
-			// depends on where that object's pivot sits.
-			distanceToGround = Vector3.Distance(_transform.position, hit.collider.transform.position);	
-			// This check runs every frame, so a new clip starts on each frame the foot stays
-			// within range.
-			if(distanceToGround < distanceForFootOnGround)
+			// Measures to the point where the ray hit the collider.
+			distanceToGround = hit.distance;	
+			// A clip starts only on the frame the foot comes within range.
+			bool onGround = distanceToGround < distanceForFootOnGround;
+			if(onGround && !_footOnGround)
 				PlaySoundNow(footStepSund);
+			_footOnGround = onGround;
+		}
+		else
+		{
+			_footOnGround = false;
 		}
 		
 		Debug.DrawRay(_transform.position, -_transform.forward, Color.yellow);
