@@ -145,19 +145,19 @@ public class ShowTouchedMission : MonoBehaviour {
 		// Polled every frame so the button tracks lock changes made elsewhere; the material is
 		// reassigned only when it differs.
 		if(listOfMissionsForSave.missionList[id].isLocked){
-			if(GetComponent<Renderer>().material != missionDisabledMaterial){
-				GetComponent<Renderer>().material = missionDisabledMaterial;
+			if(GetComponent<Renderer>().sharedMaterial != missionDisabledMaterial){
+				GetComponent<Renderer>().sharedMaterial = missionDisabledMaterial;
 			}
 		}
 		else{
-			if(GetComponent<Renderer>().material != missionEnabledMaterial){
-				GetComponent<Renderer>().material = missionEnabledMaterial;
+			if(GetComponent<Renderer>().sharedMaterial != missionEnabledMaterial){
+				GetComponent<Renderer>().sharedMaterial = missionEnabledMaterial;
 			}
 		}
 	}
 
 	void MoveIndicatorOnThisMission(){
-		Vector3 wordPosition = transform.TransformPoint(transform.position);
+		Vector3 wordPosition = transform.position;
 		selectedMissionIndicator.transform.position = new Vector3(wordPosition.x, wordPosition.y, wordPosition.z - 0.12f);
 	}
 
