@@ -28,8 +28,8 @@ public class SniperAmbientOutlinedObjects : MonoBehaviour
 	//The color of the material shader, you can always add this color on the shader.
 	public Color outLineColor;
 
-	private float minRim = 0.01f;
-	private float maxRim = 0.001f;
+	private float minRim = 0.001f;
+	private float maxRim = 0.01f;
 	private float rimSpeed = 0.002f;
 	private int rimDirection = 1;
 	private float rimWaitTime = 2.0f;
