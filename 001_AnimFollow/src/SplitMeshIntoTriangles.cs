@@ -140,20 +140,24 @@ public class SplitMeshIntoTriangles : MonoBehaviour {
         Destroy(gameObject);
     }
 
+    bool isSplitting;
+
     void OnTriggerEnter(Collider other)
     {
         // Trigger contact with the player gives the slow-motion shatter; solid collision below
         // gives the normal one.
-        if (other.GetComponent<Collider>().tag == "Player")
+        if (!isSplitting && other.GetComponent<Collider>().tag == "Player")
         {
+            isSplitting = true;
             StartCoroutine(SplitMeshSlowMotion());
         }
     }
 
     void OnCollisionEnter(Collision collision)
     {
-        if(collision.gameObject.tag=="Player")
+        if(!isSplitting && collision.gameObject.tag=="Player")
         {
+            isSplitting = true;
             StartCoroutine(SplitMesh());
         }
     }
