@@ -364,7 +364,7 @@ public class StairDismount : MonoBehaviour
 
         // The inactivity timer only counts in Cleaninig fights while the enemy is idle; any
         // attack, fight end or finish-him resets it together with the intimidation line flag.
-        if (fightIsEnded == false && finishHimEnabled == false)
+        if (workAlone == false && fightIsEnded == false && finishHimEnabled == false)
         {
             if (fightSceneMainController.actualFightKind == FightSceneMainController.FightKind.Cleaninig)
             {
