@@ -518,10 +518,10 @@ public class SwipeRotation : MonoBehaviour
 			
 			// When breathHolderVal is 1, Lerp returns its second argument. Each frame then adds
 			// 1/100 of the gap between the current offset and the cos/sin target, so the sway
-			// eases toward a slowly oscillating goal. Lower values blend that step toward the
-			// current offset instead.
-			noisedeltaX += Mathf.Lerp( noisedeltaX, ((Mathf.Cos(Time.time) * selectedNoiseOnX / 5) * noiseX - noisedeltaX) / 100, breathHolderVal);
-			noisedeltaY += Mathf.Lerp( noisedeltaY, ((Mathf.Sin(Time.time) * selectedNoiseOnY / 5) * noiseY - noisedeltaY) / 100, breathHolderVal);
+			// eases toward a slowly oscillating goal. Lower values shrink that step toward zero,
+			// leaving the current offset instead.
+			noisedeltaX += Mathf.Lerp( 0f, ((Mathf.Cos(Time.time) * selectedNoiseOnX / 5) * noiseX - noisedeltaX) / 100, breathHolderVal);
+			noisedeltaY += Mathf.Lerp( 0f, ((Mathf.Sin(Time.time) * selectedNoiseOnY / 5) * noiseY - noisedeltaY) / 100, breathHolderVal);
 	
 			// for better noise/movement effect for specific idle sniper slider
 			if( sniperPlayer != null)
