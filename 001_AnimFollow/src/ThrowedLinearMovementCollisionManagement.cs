@@ -39,9 +39,10 @@ public class ThrowedLinearMovementCollisionManagement : MonoBehaviour
 		usefullResources = GameObject.FindWithTag("UsefullScripts").GetComponent<UsefullResources>();
 		
 		hitEnemyAudioClip = usefullResources.enemyHitted;
-		// Looks up a field on UsefullResources by name through reflection; the name must match a
-		// public field of type AudioClip.
-		hitSomethingAudioClip = (AudioClip)usefullResources.GetType().GetField(hitSomethingAudioEffectName).GetValue(usefullResources);
+		// Looks up a field on UsefullResources by name through reflection; when no public AudioClip
+		// field has that name, the name is loaded as a Resources path.
+		FieldInfo hitSomethingField = usefullResources.GetType().GetField(hitSomethingAudioEffectName);
+		hitSomethingAudioClip = hitSomethingField != null ? (AudioClip)hitSomethingField.GetValue(usefullResources) : Resources.Load<AudioClip>(hitSomethingAudioEffectName);
 	}
 	
 	public void CollisionHappened(RaycastHit _hitInfo)
