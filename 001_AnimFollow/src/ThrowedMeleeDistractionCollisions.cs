@@ -85,9 +85,10 @@ public class ThrowedMeleeDistractionCollisions : MonoBehaviour {
         usefullResources = GameObject.FindWithTag("UsefullScripts").GetComponent<UsefullResources>();
         hitEnemyAudioClip = usefullResources.enemyHitted;
 
-        // The field is read by its name at runtime. A name that does not match leaves GetField
-        // returning null, and the GetValue call then throws.
-        hitSomethingAudioClip = (AudioClip)usefullResources.GetType().GetField(hitSomethingAudioEffectName).GetValue(usefullResources);
+        // The field is read by its name at runtime; when no public AudioClip field has that name,
+        // the name is loaded as a Resources path.
+        System.Reflection.FieldInfo hitSomethingField = usefullResources.GetType().GetField(hitSomethingAudioEffectName);
+        hitSomethingAudioClip = hitSomethingField != null ? (AudioClip)hitSomethingField.GetValue(usefullResources) : Resources.Load<AudioClip>(hitSomethingAudioEffectName);
 
         // The explosion exists just for the nuclear bomb
         if(isExplodingDistraction)
@@ -113,9 +114,10 @@ public class ThrowedMeleeDistractionCollisions : MonoBehaviour {
                     {
                         if (contact.otherCollider.gameObject.CompareTag("Enemy") || contact.otherCollider.gameObject.CompareTag("Enemy_Gun_Collider") || contact.otherCollider.gameObject.CompareTag("Enemy_Gun_Collider_Head"))
                         {
-                            // This assumes every object with these tags has a DoneEnemyHealth
-                            // parent. Unlike the branch below, this call has no null check.
-                            contact.otherCollider.gameObject.GetComponentInParent<DoneEnemyHealth>().PlaySurelyHittedAnimation();
+                            // Only a guard with a DoneEnemyHealth parent plays the hit animation.
+                            DoneEnemyHealth hitEnemyHealth = contact.otherCollider.gameObject.GetComponentInParent<DoneEnemyHealth>();
+                            if (hitEnemyHealth)
+                                hitEnemyHealth.PlaySurelyHittedAnimation();
                         }
 
                         stealthEnemyCollector.ExplosiveDonaldDistractEnemiesAround(noiseRange, true);
