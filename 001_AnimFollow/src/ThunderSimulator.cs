@@ -84,8 +84,8 @@ public class ThunderSimulator : MonoBehaviour
     }
 
     /// <summary>
-    /// Only has effect when alwaysWork is false. Disabling just clears the flag; it does not stop a
-    /// coroutine already running.
+    /// Only has effect when alwaysWork is false. Disabling clears the flag, stops the running loop
+    /// and restores the starting light.
     /// </summary>
     public void ThunderEnabled(bool _enabled)
     {
@@ -103,6 +103,12 @@ public class ThunderSimulator : MonoBehaviour
             else
             {
                 thunderEnabled = false;
+                StopAllCoroutines();
+                if (directionLight != null)
+                {
+                    directionLight.color = startingLightColor;
+                    directionLight.intensity = startingLightIntensity;
+                }
             }
         }
     }
