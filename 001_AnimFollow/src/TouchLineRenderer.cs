@@ -63,9 +63,11 @@ public class TouchLineRenderer : MonoBehaviour {
             for (int i = 0; i < linePoints.Length; i++)
             {
                 newPos[i] = linePoints[i];
-                Vector3 touchPosition = (Vector3)Input.GetTouch(0).position;
-                touchPosition.z = 10f;
             }            
         }
+        Vector3 touchPosition = (Vector3)Input.GetTouch(0).position;
+        touchPosition.z = 10f;
+        newPos[newPos.Length - 1] = Camera.main.ScreenToWorldPoint(touchPosition);
+        linePoints = newPos;
     }
 }
