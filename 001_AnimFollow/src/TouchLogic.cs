@@ -110,6 +110,7 @@ public class TouchLogic : MonoBehaviour {
 				// Touch indices can shift between frames when another finger lifts, but fingerId
 				// stays stable. So each stored finger's index is looked up again here, before any
 				// Began or Ended handling uses currTouch or currRotateTouch.
+				bool leftFound = false;
 				for (int i = 0; i < Input.touches.Length; i++) {
 					
 					
@@ -121,6 +122,7 @@ public class TouchLogic : MonoBehaviour {
 						changeCurrTouch = true;
 						//joystick current touch update
 						swipeRotation.SetJoystickCurrTouch(i);
+						leftFound = true;
 					}
 					
 					if(Input.GetTouch(i).fingerId == fingerIdR ){
@@ -140,6 +142,7 @@ public class TouchLogic : MonoBehaviour {
 							currTouch = i;
 							swipeRotation.SetJoystickCurrTouch(i);
 							fingerIdL = Input.GetTouch(i).fingerId;
+							leftFound = true;
 							numberOfLeftTouch = Input.touches.Length;
 							fingerPresent = true;
 							swipeRotation.OnTouchBegan();
@@ -147,7 +150,7 @@ public class TouchLogic : MonoBehaviour {
 						}
 					}
 					
-					if(Input.GetTouch(i).phase == TouchPhase.Ended){
+					if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled){
 						if(Input.GetTouch(i).fingerId == fingerIdL){
 							
 							// Keeps the counter from going below zero if an Ended arrives after a
@@ -182,7 +185,7 @@ public class TouchLogic : MonoBehaviour {
 					
 					// Clearing both the id and the index lets the next right-side Began claim the
 					// slot.
-					if(Input.GetTouch(i).phase == TouchPhase.Ended){
+					if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled){
 						if(Input.GetTouch(i).fingerId == fingerIdR ){
 							fingerIdR = -1;
 							currRotateTouch = -1;
@@ -197,6 +200,15 @@ public class TouchLogic : MonoBehaviour {
 							swipeRotation.OnTouchMovedAnywhere();
 						}
 					}
+				}
+				
+				if(!leftFound && fingerIdL != -1){
+					if(numberOfLeftTouch > 0){
+						numberOfLeftTouch--;
+					}
+					swipeRotation.OnTouchEnded();
+					fingerIdL = -1;
+					currTouch = -1;
 				}
 			}
 		}
