@@ -126,6 +126,12 @@ public class WorldInteractionCotroller : MonoBehaviour
 
 	private void FindEnemiesInThisHorde(int _actualOrde)
 	{
+		if(_actualOrde < 0 || _actualOrde >= ordeDrivenInteractiveObjects.Length)
+		{
+			enemiesInThisHorde = new List<GameObject>();
+			return;
+		}
+
 		// The active horde object needs a child named "EnemiesContainer".
 		Transform _enemiesContainer = ordeDrivenInteractiveObjects[_actualOrde].transform.SearchInChildren("EnemiesContainer");
 
