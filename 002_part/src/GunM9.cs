@@ -1321,10 +1321,9 @@ public class GunM9 : MonoBehaviour
 
 
 
-			// A clip is taken off the inventory stack every 6 shots, counted apart from
-			// bulletsPerClip; with bulletsPerClip = 15, one reload of 15 rounds uses 2 clips and 3
-			// more rounds toward a third.
-			if(usedBullets == 6)
+			// A clip is taken off the inventory stack every bulletsPerClip shots, so one clip
+			// is used for each clip's worth of rounds fired.
+			if(usedBullets == bulletsPerClip)
 
 			{
 

@@ -187,6 +187,15 @@ public class PlayerControlTests : EngineTest
 		Assert.Equal(total - 1, gun.totalBullets);
 		Assert.Equal(before - gun.damage, health.health);
 
+		// Five more rounds still come out of the loaded clip: no clip leaves the ammo stack yet.
+		for (int shot = 0; shot < 5; shot++)
+		{
+			HostInput.Tap(890, 430);
+			PlayerLoop.RunSeconds(1);
+		}
+		Assert.Equal(gun.bulletsPerClip - 6, gun.bulletsLeft);
+		Assert.Equal(2, ammo.stack);
+
 		HostInput.Tap(790, 430);
 		PlayerLoop.RunSeconds(gun.reloadTime + 0.5f);
 		Assert.Equal(gun.bulletsPerClip, gun.bulletsLeft);
