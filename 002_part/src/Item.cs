@@ -286,13 +286,9 @@ public partial class Item : MonoBehaviour
 					}
 					if (ID_Weapon == 7)
 					{
-						// For ID 7, the save counters rise only when armor slot 2 has room.
-						if (character.ArmorSlot[2] != null && character.ArmorSlot[2].stack < character.ArmorSlot[2].maxStack)
-						{
-							newStackItem = character.ArmorSlot[2];
-							inventoryContentForSave.distraction7Number++;
-							characterEquipmentCheck.AddOneDistraction7();
-						}
+						// For ID 7, the save counters rise with the inventory stack.
+						inventoryContentForSave.distraction7Number++;
+						characterEquipmentCheck.AddOneDistraction7();
 					}
 					if (ID_Weapon == 8)
 					{
@@ -360,9 +356,9 @@ public partial class Item : MonoBehaviour
 			for (int inventoryContentsLength = inventoryContents.Length; ii < inventoryContentsLength; ii++)
 			{
 				Transform _invItem = inventoryContents[ii];
-				// Any inventory entry with the same name blocks insertion, even a full stack. The
-				// pick-up is then destroyed instead of opening a new slot.
-				if (_invItem.name == transform.name) preventDuplicatedObjectInEquipmentSlots = true;
+				// Any inventory entry with the same name blocks insertion, unless a stackable item
+				// found every matching stack full and needs a new slot.
+				if (_invItem.name == transform.name && !(stackable && insertNewItem)) preventDuplicatedObjectInEquipmentSlots = true;
 			}
 			if (preventDuplicatedObjectInEquipmentSlots)
 			{
