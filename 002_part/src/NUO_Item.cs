@@ -45,11 +45,11 @@ public class NUO_Item : MonoBehaviour
 		for(int i = 0; i < 6 ; i++){	
 			if(item.itemTipology == this.NUO_Inventory.NUO_items[i].itemTipology){		
 				
-				// Pickup range is an item-minus-player offset of up to 2 on x and z and up to 3 on
+				// Pickup range is an absolute item-to-player offset of up to 2 on x and z and up to 3 on
 				// y.
-				if(gameObject.transform.position.x - playerTransform.transform.position.x <= 2
-				   && gameObject.transform.position.y - playerTransform.transform.position.y <= 3
-				   && gameObject.transform.position.z - playerTransform.transform.position.z <= 2){
+				if(Mathf.Abs(gameObject.transform.position.x - playerTransform.transform.position.x) <= 2
+				   && Mathf.Abs(gameObject.transform.position.y - playerTransform.transform.position.y) <= 3
+				   && Mathf.Abs(gameObject.transform.position.z - playerTransform.transform.position.z) <= 2){
 					
 				// Stack limit: a count of 9 with maxNumber 10 becomes 10; at 10 a pickup only logs
 				// and the item stays in the scene.
