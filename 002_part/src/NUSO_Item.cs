@@ -45,9 +45,9 @@ public class NUSO_Item : MonoBehaviour
 			if(item.itemTipology == this.NUSO_Inventory.NUSO_items[i].itemTipology){
 				
 				// Pickup range here is tighter: up to 1.5 on x and z and up to 3 on y.
-				if( (gameObject.transform.position.x - playerTransform.transform.position.x) <= 1.5f
-				   && (gameObject.transform.position.y - playerTransform.transform.position.y) <= 3
-				   && (gameObject.transform.position.z - playerTransform.transform.position.z) <= 1.5f)
+				if( Mathf.Abs(gameObject.transform.position.x - playerTransform.transform.position.x) <= 1.5f
+				   && Mathf.Abs(gameObject.transform.position.y - playerTransform.transform.position.y) <= 3
+				   && Mathf.Abs(gameObject.transform.position.z - playerTransform.transform.position.z) <= 1.5f)
 				{
 					
 					// At maxNumber the pickup only logs, and the item is not destroyed.
