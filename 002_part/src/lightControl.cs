@@ -28,6 +28,7 @@ public class lightControl : MonoBehaviour
 	private bool level3Update;
 	private bool finish;
 	private bool repeat;
+	private bool gameStarted;
 	
 	public bool startGame;
 	
@@ -75,7 +76,11 @@ public class lightControl : MonoBehaviour
     {     
 		if(startGame == true)
 		{
-			level1Update = true;
+			if(gameStarted == false)
+			{
+				gameStarted = true;
+				level1Update = true;
+			}
 			
 			yield return new WaitForSeconds(2);
 			if(canPlay == true)

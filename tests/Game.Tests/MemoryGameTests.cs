@@ -48,6 +48,12 @@ public class MemoryGameTests : EngineTest
 		Assert.False(game.level1);
 		PlayerLoop.RunSeconds(2.5f);
 		Assert.True(game.level2);
+
+		// Level 2's own order is checked against level 2, and level 3 follows.
+		foreach (int b in new[] { 2, 1, 4, 3 })
+			Tap(b);
+		PlayerLoop.RunSeconds(7);
+		Assert.True(game.level3);
 		NoExceptions();
 	}
 
