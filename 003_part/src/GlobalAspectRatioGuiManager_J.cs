@@ -35,8 +35,8 @@ public class GlobalAspectRatioGuiManager_J : MonoBehaviour {
 		
 		// Height lost against 640; for example, 16:9 gives 540, so this is 100.
 		scaledHeightModifier = 640 - targetHeight;
-		scaledWidth = 960;
-		scaledHeight = 640;
+		scaledWidth = targetWidth;
+		scaledHeight = targetHeight;
 	}
 	
 	public Vector2 GetCorrectAspectRatio ()
