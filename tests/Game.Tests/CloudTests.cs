@@ -7,7 +7,7 @@ using Reign;
 using UnityEngine;
 using Xunit;
 
-// The title screen's Google Play button (J3) and the cloud save upload / load on demand (J6).
+// The title screen's Google Play button and the cloud save upload / load on demand.
 public class CloudTests : EngineTest
 {
 	public CloudTests()

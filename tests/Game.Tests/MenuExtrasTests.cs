@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 using static MainMenuTests;  // the menu builders: Child, Mesh, Button, Anchor, UsefullScripts, Profile; EnterMenu, Tap
 
-// Jobs around the main menu: debug shortcuts (J8), the option window (J10), the IAP / free diamonds
-// screen (J20) and the legacy 3D world selector (J43).
+// Jobs around the main menu: debug shortcuts, the option window, the IAP / free diamonds
+// screen and the legacy 3D world selector.
 public class MenuExtrasTests : EngineTest
 {
 	PlayerInformation info;

@@ -100,14 +100,14 @@ public class PlayerControlTests : EngineTest
 		gameController = Make("GameController", "GameController");
 		gameController.AddComponent<LevelLogicManager_JS>();
 		gameController.AddComponent<ApplicationStateManager>();
-		// The guards' shared sighting state; its alarm, music and sphere control (J29) are not run here.
+		// The guards' shared sighting state; its alarm, music and sphere control are not run here.
 		gameController.AddComponent<DoneLastPlayerSighting>().enabled = false;
 		BloodManager blood = gameController.AddComponent<BloodManager>();
 		blood.bloodParticle = Add("BloodParticle");
 		blood.bloodParticle.AddComponent<ParticleEmitter>();
 		blood.bloodDrop_GO = Add("BloodDrop");
 		// Only its Awake (which hands itself to the player's scripts) is wanted here: its Start and
-		// Update run the level's objectives and end (J23), which these tests do not build.
+		// Update run the level's objectives and end, which these tests do not build.
 		gameController.AddComponent<LevelLogicManager>().enabled = false;
 		// ShaderManager.Start hands the player's sphere to the gun, which then loads its first clip.
 		gun.SetPlayerSphereCollider(Add("PlayerSphereCollider", null, player));
@@ -162,7 +162,7 @@ public class PlayerControlTests : EngineTest
 		BuildLevel();
 		GameObject guard = Make("Guard");
 		guard.AddComponent<Animator>();
-		// The guard's AI is only told that it was hit; its patrol (J29) is not run here.
+		// The guard's AI is only told that it was hit; its patrol is not run here.
 		guard.AddComponent<NavMeshAgent>();
 		guard.AddComponent<DoneEnemyAnimation>().enabled = false;
 		DoneEnemyAI ai = guard.AddComponent<DoneEnemyAI>();

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Shops, crafting desk, equipment view, player-level upgrade and the in-level item selector (J11-J14, J26).
+// Shops, crafting desk, equipment view, player-level upgrade and the in-level item selector.
 public class ShopAndEquipmentTests : EngineTest
 {
 	// The main-screen objects the shop bars, the crafting desk and the equipment view look up.

@@ -4,7 +4,7 @@ using Reign;
 using UnityEngine;
 using Xunit;
 
-// The start (issue 4): the title scene as the Host builds it, its start button, the local save and the cloud sign-in.
+// The start: the title scene as the Host builds it, its start button, the local save and the cloud sign-in.
 public class StartTests : EngineTest
 {
 	public StartTests()
