@@ -19,9 +19,9 @@ public class ArrowDamageManager : MonoBehaviour {
 
     private void DrawDamageArrow() {
         for (int i = 0; i < this.damageInflictorTransform.Length; i++) {
-            Vector2 pivot = new Vector2((((float) Screen.width) * 0.5f), (((float) Screen.height) * 0.5f));
+            Vector2 pivot = new Vector2((Screen.width * 0.5f), (Screen.height * 0.5f));
             float angle = vp_3DUtility.LookAtAngleHorizontal(this.playerTransform.position, this.playerTransform.forward, this.damageInflictorTransform[i].position) + this.arrowAngleOffset;
-            float size = ((float) Screen.width) * this.arrowScale;
+            float size = Screen.width * this.arrowScale;
             // This is 1 at the moment of a hit and falls to 0 after arrowShakeDuration. Lerp
             // clamps it to 0..1.
             float visibility = (this.arrowShakeDuration - (Time.time - this.m_LastInflictorTime)) / this.arrowShakeDuration;

@@ -4,7 +4,7 @@ public class AspectRatioForcer : MonoBehaviour {
     private void Start() {
         // Below 1 the screen is narrower than 16:9. For example, 4:3 gives 0.75, a viewport 0.75
         // high at y 0.125.
-        float ratio = (((float) Screen.width) / ((float) Screen.height)) / 1.7777778f;
+        float ratio = (Screen.width / ((float) Screen.height)) / 1.7777778f;
         Camera component = base.GetComponent<Camera>();
         if (ratio < 1f) {
             Rect rect = component.rect;

@@ -141,15 +141,15 @@ public class ChipDurationController : MonoBehaviour
                             {
                                 timerText = String.Format(
                                     "{0:00}m{1:00}s",
-                                    (int)span.Minutes,
-                                    (int)span.Seconds);
+                                    span.Minutes,
+                                    span.Seconds);
                             }
                             else
                                 if (span.Seconds > 0)
                                 {
                                     timerText = String.Format(
                                         "{0:00}s",
-                                        (int)span.Seconds);
+                                        span.Seconds);
                                 }
                                 else
                                 {
@@ -166,15 +166,15 @@ public class ChipDurationController : MonoBehaviour
                             {
                                 timerText = waitText + String.Format(
                                     "{0:00}m{1:00}s",
-                                    (int)span.Minutes,
-                                    (int)span.Seconds);
+                                    span.Minutes,
+                                    span.Seconds);
                             }
                             else
                                 if (span.Seconds > 0)
                                 {
                                     timerText = waitText + String.Format(
                                         "{0:00}s",
-                                        (int)span.Seconds);
+                                        span.Seconds);
 
                                 }
                                 else

@@ -140,7 +140,7 @@ public class SpokenAudioController : MonoBehaviour {
 				
 				// Only a randomly picked enemy that is patrolling speaks; any other choice makes
 				// this round silent until the next wait.
-				if((int) enemyAI.actualEnemyAction == (int) DoneEnemyAI.EnemyActions.patrol)		// ENEMY_PATROLLING
+				if(enemyAI.actualEnemyAction == DoneEnemyAI.EnemyActions.patrol)		// ENEMY_PATROLLING
 				{
 					EnemyPatrolling(activeEnemiesList[slectedEnemy].transform);
 				}

@@ -175,7 +175,7 @@ public class Character : MonoBehaviour
 
 		for (int i = 0; i < ArmorSlot.Length; i++)
 		{
-			Texture icon = ArmorSlot[i] != null ? (Texture)ArmorSlot[i].itemIcon : slotIconFree;
+			Texture icon = ArmorSlot[i] != null ? ArmorSlot[i].itemIcon : slotIconFree;
 			// During the shop tutorial the equipped weapons stay as they are.
 			if (GUI.Button(slotRects[i], icon, "EquipmentSlot") && tutorialDone && ArmorSlot[i] != null)
 			{

@@ -27,7 +27,7 @@ public class FireButton : MonoBehaviour
 
     public virtual void Start()
     {
-        animator = (Animator)(((GameObject)GameObject.FindGameObjectWithTag("Player")).GetComponent(typeof(Animator)));
+        animator = (Animator)(GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Animator)));
         Single defaultWidth = 960.0f;
         Single defaultHeight = 640.0f;
         Single currentWidth = Screen.width;
@@ -58,9 +58,9 @@ public class FireButton : MonoBehaviour
         // scaledHeight 1080/540 = 2.
         scaledWidth = currentWidth / defaultWidth;  // Here we get our scale factor
         scaledHeight = currentHeight / defaultHeight;  // Just how much bigger is the current resolution
-        Single defaultPixelInsetX = ((GUITexture)base.GetComponent<GUITexture>()).pixelInset.x;
-        Vector2 defaultsLocationPixeslInset = new Vector2(defaultPixelInsetX, ((GUITexture)base.GetComponent<GUITexture>()).pixelInset.y);
-        Rect pixelInset = ((GUITexture)base.GetComponent<GUITexture>()).pixelInset;
+        Single defaultPixelInsetX = base.GetComponent<GUITexture>().pixelInset.x;
+        Vector2 defaultsLocationPixeslInset = new Vector2(defaultPixelInsetX, base.GetComponent<GUITexture>().pixelInset.y);
+        Rect pixelInset = base.GetComponent<GUITexture>().pixelInset;
         // The authored inset x is a distance from the right edge, so the button stays anchored to
         // the right side of the screen.
         pixelInset.x = Screen.width - (defaultsLocationPixeslInset.x * scaledWidth);
@@ -69,13 +69,13 @@ public class FireButton : MonoBehaviour
         // fixed whatever the aspect ratio.
         pixelInset.width = pixelInset.width * scaledHeight;
         pixelInset.height = pixelInset.height * scaledHeight;
-        ((GUITexture)base.GetComponent<GUITexture>()).pixelInset = pixelInset;
+        base.GetComponent<GUITexture>().pixelInset = pixelInset;
         gunM9_GO = GameObject.Find("GO_GunM9");
         shotgun_GO = GameObject.Find("GO_Shotgun");
         // GO_GunM9 and GO_Shotgun must exist in the scene when Start runs, or the component
         // lookups fail on a null object.
-        gunM9 = (GunM9)(((GameObject)gunM9_GO).GetComponent(typeof(GunM9)));
-        shotgun = (Shotgun)(((GameObject)shotgun_GO).GetComponent(typeof(Shotgun)));
+        gunM9 = (GunM9)(gunM9_GO.GetComponent(typeof(GunM9)));
+        shotgun = (Shotgun)(shotgun_GO.GetComponent(typeof(Shotgun)));
         DisableAimMode();
     }
 
@@ -87,7 +87,7 @@ public class FireButton : MonoBehaviour
             // Get the touch
             Touch touch = Input.GetTouch(i);
             // Did they touch the fire button
-            if (touch.phase == TouchPhase.Began && ((GUIElement)base.GetComponent<GUITexture>()).HitTest(touch.position))
+            if (touch.phase == TouchPhase.Began && base.GetComponent<GUITexture>().HitTest(touch.position))
             {
                 // Began fires a single shot through FireNow. A held touch (Stationary) calls Fire
                 // on every frame it stays still. Throw weapons act only when the touch Ends on the
@@ -102,7 +102,7 @@ public class FireButton : MonoBehaviour
                         break;
                 }
             }
-            else if (touch.phase == TouchPhase.Stationary && ((GUIElement)base.GetComponent<GUITexture>()).HitTest(touch.position))
+            else if (touch.phase == TouchPhase.Stationary && base.GetComponent<GUITexture>().HitTest(touch.position))
             {
                 switch (activeWeapon)
                 {
@@ -115,7 +115,7 @@ public class FireButton : MonoBehaviour
                 }
             }
 
-            else if (touch.phase == TouchPhase.Ended && ((GUIElement)base.GetComponent<GUITexture>()).HitTest(touch.position))
+            else if (touch.phase == TouchPhase.Ended && base.GetComponent<GUITexture>().HitTest(touch.position))
             {
                 switch (activeWeapon)
                 {
@@ -162,14 +162,14 @@ public class FireButton : MonoBehaviour
 
     public virtual void EnableButton()
     {
-        ((Behaviour)this).enabled = true;
-        ((Behaviour)base.GetComponent<GUITexture>()).enabled = true;
+        this.enabled = true;
+        base.GetComponent<GUITexture>().enabled = true;
     }
 
     public virtual void DisableButton()
     {
-        ((Behaviour)this).enabled = false;
-        ((Behaviour)base.GetComponent<GUITexture>()).enabled = false;
+        this.enabled = false;
+        base.GetComponent<GUITexture>().enabled = false;
     }
 
     public virtual void ReloadEquippedFireWeapon()
@@ -192,16 +192,16 @@ public class FireButton : MonoBehaviour
     {
         if (!autoFireEnabled)
         {
-            ((Behaviour)this).enabled = true;
-            ((Behaviour)base.GetComponent<GUITexture>()).enabled = true; 
+            this.enabled = true;
+            base.GetComponent<GUITexture>().enabled = true; 
         }
         SetActiveWeapon(_weaponID);
     }
 
     public virtual void DisableAimMode()
     {
-        ((Behaviour)this).enabled = false;
-        ((Behaviour)base.GetComponent<GUITexture>()).enabled = false;
+        this.enabled = false;
+        base.GetComponent<GUITexture>().enabled = false;
     }
 
     public virtual void AutoFireOption(Boolean _isEnabled)

@@ -41,9 +41,9 @@ public class InventoryButton : MonoBehaviour
         }
         scaledWidth = currentWidth / defaultWidth;  // Here we get our scale factor
         scaledHeight = currentHeight / defaultHeight;  // Just how much bigger is the current resolution
-        Single defaultPixelInsetX = ((GUITexture)base.GetComponent<GUITexture>()).pixelInset.x;
-        Vector2 defaultsLocationPixeslInset = new Vector2(defaultPixelInsetX, ((GUITexture)base.GetComponent<GUITexture>()).pixelInset.y);
-        Rect pixelInset = ((GUITexture)base.GetComponent<GUITexture>()).pixelInset;
+        Single defaultPixelInsetX = base.GetComponent<GUITexture>().pixelInset.x;
+        Vector2 defaultsLocationPixeslInset = new Vector2(defaultPixelInsetX, base.GetComponent<GUITexture>().pixelInset.y);
+        Rect pixelInset = base.GetComponent<GUITexture>().pixelInset;
         pixelInset.x = Screen.width - (defaultsLocationPixeslInset.x * scaledWidth);
         // Unlike the other buttons, both x and y are measured from the top-right corner, so this
         // button is anchored there.
@@ -52,7 +52,7 @@ public class InventoryButton : MonoBehaviour
         // ratio.
         pixelInset.width = pixelInset.width * scaledWidth;
         pixelInset.height = pixelInset.height * scaledHeight;
-        ((GUITexture)base.GetComponent<GUITexture>()).pixelInset = pixelInset;
+        base.GetComponent<GUITexture>().pixelInset = pixelInset;
     }
 
     public virtual void Update()
@@ -62,7 +62,7 @@ public class InventoryButton : MonoBehaviour
         {
             Touch touch = Input.GetTouch(i); 
 
-            if (touch.phase == TouchPhase.Began && ((GUIElement)base.GetComponent<GUITexture>()).HitTest(touch.position))
+            if (touch.phase == TouchPhase.Began && base.GetComponent<GUITexture>().HitTest(touch.position))
             {
                 // Counts every press for the lifetime of the component; nothing in this class
                 // resets it.
@@ -77,12 +77,12 @@ public class InventoryButton : MonoBehaviour
 
     public virtual void ReactivateGUI()
     {
-        ((Behaviour)this).enabled = true;
+        this.enabled = true;
     }
 
     public virtual void DeactivateGUI()
     {
-        ((Behaviour)this).enabled = false;
+        this.enabled = false;
     }
 
 }

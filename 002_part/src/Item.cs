@@ -372,7 +372,7 @@ public partial class Item : MonoBehaviour
 				if (insertNewItem && Extensions.get_length(playersinv.Contents) < playersinv.MaxContent)
 				{
 					playersinv.AddItem(transform, ID_Weapon);
-					MoveMeToThePlayer((Transform)playersinv.itemHolderObject);
+					MoveMeToThePlayer(playersinv.itemHolderObject);
 				}
 				else
 				{
@@ -383,7 +383,7 @@ public partial class Item : MonoBehaviour
 						if (equipFromSaveGame)
 						{
 							playersinv.AddItem(transform, ID_Weapon);
-							MoveMeToThePlayer((Transform)playersinv.itemHolderObject);
+							MoveMeToThePlayer(playersinv.itemHolderObject);
 							equipFromSaveGame = false;
 						}
 						else
@@ -510,7 +510,7 @@ public partial class Item : MonoBehaviour
 		if (isDistractionEnabledafterDrop)
 		{
 			// per attivare effetto distrazione solo sull'oggetto throwed
-			if (!(bool)objectThrowed)
+			if (!objectThrowed)
 			{
 				// Sent once per thrown object. SendMessage reports an error if no component has
 				// ThrowDistraction.

@@ -94,16 +94,16 @@ public class LocomotionModeButton : MonoBehaviour
         }
         scaledWidth = currentWidth / defaultWidth;  // Here we get our scale factor
         scaledHeight = currentHeight / defaultHeight;  // Just how much bigger is the current resolution
-        Single defaultPixelInsetX = ((GUITexture)base.GetComponent<GUITexture>()).pixelInset.x;
-        Vector2 defaultsLocationPixeslInset = new Vector2(defaultPixelInsetX, ((GUITexture)base.GetComponent<GUITexture>()).pixelInset.y);
-        Rect pixelInset = ((GUITexture)base.GetComponent<GUITexture>()).pixelInset;
+        Single defaultPixelInsetX = base.GetComponent<GUITexture>().pixelInset.x;
+        Vector2 defaultsLocationPixeslInset = new Vector2(defaultPixelInsetX, base.GetComponent<GUITexture>().pixelInset.y);
+        Rect pixelInset = base.GetComponent<GUITexture>().pixelInset;
         // The x offset uses scaledHeight, not scaledWidth, so the distance from the right edge
         // grows with screen height.
         pixelInset.x = Screen.width - (defaultsLocationPixeslInset.x * scaledHeight);
         pixelInset.y = defaultsLocationPixeslInset.y * scaledHeight;
         pixelInset.width = pixelInset.width * scaledHeight;
         pixelInset.height = pixelInset.height * scaledHeight;
-        ((GUITexture)base.GetComponent<GUITexture>()).pixelInset = pixelInset;
+        base.GetComponent<GUITexture>().pixelInset = pixelInset;
     }
 
     public virtual void Update()
@@ -116,7 +116,7 @@ public class LocomotionModeButton : MonoBehaviour
                 
                 // Taps are ignored while the player is crouched under something, since switching
                 // from sneak to walk there would stand the character up.
-                if (touch.phase == TouchPhase.Began && ((GUIElement)base.GetComponent<GUITexture>()).HitTest(touch.position) && !isCrouchedUnderSomethig)
+                if (touch.phase == TouchPhase.Began && base.GetComponent<GUITexture>().HitTest(touch.position) && !isCrouchedUnderSomethig)
                 {
                     locomotionMode = anim.GetInteger("LocomotionModeSelector");
                     movementSpeed = anim.GetFloat("Speed");
@@ -129,13 +129,13 @@ public class LocomotionModeButton : MonoBehaviour
                         {
                             locomotionMode = 1;
                             anim.SetInteger("LocomotionModeSelector", locomotionMode);
-                            ((GUITexture)base.GetComponent<GUITexture>()).texture = textureVector[(locomotionMode - 1)];
+                            base.GetComponent<GUITexture>().texture = textureVector[(locomotionMode - 1)];
                         }
                         else if (locomotionMode == 1)
                         {
                             locomotionMode = 2;
                             anim.SetInteger("LocomotionModeSelector", locomotionMode);
-                            ((GUITexture)base.GetComponent<GUITexture>()).texture = textureVector[(locomotionMode - 1)];
+                            base.GetComponent<GUITexture>().texture = textureVector[(locomotionMode - 1)];
                         }
                         zoomCamera.SetPlayerCapsuleCollider();
                     }
@@ -143,7 +143,7 @@ public class LocomotionModeButton : MonoBehaviour
                     {
                         locomotionMode = 1;
                         anim.SetInteger("LocomotionModeSelector", locomotionMode);
-                        ((GUITexture)base.GetComponent<GUITexture>()).texture = textureVector[(0)];
+                        base.GetComponent<GUITexture>().texture = textureVector[(0)];
                         shootModeButton.ExitFromShootMode(locomotionMode);
                         weaponButtonManager.SendMessage("ForceExitFromThrowMode_ForLocomotion");
                     }
@@ -236,7 +236,7 @@ public class LocomotionModeButton : MonoBehaviour
 
     public virtual void SetLocomotionTexture(Int32 _index)
     {
-        ((GUITexture)base.GetComponent<GUITexture>()).texture = textureVector[_index];
+        base.GetComponent<GUITexture>().texture = textureVector[_index];
     }
 
     public virtual void DialogBarIsShowing(Boolean _show)
@@ -246,14 +246,14 @@ public class LocomotionModeButton : MonoBehaviour
 
     public virtual void EnableButton()
     {
-        ((Behaviour)this).enabled = true;
-        ((Behaviour)this.GetComponent<GUITexture>()).enabled = true;
+        this.enabled = true;
+        this.GetComponent<GUITexture>().enabled = true;
     }
 
     public virtual void DisableButton()
     {
-        ((Behaviour)this).enabled = false;
-        ((Behaviour)base.GetComponent<GUITexture>()).enabled = false;
+        this.enabled = false;
+        base.GetComponent<GUITexture>().enabled = false;
     }
 
     /// <summary>
@@ -262,15 +262,15 @@ public class LocomotionModeButton : MonoBehaviour
     /// </summary>
     public virtual void DisableOnlyGUITexture()
     {
-        ((Behaviour)this.GetComponent<GUITexture>()).enabled = false;
-        ((Behaviour)this).enabled = true;
+        this.GetComponent<GUITexture>().enabled = false;
+        this.enabled = true;
     }
     
     public virtual void ResetAtStartLevel()
     {
         locomotionMode = 2;
         anim.SetInteger("LocomotionModeSelector", locomotionMode);
-        ((GUITexture)base.GetComponent<GUITexture>()).texture = textureVector[(locomotionMode - 1)];
+        base.GetComponent<GUITexture>().texture = textureVector[(locomotionMode - 1)];
     }
 
     public virtual void SetActualStrength(Single amount)
@@ -293,13 +293,13 @@ public class LocomotionModeButton : MonoBehaviour
         {
             locomotionMode = 1;
             anim.SetInteger("LocomotionModeSelector", locomotionMode);
-            ((GUITexture)base.GetComponent<GUITexture>()).texture = textureVector[(0)];  //Use this to invert the texture state protect
+            base.GetComponent<GUITexture>().texture = textureVector[(0)];  //Use this to invert the texture state protect
         }
         else
         {
             locomotionMode = 2;
             anim.SetInteger("LocomotionModeSelector", locomotionMode);
-            ((GUITexture)base.GetComponent<GUITexture>()).texture = textureVector[(1)];  //Use this to invert the texture state protect
+            base.GetComponent<GUITexture>().texture = textureVector[(1)];  //Use this to invert the texture state protect
         }
     }
 
@@ -307,7 +307,7 @@ public class LocomotionModeButton : MonoBehaviour
     {
         locomotionMode = 2;
         anim.SetInteger("LocomotionModeSelector", locomotionMode);
-        ((GUITexture)base.GetComponent<GUITexture>()).texture = textureVector[(1)];  //Use this to invert the texture state protect
+        base.GetComponent<GUITexture>().texture = textureVector[(1)];  //Use this to invert the texture state protect
         shootModeButton.ExitFromShootMode(locomotionMode);
     }
 
@@ -315,14 +315,14 @@ public class LocomotionModeButton : MonoBehaviour
     {
         locomotionMode = 2;
         anim.SetInteger("LocomotionModeSelector", locomotionMode);
-        ((GUITexture)base.GetComponent<GUITexture>()).texture = textureVector[(1)];  //Use this to invert the texture state protect
+        base.GetComponent<GUITexture>().texture = textureVector[(1)];  //Use this to invert the texture state protect
     }
 
     public virtual void ForceLocomotionToSneak()
     {
         locomotionMode = 1;
         anim.SetInteger("LocomotionModeSelector", locomotionMode);
-        ((GUITexture)base.GetComponent<GUITexture>()).texture = textureVector[0];  //Use this to invert the texture state protect
+        base.GetComponent<GUITexture>().texture = textureVector[0];  //Use this to invert the texture state protect
         shootModeButton.ExitFromShootMode(locomotionMode);
     }
 

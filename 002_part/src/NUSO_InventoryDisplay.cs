@@ -162,9 +162,9 @@ public class NUSO_InventoryDisplay : MonoBehaviour
     {
 		for(int numItem=0; numItem<numberOfItems; numItem++)
 		{
-			rectangle1.y=(float)OffsetRectangleY;
-			rectangle2.y=(float)OffsetRectangle2Y;
-			rectangle3.y=(float)OffsetRectangleY;
+			rectangle1.y=OffsetRectangleY;
+			rectangle2.y=OffsetRectangle2Y;
+			rectangle3.y=OffsetRectangleY;
 										
 		//------------------------------------------------------
 		//to display elements present in the inventory

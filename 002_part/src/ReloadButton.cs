@@ -39,16 +39,16 @@ public class ReloadButton : MonoBehaviour
         }
         scaledWidth = currentWidth / defaultWidth;  // Here we get our scale factor
         scaledHeight = currentHeight / defaultHeight;  // Just how much bigger is the current resolution
-        Single defaultPixelInsetX = ((GUITexture)base.GetComponent<GUITexture>()).pixelInset.x;
-        Vector2 defaultsLocationPixeslInset = new Vector2(defaultPixelInsetX, ((GUITexture)base.GetComponent<GUITexture>()).pixelInset.y);
-        Rect pixelInset = ((GUITexture)base.GetComponent<GUITexture>()).pixelInset;
+        Single defaultPixelInsetX = base.GetComponent<GUITexture>().pixelInset.x;
+        Vector2 defaultsLocationPixeslInset = new Vector2(defaultPixelInsetX, base.GetComponent<GUITexture>().pixelInset.y);
+        Rect pixelInset = base.GetComponent<GUITexture>().pixelInset;
         // Same layout rule as the fire button's height-based scaling: anchored to the right edge,
         // with the x offset and size scaled by scaledHeight.
         pixelInset.x = Screen.width - (defaultsLocationPixeslInset.x * scaledHeight);
         pixelInset.y = defaultsLocationPixeslInset.y * scaledHeight;
         pixelInset.width = pixelInset.width * scaledHeight;
         pixelInset.height = pixelInset.height * scaledHeight;
-        ((GUITexture)base.GetComponent<GUITexture>()).pixelInset = pixelInset;
+        base.GetComponent<GUITexture>().pixelInset = pixelInset;
 
         DisableAimMode();
     }
@@ -60,7 +60,7 @@ public class ReloadButton : MonoBehaviour
             Touch touch = Input.GetTouch(i);
             // The reload happens when the touch is released, not when it begins, so one tap
             // triggers exactly one reload.
-            if (touch.phase == TouchPhase.Ended && ((GUIElement)base.GetComponent<GUITexture>()).HitTest(touch.position))
+            if (touch.phase == TouchPhase.Ended && base.GetComponent<GUITexture>().HitTest(touch.position))
             {
                 fireButton.ReloadEquippedFireWeapon();
             }
@@ -69,25 +69,25 @@ public class ReloadButton : MonoBehaviour
 
     public virtual void EnableAimMode()
     {
-        ((Behaviour)this).enabled = true;
-        ((Behaviour)base.GetComponent<GUITexture>()).enabled = true;
+        this.enabled = true;
+        base.GetComponent<GUITexture>().enabled = true;
     }
 
     public virtual void DisableAimMode()
     {
-        ((Behaviour)this).enabled = false;
-        ((Behaviour)base.GetComponent<GUITexture>()).enabled = false;
+        this.enabled = false;
+        base.GetComponent<GUITexture>().enabled = false;
     }
 
     public virtual void EnableButton()
     {
-        ((Behaviour)this).enabled = true;
-        ((Behaviour)base.GetComponent<GUITexture>()).enabled = true;
+        this.enabled = true;
+        base.GetComponent<GUITexture>().enabled = true;
     }
 
     public virtual void DisableButton()
     {
-        ((Behaviour)this).enabled = false;
-        ((Behaviour)base.GetComponent<GUITexture>()).enabled = false;
+        this.enabled = false;
+        base.GetComponent<GUITexture>().enabled = false;
     }
 }

@@ -51,8 +51,8 @@ public class ScaleFromCenter : MonoBehaviour
                 // size. The x and y positions move by half of that, so the image shrinks around
                 // its centre. For example, a 200-pixel-wide texture loses 20 pixels of width per
                 // frame, and the rectangle reaches zero width after 10 frames, then stays at zero.
-                halfWidth = Mathf.Min(((Texture)texture).width * scale, containingRectangle.width);
-                halfHeight = Mathf.Min(((Texture)texture).height * scale, containingRectangle.height);
+                halfWidth = Mathf.Min(texture.width * scale, containingRectangle.width);
+                halfHeight = Mathf.Min(texture.height * scale, containingRectangle.height);
                 // The scale * (1 / scale) factor equals 1, so the offset works out to halfWidth /
                 // 2.
                 containingRectangle.x = containingRectangle.x + halfWidth * scale * (1 / scale) / 2;

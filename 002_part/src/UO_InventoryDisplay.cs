@@ -229,9 +229,9 @@ public class UO_InventoryDisplay : MonoBehaviour {
 	public void GetEquippedItemsID(GameObject caller) {
 		int[] equippedItems = null;
 		equippedItems = new int[3];
-		equippedItems[0] = (int)itemEquipSlotList[0].ID;
-		equippedItems[1] = (int)itemEquipSlotList[1].ID;
-		equippedItems[2] = (int)itemEquipSlotList[2].ID;
+		equippedItems[0] = itemEquipSlotList[0].ID;
+		equippedItems[1] = itemEquipSlotList[1].ID;
+		equippedItems[2] = itemEquipSlotList[2].ID;
 		caller.SendMessage("SetEquippedItemsID", equippedItems);
 	}
 	
