@@ -152,15 +152,7 @@ public class TouchLogic : MonoBehaviour {
 					
 					if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled){
 						if(Input.GetTouch(i).fingerId == fingerIdL){
-							
-							// Keeps the counter from going below zero if an Ended arrives after a
-							// reset.
-							if(numberOfLeftTouch > 0){
-								numberOfLeftTouch--;
-							}
-							swipeRotation.OnTouchEnded();
-							fingerIdL = -1;
-							currTouch = -1;
+							ReleaseLeftTouch();
 						}
 					}
 					
@@ -203,12 +195,7 @@ public class TouchLogic : MonoBehaviour {
 				}
 				
 				if(!leftFound && fingerIdL != -1){
-					if(numberOfLeftTouch > 0){
-						numberOfLeftTouch--;
-					}
-					swipeRotation.OnTouchEnded();
-					fingerIdL = -1;
-					currTouch = -1;
+					ReleaseLeftTouch();
 				}
 			}
 		}
@@ -1078,6 +1065,16 @@ public class TouchLogic : MonoBehaviour {
 				}
 			}
 		}
+	}
+	
+	void ReleaseLeftTouch(){
+		// Keeps the counter from going below zero if an Ended arrives after a reset.
+		if(numberOfLeftTouch > 0){
+			numberOfLeftTouch--;
+		}
+		swipeRotation.OnTouchEnded();
+		fingerIdL = -1;
+		currTouch = -1;
 	}
 	
 	/// <summary>
