@@ -140,11 +140,8 @@ public class FightTests : EngineTest
 		return fight;
 	}
 
-	// The enemy guards, then attacks (the counter-attack windows the player misses cost energy);
-	// once its attack is over the "finish him" prompt shows and the player's swipes land. A tap on
-	// the enemy's body finishes him and the fight ends with the player as the winner; the used
-	// scene goes.
-	void WinFight(StairDismount fight)
+	// Once the enemy's attack is over the "finish him" prompt shows and a swipe takes half his energy.
+	static void LandFirstSwipe(StairDismount fight)
 	{
 		Assert.Equal(100, fight.enemyEnergyBar.valueCurrent);
 		for (int frame = 0; frame < 1500 && !GUI.Drawn.Any(l => l.Contains("FinishHim")); frame++)
@@ -152,11 +149,25 @@ public class FightTests : EngineTest
 		HostInput.Swipe(300, 320, 700, 320);
 		PlayerLoop.RunFrames(10);
 		Assert.Equal(50, fight.enemyEnergyBar.valueCurrent);
+	}
+
+	static void TapOnBody(StairDismount fight)
+	{
+		Vector3 onBody = fight.fightCamera.WorldToScreenPoint(fight.transform.Find("FightEnemySpine").position);
+		HostInput.Tap(onBody.x, Screen.height - onBody.y);
+	}
+
+	// The enemy guards, then attacks (the counter-attack windows the player misses cost energy);
+	// once its attack is over the "finish him" prompt shows and the player's swipes land. A tap on
+	// the enemy's body finishes him and the fight ends with the player as the winner; the used
+	// scene goes.
+	void WinFight(StairDismount fight)
+	{
+		LandFirstSwipe(fight);
 		HostInput.Swipe(700, 320, 300, 320);
 		PlayerLoop.RunFrames(10);
 		Assert.Equal(0, fight.enemyEnergyBar.valueCurrent);
-		Vector3 onBody = fight.fightCamera.WorldToScreenPoint(fight.transform.Find("FightEnemySpine").position);
-		HostInput.Tap(onBody.x, Screen.height - onBody.y);
+		TapOnBody(fight);
 		PlayerLoop.RunFrames(3);
 		Assert.True(fight.GetComponent<RagdollHelper>().ragdolled);
 		Assert.True(fights.playerIsFighting);
@@ -199,18 +210,13 @@ public class FightTests : EngineTest
 		DoneEnemyHealth guardHealth = level.guard.GetComponent<DoneEnemyHealth>();
 		PlayerLoop.RunSeconds(1);
 		StairDismount fight = BroughtInFightScene(new Vector3(0, 0, 1.5f));
-		for (int frame = 0; frame < 1500 && !GUI.Drawn.Any(l => l.Contains("FinishHim")); frame++)
-			PlayerLoop.RunFrame();
-		HostInput.Swipe(300, 320, 700, 320);
-		PlayerLoop.RunFrames(10);
-		Assert.Equal(50, fight.enemyEnergyBar.valueCurrent);
+		LandFirstSwipe(fight);
 
 		// The round runs out; the next swipe starts finish-him as a draw, and a tap on the body ends it.
 		PlayerLoop.RunSeconds(fights.fightRoundMaxTime);
 		HostInput.Swipe(700, 320, 300, 320);
 		PlayerLoop.RunFrames(10);
-		Vector3 onBody = fight.fightCamera.WorldToScreenPoint(fight.transform.Find("FightEnemySpine").position);
-		HostInput.Tap(onBody.x, Screen.height - onBody.y);
+		TapOnBody(fight);
 		for (int frame = 0; frame < 300 && fights.playerIsFighting; frame++)
 			PlayerLoop.RunFrame();
 		Assert.False(fights.playerIsFighting);
