@@ -39,10 +39,8 @@ public class ThrowedLinearMovementCollisionManagement : MonoBehaviour
 		usefullResources = GameObject.FindWithTag("UsefullScripts").GetComponent<UsefullResources>();
 		
 		hitEnemyAudioClip = usefullResources.enemyHitted;
-		// Looks up a field on UsefullResources by name through reflection; when no public AudioClip
-		// field has that name, the name is loaded as a Resources path.
-		FieldInfo hitSomethingField = usefullResources.GetType().GetField(hitSomethingAudioEffectName);
-		hitSomethingAudioClip = hitSomethingField != null ? (AudioClip)hitSomethingField.GetValue(usefullResources) : Resources.Load<AudioClip>(hitSomethingAudioEffectName);
+		// A field of UsefullResources by that name, else a Resources path.
+		hitSomethingAudioClip = usefullResources.AudioClipNamed(hitSomethingAudioEffectName);
 	}
 	
 	public void CollisionHappened(RaycastHit _hitInfo)

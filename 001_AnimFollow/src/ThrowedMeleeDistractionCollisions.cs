@@ -85,10 +85,8 @@ public class ThrowedMeleeDistractionCollisions : MonoBehaviour {
         usefullResources = GameObject.FindWithTag("UsefullScripts").GetComponent<UsefullResources>();
         hitEnemyAudioClip = usefullResources.enemyHitted;
 
-        // The field is read by its name at runtime; when no public AudioClip field has that name,
-        // the name is loaded as a Resources path.
-        System.Reflection.FieldInfo hitSomethingField = usefullResources.GetType().GetField(hitSomethingAudioEffectName);
-        hitSomethingAudioClip = hitSomethingField != null ? (AudioClip)hitSomethingField.GetValue(usefullResources) : Resources.Load<AudioClip>(hitSomethingAudioEffectName);
+        // A field of UsefullResources by that name, else a Resources path.
+        hitSomethingAudioClip = usefullResources.AudioClipNamed(hitSomethingAudioEffectName);
 
         // The explosion exists just for the nuclear bomb
         if(isExplodingDistraction)

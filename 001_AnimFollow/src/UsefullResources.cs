@@ -33,4 +33,14 @@ public class UsefullResources : MonoBehaviour
     {
         AudioSource.PlayClipAtPoint(denySoundClip, transform.position);
     }
+
+    /// <summary>
+    /// The public AudioClip field with this name; when no field has it, the name is loaded as a
+    /// Resources path.
+    /// </summary>
+    public AudioClip AudioClipNamed(string _name)
+    {
+        System.Reflection.FieldInfo field = GetType().GetField(_name);
+        return field != null ? (AudioClip)field.GetValue(this) : Resources.Load<AudioClip>(_name);
+    }
 }
