@@ -86,6 +86,8 @@ public class CoverShooterTests : EngineTest
 	public void EnemyWalksItsPathTakesCoverAndShootsThePlayerOnItsTimer()
 	{
 		BuildSection(1);
+		// The level start reseeds Random from the tick count; a fixed seed aims the enemy alike on every run.
+		Random.InitState(1);
 		DonePlayerHealth health = player.GetComponent<DonePlayerHealth>();
 		float full = health.health;
 		StartSection();
