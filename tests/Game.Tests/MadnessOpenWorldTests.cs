@@ -413,14 +413,7 @@ public class MadnessOpenWorldTests : EngineTest
 		GameObject thrown = GameObject.Find("ThrowedBrick(Clone)");
 		Assert.True(thrown.GetComponent<Rigidbody>().velocity.z > 1, "velocity " + thrown.GetComponent<Rigidbody>().velocity);
 
-		// Its flight: over the spot, then down on the ground.
-		thrown.transform.position = spot + Vector3.up * 3;
-		PlayerLoop.RunFrames(3);
-		Assert.Equal(DoneEnemyAI.EnemyActions.patrol, guard.actualEnemyAction);
-		thrown.transform.position = spot + Vector3.up * 0.2f;
-		PlayerLoop.RunFrames(2);
-		Assert.Equal(DoneEnemyAI.EnemyActions.search, guard.actualEnemyAction);
-		Assert.True(Vector3.Distance(guard.enemySight.personalLastSighting, spot) < 0.5f, "checks " + guard.enemySight.personalLastSighting);
+		ThrowableTests.LandsAndTheGuardSearchesThere(thrown, spot, guard);
 		NoExceptions();
 	}
 

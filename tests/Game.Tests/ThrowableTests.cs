@@ -148,20 +148,26 @@ public class ThrowableTests : EngineTest
 		Assert.True(thrown.GetComponent<Rigidbody>().velocity.z > 1, "velocity " + thrown.GetComponent<Rigidbody>().velocity);
 		Assert.Equal(1, GameObject.Find("PlayerInformation").GetComponent<MeleeWeaponResistanceSave>().meleeWeaponResistance[3]);
 
-		// Its flight: over the aimed point, then down on the ground.
-		thrown.transform.position = aimed + Vector3.up * 3;
-		PlayerLoop.RunFrames(3);
-		Assert.Equal(DoneEnemyAI.EnemyActions.patrol, guard.actualEnemyAction);
-		thrown.transform.position = aimed + Vector3.up * 0.2f;
-		PlayerLoop.RunFrames(2);
-		Assert.Equal(DoneEnemyAI.EnemyActions.search, guard.actualEnemyAction);
-		Assert.True(Vector3.Distance(guard.enemySight.personalLastSighting, aimed) < 0.5f, "checks " + guard.enemySight.personalLastSighting);
+		LandsAndTheGuardSearchesThere(thrown, aimed, guard);
 		// (Once there, the guard turns round and sees the player standing in the open.)
 		float closest = float.MaxValue;
 		for (int i = 0; i < 50; i++, PlayerLoop.RunSeconds(0.1f))
 			closest = Mathf.Min(closest, Vector3.Distance(guard.transform.position, aimed));
 		Assert.True(closest < 1, "closest " + closest);
 		NoExceptions();
+	}
+
+	// A thrown object's flight: over the spot, where the guard goes on patrolling, then down on the
+	// ground, and the guard searches where it lands.
+	internal static void LandsAndTheGuardSearchesThere(GameObject thrown, Vector3 spot, DoneEnemyAI guard)
+	{
+		thrown.transform.position = spot + Vector3.up * 3;
+		PlayerLoop.RunFrames(3);
+		Assert.Equal(DoneEnemyAI.EnemyActions.patrol, guard.actualEnemyAction);
+		thrown.transform.position = spot + Vector3.up * 0.2f;
+		PlayerLoop.RunFrames(2);
+		Assert.Equal(DoneEnemyAI.EnemyActions.search, guard.actualEnemyAction);
+		Assert.True(Vector3.Distance(guard.enemySight.personalLastSighting, spot) < 0.5f, "checks " + guard.enemySight.personalLastSighting);
 	}
 
 	[Fact]
