@@ -217,7 +217,8 @@ public class RateAppScreenManager : MonoBehaviour
 	#region CONNECTION TO INTERNET
 	
 	/// <summary>
-	/// Both branches hide the connecting screen; only the error screen depends on the result.
+	/// Both branches hide the connecting screen; only the error screen depends on the result. The
+	/// error screen is shown last, so the controllers and lights stay off under it.
 	/// </summary>
 	public void CheckInternetConnectionAvailability()
 	{
@@ -230,8 +231,8 @@ public class RateAppScreenManager : MonoBehaviour
 		else
 		{
 			Debug.Log("INTERENT IN MAIN SCREEN IS NOT AVAILABLE");
-			ShowInteretConnectionError(true);
 			ShowConnectingToInternet(false);
+			ShowInteretConnectionError(true);
 		}
 	} // END CHECK INTERNET CONNECTION METHOD
 	

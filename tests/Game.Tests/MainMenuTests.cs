@@ -147,6 +147,8 @@ public class MainMenuTests : EngineTest
 		GameObject equipMenu = Make("EquipmentMenu", "EquipmentMenu");
 		equipMenu.AddComponent<AudioSource>();
 		EquipmentManager equipment = equipMenu.AddComponent<EquipmentManager>();
+		equipment.guiSkin = new GUISkin { customStyles = new[] { new GUIStyle { name = "UpgradePlayerButton" } } };
+		equipment.resourcesForGuiTouchScroll = equipMenu.AddComponent<ResourcesForGuiTouchScroll>();
 		equipment.equipCoverPlane = Mesh("EquipCoverPlane");
 		equipment.energyBar = Make("BarEnergy").AddComponent<EnergyBarToolkit.EnergyBarRenderer>();
 		equipment.mentalHealthBar = Make("BarMentalHealth").AddComponent<EnergyBarToolkit.EnergyBarRepeatRenderer>();
@@ -268,6 +270,7 @@ public class MainMenuTests : EngineTest
 		rate.cheatDetectedScreen = Make("1 - CheatDetectedScreen");
 		rate.connectToInternet_ErrorScreen = Make("1 - ConnectToInternetErrorScreen");
 		rate.connectingToInternet_CheckingScreen = Make("1 - ConnectingToInternetScreen");
+		Button("2 - ConnectToInternetError_Retry_Button", 0.2f, 0.2f, null, rate.connectToInternet_ErrorScreen);
 		rate.rateAppScreen = Make("1 - RateAppScreen");
 		Button("2b - RateApp_LATER_Button", 0, 0.2f, null, rate.rateAppScreen);
 		Button("2c - RateApp_YES_Button", 0.1f, 0.2f, null, rate.rateAppScreen);
@@ -505,6 +508,14 @@ public class MainMenuTests : EngineTest
 		Assert.False(Active("1 - RateAppScreen"));
 		Assert.True(Active("MapLight"));
 		Assert.True(tutorial.touch3d_ChapterSelector);
+
+		// Offline, a retry ends on the error screen with the map lights and 3D buttons still off.
+		Tap("2 - ConnectToInternetError_Retry_Button");
+		PlayerLoop.RunSeconds(10);
+		Assert.True(Active("1 - ConnectToInternetErrorScreen"));
+		Assert.False(Active("1 - ConnectingToInternetScreen"));
+		Assert.False(Active("MapLight"));
+		Assert.False(tutorial.touch3d_ChapterSelector);
 		NoExceptions();
 	}
 
