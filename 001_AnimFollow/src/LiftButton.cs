@@ -4,9 +4,9 @@ public class LiftButton : MonoBehaviour
 {
 		void OnGUI ()
 		{
-				// Pressing only polls the T key; it simulates no key press.
+				// Pressing does what the T key does in ChangeScene: loads its LevelName.
 				if (GUI.Button (new Rect (10, 10, 50, 50), "SALI")) {
-						Input.GetKeyDown (KeyCode.T);
+						Application.LoadLevel (FindObjectOfType<ChangeScene> ().LevelName);
 				}
 		}
 }

@@ -166,7 +166,9 @@ public class MenuExtrasTests : EngineTest
 		{
 			foreach (string k in kept)
 				Make(k);
-			Make("Player", "Player").AddComponent<ChangeScene>();
+			GameObject player = Make("Player", "Player");
+			player.AddComponent<ChangeScene>();
+			player.AddComponent<LiftButton>();
 			Make("DebugButtons").AddComponent<BackToMainScreen>();
 			Make("StartingParameters").AddComponent<SetStartingParameters>();
 		});
@@ -184,6 +186,11 @@ public class MenuExtrasTests : EngineTest
 		PlayerLoop.RunFrames(2);
 		Assert.Equal("Level02", Application.loadedLevelName);
 		Assert.NotNull(GameObject.FindGameObjectWithTag("Player"));
+
+		// The lift button at (10, 10) loads the level that the T key loads.
+		GameObject.FindGameObjectWithTag("Player").GetComponent<ChangeScene>().LevelName = "Level03";
+		Click(35, 35);
+		Assert.Equal("Level03", Application.loadedLevelName);
 		NoExceptions();
 	}
 
