@@ -855,14 +855,12 @@ public class MainScreen : MonoBehaviour
 									{
 										if(missionSelectedAndStarted == false)
 										{
-											// The flag is set before the launcher check. A
-											// launcher that refuses entry still locks further
-											// starts in this menu session.
-											missionSelectedAndStarted = true;
-										
+											// Only a launcher that lets the player in locks
+											// further starts in this menu session.
 											OW_LaunchMissionController ow_LaunchMissionController = rayHitInfo.collider.gameObject.GetComponent<OW_LaunchMissionController>();
 											if(ow_LaunchMissionController.canEnterMission == true)
 											{
+												missionSelectedAndStarted = true;
 												PlayButtonSound(true);
 												PlayerCanEnterInOpenWorld(ow_LaunchMissionController);
 											}
