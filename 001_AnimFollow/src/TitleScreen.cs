@@ -419,10 +419,11 @@ public class TitleScreen : MonoBehaviour
 			// IN MODO TALE DA DARTI LA POSSIBILITA' DI SCARICARE IL SAVE GAME NEL CLOUD ANZICHE' CARICARLO NEL DISPOSITIVO AVENDO QUELLO IN LOCALE PIU' VECCHIO
 			MessageBoxManager.Show("OLDER LOCAL SAVE", "LOAD FROM CLOUD? \n If you not load save from cloud, you will lose all the actual cloud progress", MessageBoxTypes.OkCancel, (MessageBoxResult _result) =>
 			{
-				// Ok returns here without loading or closing the login cycle. Cancel loads the
+				// Ok loads the cloud save, whose load completes the login cycle. Cancel loads the
 				// local save and completes the cycle.
 				if (_result == MessageBoxResult.Ok)
 				{
+					cloudSavedGamesManager.LoadSavedGameFromCloud();
 					return;
 				}
 				LoadLocalSavedGame();
