@@ -48,42 +48,41 @@ public class ThrowedLinearMovementCollisionManagement : MonoBehaviour
 		if(!hasJustCollided)
 		{
 		// Enemy body and gun colliders are all treated as a hit on the guard whose health sits on
-		// a parent.
+		// a parent. A killing weapon deals its damage; any other stuns the guard for stunTime.
 		if(_hitInfo.collider.gameObject.CompareTag("Enemy") || _hitInfo.collider.gameObject.CompareTag("Enemy_Gun_Collider") || _hitInfo.collider.gameObject.CompareTag("Enemy_Gun_Collider_Head"))
 		{
 			if(throwedWeaponKill)
-			{
 				_hitInfo.collider.gameObject.GetComponentInParent<DoneEnemyHealth>().ApplyThrowedWeaponDamage(throwedWeaponKill, 1000, _hitInfo.normal);
+			else
+				_hitInfo.collider.gameObject.GetComponentInParent<DoneEnemyHealth>().StunThisGuard(stunTime);
 
-				playerEnemySight_Optim.EnemyAlarmedForSomethingHappened(_hitInfo.point);
-				
-				hasJustCollided = true;
-				
-				if(!audioPlayed)
-				{
-					audioPlayed = true;
-					AudioSource.PlayClipAtPoint(hitEnemyAudioClip, _transform.position, audioVolume);
-				}
-				
-				stealthEnemyCollector.Disable();
+			playerEnemySight_Optim.EnemyAlarmedForSomethingHappened(_hitInfo.point);
+			
+			hasJustCollided = true;
+			
+			if(!audioPlayed)
+			{
+				audioPlayed = true;
+				AudioSource.PlayClipAtPoint(hitEnemyAudioClip, _transform.position, audioVolume);
 			}
+			
+			stealthEnemyCollector.Disable();
 		}
 		else if(_hitInfo.collider.gameObject.CompareTag("ShootingEnemy"))
 		{
-			if(throwedWeaponKill)
+			// A weapon that does not kill only makes the enemy flinch; only a kill removes the weapon later.
+			_hitInfo.collider.gameObject.GetComponent<ShootingEnemy_Health>().ApplyThrowedWeaponDamage(throwedWeaponKill, 1000, _hitInfo.normal);
+			hasJustCollided = true;
+			
+			if(!audioPlayed)
 			{
-				_hitInfo.collider.gameObject.GetComponent<ShootingEnemy_Health>().ApplyThrowedWeaponDamage(throwedWeaponKill, 1000, _hitInfo.normal);
-				hasJustCollided = true;
-				
-				if(!audioPlayed)
-				{
-					audioPlayed = true;
-					AudioSource.PlayClipAtPoint(hitEnemyAudioClip, _transform.position, audioVolume);
-				}
-				
-				stealthEnemyCollector.Disable();
-				StartCoroutine(TimedDestroy(destoryObjectWaitTime));
+				audioPlayed = true;
+				AudioSource.PlayClipAtPoint(hitEnemyAudioClip, _transform.position, audioVolume);
 			}
+			
+			stealthEnemyCollector.Disable();
+			if(throwedWeaponKill)
+				StartCoroutine(TimedDestroy(destoryObjectWaitTime));
 		}
 		else if(!_hitInfo.collider.gameObject.CompareTag("Player"))
 		{
