@@ -100,9 +100,9 @@ public class ShootingEnemy_ComplexStrafing : MonoBehaviour {
 		_transform.rotation = dirLook;
 		_transform.eulerAngles = new Vector3(0, _transform.eulerAngles.y, 0);
 
-		// The normalized squared magnitude is 1 while the agent is moving and 0 when it is not, so
-		// speed is either 0 or 1.
-		agent.speed = agent.desiredVelocity.normalized.sqrMagnitude;
+		// The agent strafes at a speed of 1; a speed of 0 would keep its desired velocity at zero, so
+		// it would never start moving.
+		agent.speed = 1;
 
 		float angle = FindAngle(_transform.forward, target.position - _transform.position, _transform.up);
 		
@@ -127,7 +127,7 @@ public class ShootingEnemy_ComplexStrafing : MonoBehaviour {
 
 		float direction = 1;
 
-		float reverseDot = Vector3.Dot(_transform.right, _transform.InverseTransformPoint(agent.desiredVelocity - _transform.position));
+		float reverseDot = Vector3.Dot(_transform.right, agent.desiredVelocity);
 
 		if(reverseDot > 0) {
 			direction = 1;
