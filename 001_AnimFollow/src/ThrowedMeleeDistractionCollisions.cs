@@ -44,8 +44,7 @@ public class ThrowedMeleeDistractionCollisions : MonoBehaviour {
     public bool audioPlayed = false;
 
     /// <summary>
-    /// Must match a public field name on UsefullResources exactly, because Start looks it up by
-    /// reflection.
+    /// A public AudioClip field name on UsefullResources, else a Resources path.
     /// </summary>
     public string hitSomethingAudioEffectName = "Audio/AmbientInteraction/MeleeThrowedHit"; // The name of the sound Hit something
 
